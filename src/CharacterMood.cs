@@ -1,0 +1,9 @@
+/// <summary>
+/// Neutral is the default value, used by SetMood.
+/// </summary>
+public enum CharacterMood {
+  Neutral,
+  Happy,
+  Sad,
+  Angry
+}

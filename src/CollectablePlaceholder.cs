@@ -1,0 +1,44 @@
+using Newtonsoft.Json;
+
+
+using UnityEngine;
+
+/// <summary>
+/// Slot where a collected item is displayed; only reacts to taps once it is filled.
+/// </summary>
+public class CollectablePlaceholder : AbstractCollectable
+{
+	public CollectablePlaceholder[] LinkedPlaceHolders;
+
+
+    public override bool IsCollected
+    {
+        get { return base.IsCollected; }
+        set
+        {
+            base.IsCollected = value;
+
+            Renderer rdr = GetComponentInChildren<Renderer>();
+            if (rdr != null)
+            {
+                // Applied to the shared material, so it affects all users of that material.
+                rdr.sharedMaterial.SetFloat("_Emission", value ? 0.4f : -1f);
+            }
+        }
+    }
+
+
+    public override void OnTapped()
+    {
+        // Empty slots ignore taps except in dev mode.
+        if (IsCollected || Game.InDevMode)
+            base.OnTapped();
+    }
+
+
+    private void Start()
+    {
+        // Reapplies the serialized flag through the setter so the material matches it at start.
+        IsCollected = isCollected;
+    }
+}

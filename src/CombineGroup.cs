@@ -1,0 +1,9 @@
+using UnityEngine;
+using Core;
+
+/// <summary>
+/// Has no members; any use comes from its presence on a GameObject.
+/// </summary>
+public class CombineGroup : MonoBehaviour
+{
+}

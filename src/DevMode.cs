@@ -1,0 +1,16 @@
+using Core;
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so this component does nothing.
+/// </summary>
+public class DevMode : MonoBehaviour
+{
+  void Start()
+  {
+  }
+
+  void Update()
+  {
+  }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Combinable developer chemical.
+/// </summary>
+public class Developer : ComboAgent
+{
+    public int intensity = 1;
+    
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Combinable fixer chemical.
+/// </summary>
+public class Fixer : ComboAgent
+{
+
+}

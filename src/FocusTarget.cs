@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FocusTarget : MonoBehaviour {
+    public Vector2 Pos;
+    public string KeyName;
+}

@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+public class GameState
+{
+	public bool PlayerContinuedStorySequence { get; set; }
+	public bool IsNew { get; set; }
+	public bool TutorialCompleted { get; set; }
+	public bool AudioToggledOn { get; set; }
+	
+	public MansionState MansionState { get; set; }
+	
+	public Dictionary<Theme, RoomState> RoomStates { get; set; }
+	
+	/// <summary>
+	/// Serialized under this name despite being private, so saved artwork progress is written and
+	/// read back.
+	/// </summary>
+	[JsonProperty("ArtworkStates")]
+	private Dictionary<string, ArtworkState> ArtworkStates { get; set; }
+
+	/// <summary>
+	/// Fills any collections missing after loading and marks the state new with audio on.
+	/// </summary>
+	public void Initialize()
+	{
+		if (this.MansionState == null)
+			this.MansionState = new MansionState();
+
+		if (RoomStates == null)
+			RoomStates = new Dictionary<Theme, RoomState>();
+
+		if (ArtworkStates == null)
+			ArtworkStates = new Dictionary<string, ArtworkState>();
+
+		// The values set here override any loaded ones.
+		IsNew = true;
+		AudioToggledOn = true;
+	}
+
+	public RoomState GetRoomState(Theme key)
+	{
+		if (RoomStates == null)
+			RoomStates = new Dictionary<Theme, RoomState>();
+
+		if (!RoomStates.ContainsKey(key))
+			RoomStates[key] = new RoomState();
+
+		return RoomStates[key];
+	}
+
+	public ArtworkState GetArtworkState(string key)
+	{
+		// A missing or null entry is replaced by a new state, so callers never get null.
+		if (!ArtworkStates.ContainsKey(key) || ArtworkStates[key] == null)
+			ArtworkStates[key] = new ArtworkState();
+
+		return ArtworkStates[key];
+	}
+
+	/// <summary>
+	/// Saves to disk on every call, unlike changes made through GetArtworkState.
+	/// </summary>
+	public void SetArtworkState(string key, ArtworkState state)
+	{
+		if (ArtworkStates.ContainsKey(key))
+			ArtworkStates[key] = state;
+		else ArtworkStates.Add(key, state);
+
+		SaveManager.Save();
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Mesh piece with no behaviour of its own.
+/// </summary>
+public class GenericMansionComponent : AbstractMansionComponent {
+
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// In-mansion HUD.
+/// </summary>
+public class MansionGameplayMenuWindow : MenuWindow<MansionGameplayMenuWindow>
+{
+    public void ShowSettings()
+    {
+        SettingsMenuWindow.Show();
+    }
+}

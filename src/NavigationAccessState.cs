@@ -1,0 +1,8 @@
+/// <summary>
+/// Locked is the default value.
+/// </summary>
+public enum NavigationAccessState
+{
+    Locked,
+    Open
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Choices offered while a puzzle is in progress.
+/// </summary>
+public enum PuzzleAction {
+	Resume,
+	Restart,
+	Exit
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using D = Data;
+
+/// <summary>
+/// Empty component.
+/// </summary>
+public class RoomBaker : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Room debugger with no extra behaviour.
+/// </summary>
+public class RoomDebugger : ContentModuleDebugger {
+
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Registers itself as the single instance after the base room setup has run.
+/// </summary>
+public class Solitude : Room {
+	public static Solitude Instance { get; private set; }
+
+	public override void Awake()
+	{
+		base.Awake();
+		Instance = this;
+	}
+}

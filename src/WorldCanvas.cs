@@ -1,0 +1,14 @@
+using UnityEngine;
+using D = GraphicUtil;
+using T = GameText;
+ 
+/// <summary>
+/// Holds a prefab reference and a static Instance that nothing shown assigns.
+/// </summary>
+public class WorldCanvas : MonoBehaviour
+{
+    public ArtworkInfoTagUI artworkInfoTagUIPrefab;
+
+    public static WorldCanvas Instance { get; private set; }
+
+}

@@ -1,5 +1,3 @@
-using Core;
-using SimpleJSON;
 using UnityEngine;
 
 /// <summary>

@@ -35,7 +35,7 @@ public class Game : MonoBehaviour
 		StartCoroutine(this.RestartRoutine());
 	}
 
-	public void EnterPuzzle(AbstractArtwork artwork, PuzzlePhase startPhase = PuzzlePhase.Initial, PuzzleMode mode = PuzzleMode.Regular)
+	public void EnterPuzzle(AbstractArtwork artwork, PuzzlePhase startPhase = PuzzlePhase.Exposure, PuzzleMode mode = PuzzleMode.Default)
 	{
 		artworkInPlay = artwork;
 		// Marks the artwork as accessed before the puzzle loads, so the flag holds even if the
@@ -55,7 +55,7 @@ public class Game : MonoBehaviour
 		StartCoroutine(PuzzleEnterRoutine(artwork.ArtTexture, artwork.Difficulty, artwork.Seed, startPhase, mode));
 	}
 
-	public void EnterPuzzle(int cols, int rows, float difficulty, int randomSeed, PuzzlePhase startPhase = PuzzlePhase.Initial, PuzzleMode mode = PuzzleMode.Regular)
+	public void EnterPuzzle(int cols, int rows, float difficulty, int randomSeed, PuzzlePhase startPhase = PuzzlePhase.Exposure, PuzzleMode mode = PuzzleMode.Default)
 	{
 		// Puzzles without an artwork always use a 5×5 board, since cols and rows are passed but
 		// ignored by the routine.

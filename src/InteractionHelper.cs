@@ -1,13 +1,6 @@
 using UnityEngine;
 
 
-/// <summary>
-/// Order matters if these values are serialized by index in inspector fields.
-/// </summary>
-public enum GameCondition
-{
-    HaveNoneArtworksBeenCompleted, HasFirstArtworkBeenPlayed, WasMonsterDefeated, WasFluxIntroduced
-}
 
 
 public static class InteractionHelper

@@ -1,5 +1,4 @@
 using UnityEngine;
-using D = Data;
 
 /// <summary>
 /// Empty component.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using I = Internationalization;
 using D = GraphicUtil;
 
 [RequireComponent(typeof(Image))]

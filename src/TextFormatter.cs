@@ -6,8 +6,6 @@ using System.Text;
 using Object = System.Object;
 using Group = System.Text.RegularExpressions.Group;
 using Match = System.Text.RegularExpressions.Match;
-using static Data;
-using static Internationalization;
 
 using System.Collections.Generic;
 using System.Runtime.InteropServices;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using D = GraphicUtil;
-using T = GameText;
  
 /// <summary>
 /// Holds a prefab reference and a static Instance that nothing shown assigns.

@@ -57,7 +57,7 @@ public abstract class Bath : MonoBehaviour
 	public void OnTimeIsUp()
 	{
 		// The time limit decides success from the subclass's rule before the flush begins.
-		exitStatus = AssertPhaseSuccess() ? BathExitStatus.Success : BathExitStatus.Fail;
+		exitStatus = AssertPhaseSuccess() ? BathExitStatus.Success : BathExitStatus.Failure;
 		Flush();
 	}
 

@@ -17,8 +17,8 @@ public class Bubble : Agent
 
     public override CollisionType EvalCustomCollision(Agent other)
     {
-        // An empty bubble repels; once it holds a piece it no longer reacts.
-        return adoptedAgent != null ? CollisionType.NoReaction : CollisionType.Repels;
+        // An empty bubble takes the piece in; once it holds a piece it no longer reacts.
+        return adoptedAgent != null ? CollisionType.NoReaction : CollisionType.AdoptsDestination;
     }
 
     public override void Adopt(Agent other)

@@ -28,19 +28,19 @@ public class Enlarger : CollectablePlaceholder {
     }
 
     /// <summary>
-    /// The rim only flashes, between 0 and 0.25 alpha after one second, while Lux is still held.
+    /// The rim only flashes, between 0 and 0.25 alpha over one second, while Lux is still held.
     /// </summary>
     void OnEnable() {
         if (SaveManager.GameState.MansionState.WasLuxFreed) { 
             return; 
         }
 
-        flashingEffect.Flash(min: 0, max: 0.25f,
-            action: (value) => {
+        flashingEffect.Flash(valueFrom: 0, valueTo: 0.25f,
+            onUpdate: (value) => {
                 RimColor.a = value; 
                 Material.SetColor("_RimColor", RimColor);
             
-            }, delay: 1
+            }, time: 1
         );
     }
 

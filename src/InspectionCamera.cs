@@ -217,7 +217,7 @@ public class InspectionCamera : MonoBehaviour
 	static System.Collections.IEnumerator CloseAndRevealCollectable(UniRx.CancellationToken _, Collectable collectable)
 	{
 		// make last view
-		return NavigationController.Instance.FocusTarget(collectable.Placeholder.transform.position, () => {
+		yield return NavigationController.Instance.FocusTarget(collectable.Placeholder.transform.position, () => {
 			// Runs when the camera has focused on the placeholder: marks the item, saves it, then
 			// plays unlock and drop sounds.
 			collectable.IsCollected = true;
@@ -227,6 +227,6 @@ public class InspectionCamera : MonoBehaviour
 			AudioManager.PlaySound(AudioManager.MansionSound.Unlock);
 
 			OnPutBack();
-		}, focusingArea: Mansion.RoomSectionSize.y * 0.5f * Vector2.one);
+		}, zoomArea: Mansion.RoomSectionSize.y * 0.5f * Vector2.one);
 	}
 }

@@ -103,9 +103,9 @@ public class NavigationController: MonoBehaviour
 		targetPos = NavigationCamera.Camera.transform.position;
 	}
 
-	public void FocusTarget (Vector2 targetPos, Action inCallback = null, Nullable<Vector2> zoomArea = null)
+	public Coroutine FocusTarget (Vector2 targetPos, Action inCallback = null, Nullable<Vector2> zoomArea = null)
 	{
-		StartCoroutine(FocusTarget(targetPos, inCallback, null, 0f, true, zoomArea));
+		return StartCoroutine(FocusTarget(targetPos, inCallback, null, 0f, true, zoomArea));
 	}
 
 	public IEnumerator FocusTarget (Vector2 targetPos, Action inCallback, Action outCallback, float timeInBetween = 0, bool oneWay = false, Nullable<Vector2> zoomArea = null)

@@ -19,7 +19,7 @@ public class NavigationEdge {
 			// passage agree.
 			AdjacentArea.Edges[CounterpartIndices[Index]].isLocked = value;
 			
-			var state = value ? NavigationAccessState.Locked : NavigationAccessState.Unlocked;
+			var state = value ? NavigationAccessState.Locked : NavigationAccessState.Open;
 			SaveManager.GameState.MansionState.SetAccessState(accessKey, state);
 		}
 	}

@@ -20,7 +20,7 @@ public class ScoreStar : MonoBehaviour
           time: 1
       ).setEase(LeanTweenType.easeOutElastic).setFrom(Vector3.one * 2).setDelay(animationDelay);
 
-      AudioManager.PlayPuzzleSound("light_match", delayInSeconds: animationDelay);
+      AudioManager.PlayPuzzleSound("light_match", delay: animationDelay);
     }
     else
       Fill.transform.localScale = Vector3.one;

@@ -49,7 +49,7 @@ public class SealingBath : Bath
 					if(halide.kind == AgentKind.StoppingHalide) {
 						// A completed stopping halide is swapped for a fixing halide at the same
 						// index with its rounds reset, so each zone goes through both stages.
-						SerialHalide ringerHalide = (SerialHalide)ReplaceHalideKindAtIndex(AgentKind.FixingHalide, index, resetRounds: true);
+						SerialHalide ringerHalide = (SerialHalide)ReplaceHalideKindAtIndex(AgentKind.FixingHalide, index);
 						ringerHalide.StateChange(SerialHalide.State.Latent);
 						StartCoroutine(DelayedAddToLatents(ringerHalide)); // we gotta wait until the previous halide is actually destroyed before we add it to the unprocessed list and trigger the next round, so we don't end up exceeding the max num of rounds or attempting to create a duplicate agent in a location
 						stoppedCount++;

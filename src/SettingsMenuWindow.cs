@@ -51,7 +51,7 @@ public class SettingsMenuWindow : MenuWindow<SettingsMenuWindow>
           // then restored by hand.
           base.Close();
           AudioManager.Instance.MasterMixerSetFloat("MusicCutoff", 22000);
-          Core.Game.Instance.Reset();
+          Game.Instance.Reset();
         }
       },
       new[] { "Yes", "No" }

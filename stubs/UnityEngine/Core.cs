@@ -1,82 +1,395 @@
-// Stand-in for the Unity engine's core (objects, components, hierarchy, lifecycle, clock, scenes): not Unity itself.
+// Stand-in for the Unity engine's core (objects, game objects, components, behaviours, coroutines, attributes): not Unity itself.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Object { public string name; }
-    public sealed class GameObject : Object { }
-    public class Component : Object { }
-    public class Behaviour : Component { }
-    public class MonoBehaviour : Behaviour { }
-    public class Transform : Component, IEnumerable { public IEnumerator GetEnumerator() { yield break; } }
-    public sealed class RectTransform : Transform { }
-    public class Collider2D : Behaviour { }
-    public class BoxCollider2D : Collider2D { }
-    public class YieldInstruction { }
-    public sealed class Coroutine : YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public class CustomYieldInstruction : IEnumerator { public virtual bool keepWaiting { get { return false; } } public object Current { get { return null; } } public bool MoveNext() { return keepWaiting; } public void Reset() { } }
-    public sealed class WaitUntil : CustomYieldInstruction { }
-    public class AsyncOperation : YieldInstruction { }
-    public static class Time { }
-    public static class Application { }
-    public static class Screen { }
-    public static class Resources { }
-    public class TextAsset : Object { }
-    public static class Debug { }
-    public static class Input { }
-    public struct Touch
+    public enum HideFlags
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
-        public TouchPhase phase { get; set; }
+        None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8,
+        DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
     }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum HideFlags { None = 0 }
-    public static class SystemInfo { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } public RequireComponent(Type t, Type t2) { } }
+
+    public class Object
+    {
+        internal static int nextId = 1;
+        internal int instanceId = nextId++;
+        internal bool destroyed;
+        private string objectName = "";
+
+        public virtual string name { get { return objectName; } set { objectName = value; } }
+        public HideFlags hideFlags { get; set; }
+
+        public int GetInstanceID() { return instanceId; }
+        internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
+
+        internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = IsNull(a), bn = IsNull(b);
+            if (an || bn)
+                return an && bn;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return !IsNull(o); }
+        public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
+        public override int GetHashCode() { return instanceId; }
+        public override string ToString() { return destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
+
+        // Copy used by Instantiate for objects that are neither game objects nor components (materials, textures...).
+        protected internal virtual Object CloneAsset() { return Engine.CloneAssetDefault(this); }
+
+        public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, false, false, Vector3.zero, Quaternion.identity); }
+        public static Object Instantiate(Object original, Transform parent) { return Engine.Instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity); }
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Engine.Instantiate(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, null, true, true, position, rotation); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Engine.Instantiate(original, parent, true, true, position, rotation); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
+
+        public static void Destroy(Object obj) { Engine.QueueDestroy(obj, 0f); }
+        public static void Destroy(Object obj, float t) { Engine.QueueDestroy(obj, t); }
+        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
+        public static void DontDestroyOnLoad(Object target) { Engine.DontDestroyOnLoad(target); }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            foreach (Object o in Engine.FindAll(type))
+                return o;
+            return null;
+        }
+        public static Object[] FindObjectsOfType(Type type) { return Engine.FindAll(type).ToArray(); }
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindAll(typeof(T)).ConvertAll(o => (T)o).ToArray(); }
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal Transform transformComponent;
+        internal bool activeSelfFlag = true;
+        internal bool template;
+        internal SceneManagement.SceneData sceneData;
+        private string tagName = "Untagged";
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, new Type[0]) { }
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            transformComponent = new Transform();
+            Attach(transformComponent);
+            Engine.RegisterGameObject(this);
+            foreach (Type t in components)
+                AddComponent(t);
+        }
+
+        public Transform transform { get { return transformComponent; } }
+        public GameObject gameObject { get { return this; } }
+        public bool activeSelf { get { return activeSelfFlag; } }
+        public bool activeInHierarchy
+        {
+            get
+            {
+                for (Transform t = transformComponent; t != null; t = t.parentTransform)
+                    if (!t.gameObject.activeSelfFlag)
+                        return false;
+                return true;
+            }
+        }
+        public string tag { get { return tagName; } set { tagName = value; } }
+        public int layer { get; set; }
+        public bool isStatic { get; set; }
+        public SceneManagement.Scene scene { get { return new SceneManagement.Scene(transformComponent.root.gameObject.sceneData); } }
+
+        public bool CompareTag(string tag) { return tagName == tag; }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfFlag == value)
+                return;
+            activeSelfFlag = value;
+            Engine.Sync(this);
+        }
+
+        internal void Attach(Component c)
+        {
+            c.owner = this;
+            components.Add(c);
+            Engine.RegisterComponent(c);
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type componentType)
+        {
+            if (componentType == typeof(Transform))
+                return transformComponent;
+            if (componentType == typeof(RectTransform))
+                return UseRectTransform();
+            foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type req in rc.types)
+                {
+                    if (req != null && !req.IsAbstract && !req.IsInterface && GetComponent(req) == null)
+                        AddComponent(req);
+                }
+            }
+            Component c = (Component)Activator.CreateInstance(componentType, true);
+            Attach(c);
+            MonoBehaviour mb = c as MonoBehaviour;
+            if (mb != null)
+                Engine.SyncBehaviour(mb);
+            return c;
+        }
+
+        internal RectTransform UseRectTransform()
+        {
+            RectTransform rt = transformComponent as RectTransform;
+            if (rt != null)
+                return rt;
+            rt = new RectTransform();
+            rt.owner = this;
+            Transform old = transformComponent;
+            rt.TakeOver(old);
+            components[components.IndexOf(old)] = rt;
+            transformComponent = rt;
+            old.destroyed = true;
+            Engine.RegisterComponent(rt);
+            return rt;
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in components)
+                if (type.IsInstanceOfType(c) && !c.destroyed)
+                    return c;
+            return null;
+        }
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public Component[] GetComponents(Type type)
+        {
+            List<Component> list = new List<Component>();
+            foreach (Component c in components)
+                if (type.IsInstanceOfType(c) && !c.destroyed)
+                    list.Add(c);
+            return list.ToArray();
+        }
+        public T[] GetComponents<T>()
+        {
+            List<T> list = new List<T>();
+            foreach (Component c in GetComponents(typeof(T)))
+                list.Add((T)(object)c);
+            return list.ToArray();
+        }
+
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            List<Component> list = new List<Component>();
+            Engine.CollectInChildren(this, type, includeInactive, list, true);
+            return list.Count > 0 ? list[0] : null;
+        }
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        {
+            List<Component> list = new List<Component>();
+            Engine.CollectInChildren(this, type, includeInactive, list, false);
+            return list.ToArray();
+        }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> list = new List<T>();
+            foreach (Component c in GetComponentsInChildren(typeof(T), includeInactive))
+                list.Add((T)(object)c);
+            return list.ToArray();
+        }
+        public Component GetComponentInParent(Type type)
+        {
+            for (Transform t = transformComponent; t != null; t = t.parentTransform)
+            {
+                if (!t.gameObject.activeInHierarchy)
+                    continue;
+                Component c = t.gameObject.GetComponent(type);
+                if (c != null)
+                    return c;
+            }
+            return null;
+        }
+        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
+
+        public static GameObject Find(string name)
+        {
+            foreach (GameObject go in Engine.liveObjects)
+                if (go.name == name && go.activeInHierarchy && !go.destroyed)
+                    return go;
+            return null;
+        }
+    }
+
+    public class Component : Object
+    {
+        internal GameObject owner;
+
+        public GameObject gameObject { get { return owner; } }
+        public Transform transform { get { return owner != null ? owner.transformComponent : null; } }
+        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public override string name
+        {
+            get { return owner != null ? owner.name : base.name; }
+            set { if (owner != null) owner.name = value; else base.name = value; }
+        }
+
+        public bool CompareTag(string tag) { return owner.CompareTag(tag); }
+        public Component GetComponent(Type type) { return owner.GetComponent(type); }
+        public T GetComponent<T>() { return owner.GetComponent<T>(); }
+        public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
+        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+        public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
+        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
+        public Component GetComponentInParent(Type type) { return owner.GetComponentInParent(type); }
+        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
+    }
+
+    public class Behaviour : Component
+    {
+        private bool enabledFlag = true;
+
+        public bool enabled
+        {
+            get { return enabledFlag; }
+            set
+            {
+                if (enabledFlag == value)
+                    return;
+                enabledFlag = value;
+                MonoBehaviour mb = this as MonoBehaviour;
+                if (mb != null)
+                    Engine.SyncBehaviour(mb);
+            }
+        }
+        public bool isActiveAndEnabled { get { return enabledFlag && owner != null && owner.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, started, enableCalled;
+        internal Engine.ScriptInfo script;
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
+        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(this, routine); }
+        public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
+        public static void print(object message) { Debug.Log(message); }
+    }
+
+    public class YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator root;
+        internal readonly List<IEnumerator> stack = new List<IEnumerator>();
+        internal bool done;
+        internal int waitKind;
+        internal object waitObject;
+        internal double waitUntil;
+        internal int waitFrame;
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current { get { return null; } }
+        public bool MoveNext() { return keepWaiting; }
+        public virtual void Reset() { }
+    }
+
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        private readonly Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting { get { return !predicate(); } }
+    }
+
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        private readonly Func<bool> predicate;
+        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting { get { return predicate(); } }
+    }
+
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        private readonly float seconds;
+        private double until = -1;
+        public WaitForSecondsRealtime(float time) { seconds = time; }
+        public override bool keepWaiting
+        {
+            get
+            {
+                if (until < 0)
+                    until = Engine.unscaledTime + seconds;
+                if (Engine.unscaledTime + 1e-6 < until)
+                    return true;
+                until = -1;
+                return false;
+            }
+        }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        internal bool done;
+        public bool isDone { get { return done; } }
+        public float progress { get { return done ? 1f : 0f; } }
+        public bool allowSceneActivation { get; set; } = true;
+        public int priority { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        internal readonly Type[] types;
+        public RequireComponent(Type requiredComponent) { types = new[] { requiredComponent }; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { types = new[] { requiredComponent, requiredComponent2 }; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { types = new[] { requiredComponent, requiredComponent2, requiredComponent3 }; }
+    }
+    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
-    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class RangeAttribute : Attribute
+    {
+        public readonly float min, max;
+        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+    }
     public sealed class ExecuteInEditMode : Attribute { }
-    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
+    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
     public sealed class SelectionBaseAttribute : Attribute { }
     public sealed class HideInInspector : Attribute { }
-    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
-
-    // Not part of Unity: the player's hook into the stand-in engine (contract; bodies to be written).
-    public static class EngineHost
-    {
-        // Fixed step of the frame clock, in seconds.
-        public static float FrameDuration = 1f / 60f;
-        // Registers the builder that creates a scene's root objects (as a Unity scene file would hold them).
-        public static void RegisterScene(string name, Action build) { throw new NotImplementedException(); }
-        // Loads the named scene as the first scene (LoadSceneMode.Single): builds it, then Awake/OnEnable run.
-        public static void LoadScene(string name) { throw new NotImplementedException(); }
-        // Runs one frame: Start, Update, coroutines, LateUpdate, triggers, end-of-frame, destroys.
-        public static void Step() { throw new NotImplementedException(); }
-        // Runs frames until the given game (unscaled) seconds have passed.
-        public static void RunSeconds(float seconds) { throw new NotImplementedException(); }
-        // The touches that Input reports during the next frame (then cleared).
-        public static void SetTouches(params Touch[] touches) { throw new NotImplementedException(); }
-        // Sends OnApplicationPause(paused) to every active script.
-        public static void Pause(bool paused) { throw new NotImplementedException(); }
-        // Sends OnApplicationQuit to every active script.
-        public static void Quit() { throw new NotImplementedException(); }
-        // Every live GameObject of every loaded scene, and those kept with DontDestroyOnLoad.
-        public static IEnumerable<GameObject> AllObjects() { throw new NotImplementedException(); }
-    }
-}
-
-namespace UnityEngine.SceneManagement
-{
-    public enum LoadSceneMode { Single, Additive }
-    public struct Scene { }
-    public static class SceneManager { }
+    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+    public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+    public sealed class DisallowMultipleComponent : Attribute { }
 }

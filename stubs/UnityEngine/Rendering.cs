@@ -1,45 +1,1099 @@
-// Stand-in for Unity's rendering, camera, physics, texture, light, particle and animation components: values kept, nothing drawn.
+// Stand-in for Unity's camera, 3D physics raycasts, renderers, meshes, materials, shaders, lights, particles,
+// animator, render settings, audio mixer and event system: not Unity itself. Values are kept, nothing is drawn.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Camera : Behaviour { }
-    public static class Physics { }
-    public struct RaycastHit { }
-    public class Collider : Component { }
-    public class BoxCollider : Collider { }
-    public class Renderer : Component { }
+    public class Camera : Behaviour
+    {
+        [SerializeField] float m_FieldOfView = 60f;
+        [SerializeField] bool m_Orthographic;
+        [SerializeField] float m_OrthographicSize = 5f;
+        [SerializeField] float m_NearClipPlane = 0.3f;
+        [SerializeField] float m_FarClipPlane = 1000f;
+        [SerializeField] Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
+        [SerializeField] float m_Depth;
+        float m_Aspect = -1f;
+
+        // The first enabled camera on an active object tagged MainCamera.
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera c in FindObjectsOfType<Camera>())
+                {
+                    if (c.enabled && c.CompareTag("MainCamera"))
+                        return c;
+                }
+                return null;
+            }
+        }
+
+        public static Camera[] allCameras
+        {
+            get
+            {
+                List<Camera> list = new List<Camera>();
+                foreach (Camera c in FindObjectsOfType<Camera>())
+                {
+                    if (c.enabled)
+                        list.Add(c);
+                }
+                return list.ToArray();
+            }
+        }
+
+        public static int allCamerasCount { get { return allCameras.Length; } }
+
+        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = Mathf.Clamp(value, 0.00001f, 179f); } }
+        public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
+        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
+        public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
+        public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
+        public float depth { get { return m_Depth; } set { m_Depth = value; } }
+
+        // Normalized viewport rectangle on the screen.
+        public Rect rect
+        {
+            get { return m_Rect; }
+            set
+            {
+                float x = Mathf.Clamp01(value.x), y = Mathf.Clamp01(value.y);
+                m_Rect = new Rect(x, y, Mathf.Clamp(value.width, 0f, 1f - x), Mathf.Clamp(value.height, 0f, 1f - y));
+            }
+        }
+
+        public Rect pixelRect
+        {
+            get { return new Rect(m_Rect.x * Screen.width, m_Rect.y * Screen.height, m_Rect.width * Screen.width, m_Rect.height * Screen.height); }
+            set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
+        }
+
+        public int pixelWidth { get { return Mathf.RoundToInt(pixelRect.width); } }
+        public int pixelHeight { get { return Mathf.RoundToInt(pixelRect.height); } }
+
+        public float aspect
+        {
+            get
+            {
+                if (m_Aspect > 0f)
+                    return m_Aspect;
+                Rect r = pixelRect;
+                return r.height > 0f ? r.width / r.height : 1f;
+            }
+            set { m_Aspect = value; }
+        }
+
+        public void ResetAspect()
+        {
+            m_Aspect = -1f;
+        }
+
+        // Half the view's height at the given distance in front of the camera.
+        float HalfHeight(float distance)
+        {
+            return m_Orthographic ? m_OrthographicSize : distance * Mathf.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
+        }
+
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float halfH = HalfHeight(local.z);
+            float halfW = halfH * aspect;
+            return new Vector3(0.5f + 0.5f * local.x / halfW, 0.5f + 0.5f * local.y / halfH, local.z);
+        }
+
+        // x, y in the viewport, z the distance in front of the camera.
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            float halfH = HalfHeight(position.z);
+            float halfW = halfH * aspect;
+            Vector3 local = new Vector3((position.x - 0.5f) * 2f * halfW, (position.y - 0.5f) * 2f * halfH, position.z);
+            return transform.position + transform.rotation * local;
+        }
+
+        public Vector3 ScreenToViewportPoint(Vector3 position)
+        {
+            Rect r = pixelRect;
+            return new Vector3((position.x - r.x) / r.width, (position.y - r.y) / r.height, position.z);
+        }
+
+        public Vector3 ViewportToScreenPoint(Vector3 position)
+        {
+            Rect r = pixelRect;
+            return new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            return ViewportToScreenPoint(WorldToViewportPoint(position));
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            return ViewportToWorldPoint(ScreenToViewportPoint(position));
+        }
+
+        // The ray starts on the near plane; the z of the point is ignored.
+        public Ray ViewportPointToRay(Vector3 position)
+        {
+            Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, m_NearClipPlane));
+            Vector3 direction = m_Orthographic
+                ? transform.rotation * new Vector3(0f, 0f, 1f)
+                : ViewportToWorldPoint(new Vector3(position.x, position.y, 1f)) - transform.position;
+            return new Ray(origin, direction.normalized);
+        }
+
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            return ViewportPointToRay(ScreenToViewportPoint(position));
+        }
+
+        // Whether any part of the world box lies inside this camera's view.
+        internal bool Sees(Bounds bounds)
+        {
+            Vector3 min = bounds.min, max = bounds.max;
+            float x0 = float.PositiveInfinity, y0 = float.PositiveInfinity, x1 = float.NegativeInfinity, y1 = float.NegativeInfinity;
+            float z0 = float.PositiveInfinity, z1 = float.NegativeInfinity;
+            for (int i = 0; i < 8; i++)
+            {
+                Vector3 corner = new Vector3((i & 1) == 0 ? min.x : max.x, (i & 2) == 0 ? min.y : max.y, (i & 4) == 0 ? min.z : max.z);
+                Vector3 local = Quaternion.Inverse(transform.rotation) * (corner - transform.position);
+                z0 = Math.Min(z0, local.z);
+                z1 = Math.Max(z1, local.z);
+                float z = Math.Max(local.z, m_NearClipPlane);
+                float halfH = HalfHeight(z), halfW = halfH * aspect;
+                float vx = local.x / halfW, vy = local.y / halfH;
+                x0 = Math.Min(x0, vx); x1 = Math.Max(x1, vx);
+                y0 = Math.Min(y0, vy); y1 = Math.Max(y1, vy);
+            }
+            return z1 >= m_NearClipPlane && z0 <= m_FarClipPlane && x1 >= -1f && x0 <= 1f && y1 >= -1f && y0 <= 1f;
+        }
+    }
+
+    public struct RaycastHit
+    {
+        internal RaycastHit(Collider collider, Vector3 point, Vector3 normal, float distance)
+        {
+            this.collider = collider;
+            this.point = point;
+            this.normal = normal;
+            this.distance = distance;
+        }
+
+        public Collider collider { get; private set; }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+    }
+
+    public static class Physics
+    {
+        public const int IgnoreRaycastLayer = 1 << 2;
+        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
+        public const int AllLayers = ~0;
+        public static bool queriesHitTriggers = true;
+
+        // Nearest hit among the active, enabled colliders on the layers of the mask.
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            hitInfo = default(RaycastHit);
+            bool found = false;
+            foreach (RaycastHit hit in Cast(ray, maxDistance, layerMask))
+            {
+                if (!found || hit.distance < hitInfo.distance)
+                {
+                    hitInfo = hit;
+                    found = true;
+                }
+            }
+            return found;
+        }
+
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            return Cast(ray, maxDistance, layerMask).ToArray();
+        }
+
+        static List<RaycastHit> Cast(Ray ray, float maxDistance, int layerMask)
+        {
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+            {
+                if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0)
+                    continue;
+                if (c.isTrigger && !queriesHitTriggers)
+                    continue;
+                RaycastHit hit;
+                if (c.Raycast(ray, out hit, maxDistance))
+                    hits.Add(hit);
+            }
+            return hits;
+        }
+    }
+
+    public class Collider : Component
+    {
+        [SerializeField] bool m_Enabled = true;
+        [SerializeField] bool m_IsTrigger;
+
+        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+        public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
+
+        // World-space axis-aligned box around the collider.
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+        // This collider alone; a ray starting inside it does not hit it.
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = default(RaycastHit);
+            float distance;
+            Vector3 normal;
+            if (!Intersect(ray, maxDistance, out distance, out normal))
+                return false;
+            hitInfo = new RaycastHit(this, ray.origin + ray.direction * distance, normal, distance);
+            return true;
+        }
+
+        internal virtual bool Intersect(Ray ray, float maxDistance, out float distance, out Vector3 normal)
+        {
+            distance = 0f;
+            normal = Vector3.zero;
+            return false;
+        }
+
+        // The world AABB of a box given in the transform's local space.
+        internal static Bounds WorldBounds(Transform t, Vector3 center, Vector3 size)
+        {
+            Matrix4x4 m = t.localToWorldMatrix;
+            Vector3 h = size * 0.5f;
+            Vector3 min = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
+            Vector3 max = new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity);
+            for (int i = 0; i < 8; i++)
+            {
+                Vector3 p = m.MultiplyPoint3x4(center + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z));
+                min = Vector3.Min(min, p);
+                max = Vector3.Max(max, p);
+            }
+            return new Bounds((min + max) * 0.5f, max - min);
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        [SerializeField] Vector3 m_Center = Vector3.zero;
+        [SerializeField] Vector3 m_Size = Vector3.one;
+
+        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+        public Vector3 size { get { return m_Size; } set { m_Size = value; } }
+
+        public override Bounds bounds { get { return WorldBounds(transform, m_Center, m_Size); } }
+
+        // Slab test in the box's local space; the local direction is not normalized, so the ray
+        // parameter stays the world distance.
+        internal override bool Intersect(Ray ray, float maxDistance, out float distance, out Vector3 normal)
+        {
+            distance = 0f;
+            normal = Vector3.zero;
+            Vector3 scale = transform.lossyScale;
+            if (scale.x == 0f || scale.y == 0f || scale.z == 0f)
+                return false;
+            Matrix4x4 toLocal = transform.worldToLocalMatrix;
+            Vector3 o = toLocal.MultiplyPoint3x4(ray.origin);
+            Vector3 d = toLocal.MultiplyVector(ray.direction);
+            float[] origin = { o.x, o.y, o.z };
+            float[] dir = { d.x, d.y, d.z };
+            float[] lo = { m_Center.x - Math.Abs(m_Size.x) * 0.5f, m_Center.y - Math.Abs(m_Size.y) * 0.5f, m_Center.z - Math.Abs(m_Size.z) * 0.5f };
+            float[] hi = { m_Center.x + Math.Abs(m_Size.x) * 0.5f, m_Center.y + Math.Abs(m_Size.y) * 0.5f, m_Center.z + Math.Abs(m_Size.z) * 0.5f };
+            float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
+            int axis = -1;
+            float side = 0f;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(dir[i]) < 1e-12f)
+                {
+                    if (origin[i] < lo[i] || origin[i] > hi[i])
+                        return false;
+                    continue;
+                }
+                float t1 = (lo[i] - origin[i]) / dir[i];
+                float t2 = (hi[i] - origin[i]) / dir[i];
+                float near = Math.Min(t1, t2), far = Math.Max(t1, t2);
+                if (near > tMin)
+                {
+                    tMin = near;
+                    axis = i;
+                    side = dir[i] > 0f ? -1f : 1f;
+                }
+                tMax = Math.Min(tMax, far);
+                if (tMin > tMax)
+                    return false;
+            }
+            if (axis < 0 || tMin < 0f || tMin > maxDistance)
+                return false;
+            float[] s = { scale.x, scale.y, scale.z };
+            Vector3 n = Vector3.zero;
+            if (axis == 0) n.x = side * Math.Sign(s[0]);
+            else if (axis == 1) n.y = side * Math.Sign(s[1]);
+            else n.z = side * Math.Sign(s[2]);
+            distance = tMin;
+            normal = (transform.rotation * n).normalized;
+            return true;
+        }
+    }
+
+    public class Renderer : Component
+    {
+        [SerializeField] bool m_Enabled = true;
+        [SerializeField] Material[] m_Materials = new Material[1];
+        [SerializeField] int m_SortingOrder;
+        [SerializeField] string m_SortingLayerName = "Default";
+
+        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+        public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
+        public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value; } }
+
+        public Material sharedMaterial
+        {
+            get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
+            set
+            {
+                if (m_Materials.Length == 0)
+                    m_Materials = new Material[1];
+                m_Materials[0] = value;
+            }
+        }
+
+        public Material[] sharedMaterials
+        {
+            get { return (Material[])m_Materials.Clone(); }
+            set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
+        }
+
+        // The renderer's own copy of the first material, made on first access as Unity does; a material
+        // set here is taken as the renderer's own.
+        public Material material
+        {
+            get
+            {
+                if (m_Materials.Length == 0)
+                    m_Materials = new Material[1];
+                return Instanced(0);
+            }
+            set
+            {
+                sharedMaterial = value;
+                if (value != null)
+                    value.instanceOwner = this;
+            }
+        }
+
+        public Material[] materials
+        {
+            get
+            {
+                for (int i = 0; i < m_Materials.Length; i++)
+                    Instanced(i);
+                return (Material[])m_Materials.Clone();
+            }
+            set
+            {
+                sharedMaterials = value;
+                foreach (Material m in m_Materials)
+                {
+                    if (m != null)
+                        m.instanceOwner = this;
+                }
+            }
+        }
+
+        Material Instanced(int index)
+        {
+            Material m = m_Materials[index];
+            if (m != null && ReferenceEquals(m.instanceOwner, this))
+                return m;
+            Material copy = m != null ? new Material(m) : new Material(Shader.Find("Standard"));
+            copy.name = (m != null ? m.name : "Default-Material") + " (Instance)";
+            copy.instanceOwner = this;
+            m_Materials[index] = copy;
+            return copy;
+        }
+
+        public virtual Bounds bounds
+        {
+            get
+            {
+                MeshFilter filter = GetComponent<MeshFilter>();
+                if (filter != null && filter.sharedMesh != null)
+                {
+                    Bounds local = filter.sharedMesh.bounds;
+                    return Collider.WorldBounds(transform, local.center, local.size);
+                }
+                return new Bounds(transform.position, Vector3.zero);
+            }
+        }
+
+        // Enabled, on an active object, and inside the view of an active camera.
+        public bool isVisible
+        {
+            get
+            {
+                if (!m_Enabled || !gameObject.activeInHierarchy)
+                    return false;
+                Bounds b = bounds;
+                foreach (Camera c in Camera.allCameras)
+                {
+                    if (c.Sees(b))
+                        return true;
+                }
+                return false;
+            }
+        }
+    }
+
     public class MeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer { }
-    public class MeshFilter : Component { }
-    public class Mesh : Object { }
-    public struct CombineInstance { }
-    public class Material : Object { }
-    public class Shader : Object { }
-    public class Texture : Object { }
-    public class Texture2D : Texture { }
-    public class RenderTexture : Texture { }
-    public class WebCamTexture : Texture { }
-    public struct WebCamDevice { }
-    public enum TextureFormat { ARGB32, RGBA32, RGB24 }
-    public enum TextureWrapMode { Repeat, Clamp }
-    public class Sprite : Object { }
-    public class Light : Behaviour { }
-    public class ParticleSystem : Component { }
-    public class Animator : Behaviour { }
-    public static class RenderSettings { }
-    public static class Graphics { }
-    public static class Gizmos { }
+
+    public class SpriteRenderer : Renderer
+    {
+        [SerializeField] Sprite m_Sprite;
+        [SerializeField] Color m_Color = Color.white;
+        [SerializeField] bool m_FlipX;
+        [SerializeField] bool m_FlipY;
+
+        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
+        public Color color { get { return m_Color; } set { m_Color = value; } }
+        public bool flipX { get { return m_FlipX; } set { m_FlipX = value; } }
+        public bool flipY { get { return m_FlipY; } set { m_FlipY = value; } }
+
+        public override Bounds bounds
+        {
+            get
+            {
+                if (m_Sprite == null)
+                    return new Bounds(transform.position, Vector3.zero);
+                Bounds local = m_Sprite.bounds;
+                return Collider.WorldBounds(transform, local.center, local.size);
+            }
+        }
+    }
+
+    public class MeshFilter : Component
+    {
+        [SerializeField] Mesh m_Mesh;
+
+        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
+
+        // The filter's own copy of the mesh, made on first access (a new mesh when there is none); a mesh
+        // set here is taken as the filter's own.
+        public Mesh mesh
+        {
+            get
+            {
+                if (m_Mesh != null && ReferenceEquals(m_Mesh.instanceOwner, this))
+                    return m_Mesh;
+                Mesh copy = m_Mesh != null ? new Mesh(m_Mesh) : new Mesh();
+                copy.name = (m_Mesh != null ? m_Mesh.name : "") + " Instance";
+                copy.instanceOwner = this;
+                m_Mesh = copy;
+                return copy;
+            }
+            set
+            {
+                m_Mesh = value;
+                if (value != null)
+                    value.instanceOwner = this;
+            }
+        }
+    }
+
+    public struct CombineInstance
+    {
+        public Mesh mesh { get; set; }
+        public int subMeshIndex { get; set; }
+        public Matrix4x4 transform { get; set; }
+    }
+
+    public sealed class Mesh : Object
+    {
+        Vector3[] m_Vertices = new Vector3[0];
+        Vector3[] m_Normals = new Vector3[0];
+        Vector4[] m_Tangents = new Vector4[0];
+        Vector2[] m_UV = new Vector2[0];
+        Color[] m_Colors = new Color[0];
+        int[] m_Triangles = new int[0];
+        Bounds m_Bounds;
+        // The mesh filter this mesh was instanced for, if any.
+        internal MeshFilter instanceOwner;
+
+        public Mesh() { }
+
+        internal Mesh(Mesh source)
+        {
+            m_Vertices = (Vector3[])source.m_Vertices.Clone();
+            m_Normals = (Vector3[])source.m_Normals.Clone();
+            m_Tangents = (Vector4[])source.m_Tangents.Clone();
+            m_UV = (Vector2[])source.m_UV.Clone();
+            m_Colors = (Color[])source.m_Colors.Clone();
+            m_Triangles = (int[])source.m_Triangles.Clone();
+            m_Bounds = source.m_Bounds;
+            name = source.name;
+        }
+
+        protected internal override Object CloneAsset()
+        {
+            return new Mesh(this);
+        }
+
+        static T[] Copy<T>(T[] array)
+        {
+            return array == null ? new T[0] : (T[])array.Clone();
+        }
+
+        public int vertexCount { get { return m_Vertices.Length; } }
+
+        // Setting the vertices recomputes the bounds, as in Unity.
+        public Vector3[] vertices { get { return Copy(m_Vertices); } set { m_Vertices = Copy(value); RecalculateBounds(); } }
+        public Vector3[] normals { get { return Copy(m_Normals); } set { m_Normals = Copy(value); } }
+        public Vector4[] tangents { get { return Copy(m_Tangents); } set { m_Tangents = Copy(value); } }
+        public Vector2[] uv { get { return Copy(m_UV); } set { m_UV = Copy(value); } }
+        public Color[] colors { get { return Copy(m_Colors); } set { m_Colors = Copy(value); } }
+        public int[] triangles { get { return Copy(m_Triangles); } set { m_Triangles = Copy(value); RecalculateBounds(); } }
+        public Bounds bounds { get { return m_Bounds; } set { m_Bounds = value; } }
+
+        public void Clear()
+        {
+            m_Vertices = new Vector3[0];
+            m_Normals = new Vector3[0];
+            m_Tangents = new Vector4[0];
+            m_UV = new Vector2[0];
+            m_Colors = new Color[0];
+            m_Triangles = new int[0];
+            m_Bounds = new Bounds(Vector3.zero, Vector3.zero);
+        }
+
+        public void RecalculateBounds()
+        {
+            if (m_Vertices.Length == 0)
+            {
+                m_Bounds = new Bounds(Vector3.zero, Vector3.zero);
+                return;
+            }
+            Vector3 min = m_Vertices[0], max = m_Vertices[0];
+            foreach (Vector3 v in m_Vertices)
+            {
+                min = Vector3.Min(min, v);
+                max = Vector3.Max(max, v);
+            }
+            m_Bounds = new Bounds((min + max) * 0.5f, max - min);
+        }
+
+        // Each vertex normal is the normalized sum of the face normals around it.
+        public void RecalculateNormals()
+        {
+            Vector3[] sum = new Vector3[m_Vertices.Length];
+            for (int i = 0; i + 2 < m_Triangles.Length; i += 3)
+            {
+                int a = m_Triangles[i], b = m_Triangles[i + 1], c = m_Triangles[i + 2];
+                Vector3 n = Vector3.Cross(m_Vertices[b] - m_Vertices[a], m_Vertices[c] - m_Vertices[a]);
+                sum[a] += n;
+                sum[b] += n;
+                sum[c] += n;
+            }
+            for (int i = 0; i < sum.Length; i++)
+                sum[i] = sum[i].normalized;
+            m_Normals = sum;
+        }
+
+        public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true, bool useMatrices = true)
+        {
+            List<Vector3> verts = new List<Vector3>(), norms = new List<Vector3>();
+            List<Vector4> tans = new List<Vector4>();
+            List<Vector2> uvs = new List<Vector2>();
+            List<Color> cols = new List<Color>();
+            List<int> tris = new List<int>();
+            bool anyNormals = false, anyTangents = false, anyUV = false, anyColors = false;
+            foreach (CombineInstance ci in combine)
+            {
+                if (ci.mesh == null)
+                    continue;
+                anyNormals |= ci.mesh.m_Normals.Length > 0;
+                anyTangents |= ci.mesh.m_Tangents.Length > 0;
+                anyUV |= ci.mesh.m_UV.Length > 0;
+                anyColors |= ci.mesh.m_Colors.Length > 0;
+            }
+            foreach (CombineInstance ci in combine)
+            {
+                Mesh m = ci.mesh;
+                if (m == null)
+                    continue;
+                Matrix4x4 t = useMatrices ? ci.transform : Matrix4x4.identity;
+                int offset = verts.Count;
+                int n = m.m_Vertices.Length;
+                for (int i = 0; i < n; i++)
+                {
+                    verts.Add(t.MultiplyPoint3x4(m.m_Vertices[i]));
+                    if (anyNormals)
+                        norms.Add(i < m.m_Normals.Length ? t.MultiplyVector(m.m_Normals[i]).normalized : Vector3.zero);
+                    if (anyTangents)
+                    {
+                        Vector4 tg = i < m.m_Tangents.Length ? m.m_Tangents[i] : new Vector4(1f, 0f, 0f, 1f);
+                        Vector3 dir = t.MultiplyVector(new Vector3(tg.x, tg.y, tg.z)).normalized;
+                        tans.Add(new Vector4(dir.x, dir.y, dir.z, tg.w));
+                    }
+                    if (anyUV)
+                        uvs.Add(i < m.m_UV.Length ? m.m_UV[i] : Vector2.zero);
+                    if (anyColors)
+                        cols.Add(i < m.m_Colors.Length ? m.m_Colors[i] : Color.white);
+                }
+                foreach (int index in m.m_Triangles)
+                    tris.Add(index + offset);
+            }
+            m_Vertices = verts.ToArray();
+            m_Normals = norms.ToArray();
+            m_Tangents = tans.ToArray();
+            m_UV = uvs.ToArray();
+            m_Colors = cols.ToArray();
+            m_Triangles = tris.ToArray();
+            RecalculateBounds();
+        }
+    }
+
+    public sealed class Shader : Object
+    {
+        static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
+        static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
+
+        Shader(string name)
+        {
+            this.name = name;
+        }
+
+        public static Shader Find(string name)
+        {
+            Shader shader;
+            if (!shaders.TryGetValue(name, out shader))
+            {
+                shader = new Shader(name);
+                shaders[name] = shader;
+            }
+            return shader;
+        }
+
+        public static int PropertyToID(string name)
+        {
+            int id;
+            if (!ids.TryGetValue(name, out id))
+            {
+                id = ids.Count + 1;
+                ids[name] = id;
+            }
+            return id;
+        }
+
+        public bool isSupported { get { return true; } }
+    }
+
+    // A property table; properties never set read as 0, white, zero, null, offset 0 and scale 1.
+    public class Material : Object
+    {
+        Shader m_Shader;
+        Dictionary<int, float> floats = new Dictionary<int, float>();
+        Dictionary<int, Color> colors = new Dictionary<int, Color>();
+        Dictionary<int, Vector4> vectors = new Dictionary<int, Vector4>();
+        Dictionary<int, Texture> textures = new Dictionary<int, Texture>();
+        Dictionary<int, Vector2> offsets = new Dictionary<int, Vector2>();
+        Dictionary<int, Vector2> scales = new Dictionary<int, Vector2>();
+        HashSet<string> keywords = new HashSet<string>();
+        // The renderer this material was instanced for, if any.
+        internal Renderer instanceOwner;
+
+        public Material(Shader shader)
+        {
+            m_Shader = shader;
+        }
+
+        public Material(Material source)
+        {
+            m_Shader = source.m_Shader;
+            name = source.name;
+            floats = new Dictionary<int, float>(source.floats);
+            colors = new Dictionary<int, Color>(source.colors);
+            vectors = new Dictionary<int, Vector4>(source.vectors);
+            textures = new Dictionary<int, Texture>(source.textures);
+            offsets = new Dictionary<int, Vector2>(source.offsets);
+            scales = new Dictionary<int, Vector2>(source.scales);
+            keywords = new HashSet<string>(source.keywords);
+        }
+
+        protected internal override Object CloneAsset()
+        {
+            return new Material(this);
+        }
+
+        static int Id(string name)
+        {
+            return Shader.PropertyToID(name);
+        }
+
+        public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
+
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
+
+        public bool HasProperty(string name) { return HasProperty(Id(name)); }
+        public bool HasProperty(int nameID)
+        {
+            return floats.ContainsKey(nameID) || colors.ContainsKey(nameID) || vectors.ContainsKey(nameID) || textures.ContainsKey(nameID);
+        }
+
+        public void SetFloat(string name, float value) { SetFloat(Id(name), value); }
+        public void SetFloat(int nameID, float value) { floats[nameID] = value; }
+        public float GetFloat(string name) { return GetFloat(Id(name)); }
+        public float GetFloat(int nameID) { float v; return floats.TryGetValue(nameID, out v) ? v : 0f; }
+
+        public void SetColor(string name, Color value) { SetColor(Id(name), value); }
+        public void SetColor(int nameID, Color value) { colors[nameID] = value; }
+        public Color GetColor(string name) { return GetColor(Id(name)); }
+        public Color GetColor(int nameID) { Color v; return colors.TryGetValue(nameID, out v) ? v : Color.white; }
+
+        public void SetVector(string name, Vector4 value) { SetVector(Id(name), value); }
+        public void SetVector(int nameID, Vector4 value) { vectors[nameID] = value; }
+        public Vector4 GetVector(string name) { return GetVector(Id(name)); }
+        public Vector4 GetVector(int nameID) { Vector4 v; return vectors.TryGetValue(nameID, out v) ? v : Vector4.zero; }
+
+        public void SetTexture(string name, Texture value) { SetTexture(Id(name), value); }
+        public void SetTexture(int nameID, Texture value) { textures[nameID] = value; }
+        public Texture GetTexture(string name) { return GetTexture(Id(name)); }
+        public Texture GetTexture(int nameID) { Texture v; return textures.TryGetValue(nameID, out v) ? v : null; }
+
+        public void SetTextureOffset(string name, Vector2 value) { SetTextureOffset(Id(name), value); }
+        public void SetTextureOffset(int nameID, Vector2 value) { offsets[nameID] = value; }
+        public Vector2 GetTextureOffset(string name) { return GetTextureOffset(Id(name)); }
+        public Vector2 GetTextureOffset(int nameID) { Vector2 v; return offsets.TryGetValue(nameID, out v) ? v : Vector2.zero; }
+
+        public void SetTextureScale(string name, Vector2 value) { SetTextureScale(Id(name), value); }
+        public void SetTextureScale(int nameID, Vector2 value) { scales[nameID] = value; }
+        public Vector2 GetTextureScale(string name) { return GetTextureScale(Id(name)); }
+        public Vector2 GetTextureScale(int nameID) { Vector2 v; return scales.TryGetValue(nameID, out v) ? v : Vector2.one; }
+
+        public void EnableKeyword(string keyword) { keywords.Add(keyword); }
+        public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
+        public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
+    }
+
+    public enum LightType { Spot, Directional, Point, Area }
+
+    public class Light : Behaviour
+    {
+        [SerializeField] LightType m_Type = LightType.Point;
+        [SerializeField] Color m_Color = Color.white;
+        [SerializeField] float m_Intensity = 1f;
+        [SerializeField] float m_Range = 10f;
+
+        public LightType type { get { return m_Type; } set { m_Type = value; } }
+        public Color color { get { return m_Color; } set { m_Color = value; } }
+        public float intensity { get { return m_Intensity; } set { m_Intensity = value; } }
+        public float range { get { return m_Range; } set { m_Range = value; } }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public struct Particle
+        {
+            public Vector3 position { get; set; }
+            public Vector3 velocity { get; set; }
+            public Color32 startColor { get; set; }
+            public float startSize { get; set; }
+            public float startLifetime { get; set; }
+            public float remainingLifetime { get; set; }
+        }
+
+        public struct MinMaxCurve
+        {
+            public MinMaxCurve(float constant) : this() { this.constant = constant; }
+            public float constant { get; set; }
+            public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
+        }
+
+        public struct MinMaxGradient
+        {
+            public MinMaxGradient(Color color) : this() { this.color = color; }
+            public MinMaxGradient(Gradient gradient) : this() { this.gradient = gradient; }
+            public Color color { get; set; }
+            public Gradient gradient { get; set; }
+            public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
+            public static implicit operator MinMaxGradient(Gradient gradient) { return new MinMaxGradient(gradient); }
+        }
+
+        // Module views write through to their particle system.
+        public struct MainModule
+        {
+            readonly ParticleSystem s;
+            internal MainModule(ParticleSystem s) { this.s = s; }
+            public MinMaxGradient startColor { get { return s.m_StartColor; } set { s.m_StartColor = value; } }
+            public MinMaxCurve startSize { get { return s.m_StartSize; } set { s.m_StartSize = value; } }
+            public MinMaxCurve startLifetime { get { return s.m_StartLifetime; } set { s.m_StartLifetime = value; } }
+        }
+
+        public struct EmissionModule
+        {
+            readonly ParticleSystem s;
+            internal EmissionModule(ParticleSystem s) { this.s = s; }
+            public bool enabled { get { return s.m_EmissionEnabled; } set { s.m_EmissionEnabled = value; } }
+        }
+
+        public struct ColorOverLifetimeModule
+        {
+            readonly ParticleSystem s;
+            internal ColorOverLifetimeModule(ParticleSystem s) { this.s = s; }
+            public bool enabled { get { return s.m_ColorOverLifetimeEnabled; } set { s.m_ColorOverLifetimeEnabled = value; } }
+            public MinMaxGradient color { get { return s.m_ColorOverLifetime; } set { s.m_ColorOverLifetime = value; } }
+        }
+
+        [SerializeField] MinMaxGradient m_StartColor = new MinMaxGradient(Color.white);
+        [SerializeField] MinMaxCurve m_StartSize = new MinMaxCurve(1f);
+        [SerializeField] MinMaxCurve m_StartLifetime = new MinMaxCurve(5f);
+        [SerializeField] bool m_EmissionEnabled = true;
+        [SerializeField] bool m_ColorOverLifetimeEnabled;
+        [SerializeField] MinMaxGradient m_ColorOverLifetime = new MinMaxGradient(Color.white);
+        readonly List<Particle> particles = new List<Particle>();
+        bool playing;
+        bool paused;
+
+        public MainModule main { get { return new MainModule(this); } }
+        public EmissionModule emission { get { return new EmissionModule(this); } }
+        public ColorOverLifetimeModule colorOverLifetime { get { return new ColorOverLifetimeModule(this); } }
+
+        public bool isPlaying { get { return playing && !paused; } }
+        public bool isPaused { get { return paused; } }
+        public bool isStopped { get { return !playing && particles.Count == 0; } }
+        public int particleCount { get { return particles.Count; } }
+
+        public void Play(bool withChildren = true) { playing = true; paused = false; }
+        public void Pause(bool withChildren = true) { paused = playing; }
+        public void Stop(bool withChildren = true) { playing = false; paused = false; }
+        public void Clear(bool withChildren = true) { particles.Clear(); }
+
+        // New particles at the system's position, with the main module's start values.
+        public void Emit(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Particle p = new Particle();
+                p.position = transform.position;
+                p.startColor = m_StartColor.color;
+                p.startSize = m_StartSize.constant;
+                p.startLifetime = p.remainingLifetime = m_StartLifetime.constant;
+                particles.Add(p);
+            }
+        }
+
+        public int GetParticles(Particle[] particles)
+        {
+            int n = Math.Min(particles.Length, this.particles.Count);
+            this.particles.CopyTo(0, particles, 0, n);
+            return n;
+        }
+
+        public void SetParticles(Particle[] particles, int size)
+        {
+            this.particles.Clear();
+            for (int i = 0; i < Math.Min(size, particles.Length); i++)
+                this.particles.Add(particles[i]);
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        readonly HashSet<string> triggers = new HashSet<string>();
+        string state;
+
+        public float speed { get; set; } = 1f;
+
+        public void SetTrigger(string name) { triggers.Add(name); }
+        public void ResetTrigger(string name) { triggers.Remove(name); }
+        public void SetBool(string name, bool value) { bools[name] = value; }
+        public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) ? v : triggers.Contains(name); }
+        public void SetFloat(string name, float value) { floats[name] = value; }
+        public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
+        public void SetInteger(string name, int value) { ints[name] = value; }
+        public int GetInteger(string name) { int v; return ints.TryGetValue(name, out v) ? v : 0; }
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { state = stateName; }
+    }
+
+    public static class RenderSettings
+    {
+        public static Color ambientLight = new Color(0.212f, 0.227f, 0.259f, 1f);
+        public static float ambientIntensity = 1f;
+    }
+
+    public static class Graphics
+    {
+        // Copies the source's pixels into the destination, resampled to its size; the material's shader is not run.
+        public static void Blit(Texture source, RenderTexture dest)
+        {
+            if (source == null || dest == null)
+                return;
+            Color[] src = source.ReadAll();
+            if (src == null)
+                return;
+            int sw = source.width, sh = source.height, dw = dest.width, dh = dest.height;
+            Color[] dst = new Color[dw * dh];
+            for (int y = 0; y < dh; y++)
+            {
+                for (int x = 0; x < dw; x++)
+                    dst[y * dw + x] = src[Math.Min(sh - 1, y * sh / dh) * sw + Math.Min(sw - 1, x * sw / dw)];
+            }
+            dest.WriteAll(dst);
+        }
+
+        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1)
+        {
+            Blit(source, dest);
+        }
+    }
+
+    // Editor drawing aids: nothing is drawn.
+    public static class Gizmos
+    {
+        public static Color color { get; set; }
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+    }
+
+    // Hears the scene's sounds in Unity; here it only marks the object (audio goes through the Fabric stand-in).
+    public sealed class AudioListener : Behaviour { }
+
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 }
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixer : Object { }
-    public class AudioMixerSnapshot : Object { }
+    public class AudioMixer : Object
+    {
+        readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+        readonly Dictionary<string, AudioMixerSnapshot> snapshots = new Dictionary<string, AudioMixerSnapshot>();
+
+        // Stand-in only: the snapshot last transitioned to.
+        public AudioMixerSnapshot currentSnapshot { get; internal set; }
+
+        public bool SetFloat(string name, float value)
+        {
+            parameters[name] = value;
+            return true;
+        }
+
+        public bool GetFloat(string name, out float value)
+        {
+            return parameters.TryGetValue(name, out value);
+        }
+
+        public bool ClearFloat(string name)
+        {
+            return parameters.Remove(name);
+        }
+
+        // The mixer's snapshot of that name (made on first request, as the mixer asset would hold it).
+        public AudioMixerSnapshot FindSnapshot(string name)
+        {
+            AudioMixerSnapshot s;
+            if (!snapshots.TryGetValue(name, out s))
+            {
+                s = new AudioMixerSnapshot(this, name);
+                snapshots[name] = s;
+            }
+            return s;
+        }
+
+        // The snapshot with the largest weight becomes the current one.
+        public void TransitionToSnapshots(AudioMixerSnapshot[] snapshots, float[] weights, float timeToReach)
+        {
+            int best = -1;
+            for (int i = 0; i < snapshots.Length && i < weights.Length; i++)
+            {
+                if (best < 0 || weights[i] > weights[best])
+                    best = i;
+            }
+            if (best >= 0)
+                currentSnapshot = snapshots[best];
+        }
+    }
+
+    public class AudioMixerSnapshot : Object
+    {
+        // Stand-in for a snapshot asset made on its own; one from AudioMixer.FindSnapshot belongs to that mixer.
+        public AudioMixerSnapshot() { }
+
+        internal AudioMixerSnapshot(AudioMixer mixer, string name)
+        {
+            audioMixer = mixer;
+            this.name = name;
+        }
+
+        public AudioMixer audioMixer { get; private set; }
+
+        // Stand-in only: the snapshot last transitioned to, over every mixer.
+        public static AudioMixerSnapshot current { get; private set; }
+
+        // Becomes its mixer's current snapshot (at once: the transition time is not waited for).
+        public void TransitionTo(float timeToReach)
+        {
+            current = this;
+            if (audioMixer != null)
+                audioMixer.currentSnapshot = this;
+        }
+    }
 }
 
 namespace UnityEngine.EventSystems
 {
-    public class EventSystem : MonoBehaviour { }
+    public class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive()
+        {
+            return isActiveAndEnabled;
+        }
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        static readonly List<EventSystem> systems = new List<EventSystem>();
+
+        // The most recently enabled event system.
+        public static EventSystem current
+        {
+            get
+            {
+                systems.RemoveAll(s => s == null);
+                return systems.Count > 0 ? systems[systems.Count - 1] : null;
+            }
+        }
+
+        public GameObject currentSelectedGameObject { get; private set; }
+
+        public void SetSelectedGameObject(GameObject selected)
+        {
+            currentSelectedGameObject = selected;
+        }
+
+        protected void OnEnable()
+        {
+            systems.Remove(this);
+            systems.Add(this);
+        }
+
+        protected void OnDisable()
+        {
+            systems.Remove(this);
+        }
+    }
+
+    // Turns pointer input into UI events in Unity; here the player presses buttons itself.
+    public class StandaloneInputModule : UIBehaviour { }
 }

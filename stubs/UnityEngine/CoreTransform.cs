@@ -1,0 +1,390 @@
+// Stand-in for Unity's transform hierarchy (Transform, RectTransform) and 2D box colliders: not Unity itself.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum Space { World, Self }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform parentTransform;
+        internal readonly List<Transform> children = new List<Transform>();
+        private Vector3 localPos;
+        private Quaternion localRot = Quaternion.identity;
+        private Vector3 localScl = Vector3.one;
+
+        internal Transform() { }
+
+        internal virtual Vector3 GetLocalPosition() { return localPos; }
+        internal virtual void SetLocalPosition(Vector3 v) { localPos = v; }
+
+        public Vector3 localPosition { get { return GetLocalPosition(); } set { SetLocalPosition(value); } }
+        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
+        public Vector3 localScale { get { return localScl; } set { localScl = value; } }
+        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
+
+        public Vector3 position
+        {
+            get { return parentTransform == null ? GetLocalPosition() : parentTransform.localToWorldMatrix.MultiplyPoint3x4(GetLocalPosition()); }
+            set { SetLocalPosition(parentTransform == null ? value : parentTransform.worldToLocalMatrix.MultiplyPoint3x4(value)); }
+        }
+        public Quaternion rotation
+        {
+            get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
+            set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 lossyScale { get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); } }
+
+        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
+
+        public Matrix4x4 localToWorldMatrix
+        {
+            get
+            {
+                Matrix4x4 local = Matrix4x4.TRS(GetLocalPosition(), localRot, localScl);
+                return parentTransform == null ? local : parentTransform.localToWorldMatrix * local;
+            }
+        }
+        public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
+        public bool hasChanged { get; set; }
+
+        public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
+
+        public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
+        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
+        public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
+        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
+        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+        public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
+        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+        public Vector3 TransformVector(Vector3 v) { return localToWorldMatrix.MultiplyVector(v); }
+        public Vector3 InverseTransformVector(Vector3 v) { return worldToLocalMatrix.MultiplyVector(v); }
+
+        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+        {
+            Quaternion q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self)
+                localRot = localRot * q;
+            else
+                rotation = q * rotation;
+        }
+        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
+        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
+        {
+            if (relativeTo == Space.Self)
+                localRot = localRot * Quaternion.AngleAxis(angle, axis);
+            else
+                rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+        }
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+        {
+            position = position + (relativeTo == Space.Self ? TransformDirection(translation) : translation);
+        }
+        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
+        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            Vector3 dir = worldPosition - position;
+            if (dir != Vector3.zero)
+                rotation = Quaternion.LookRotation(dir, worldUp);
+        }
+        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
+        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
+
+        public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+        public Transform root
+        {
+            get
+            {
+                Transform t = this;
+                while (t.parentTransform != null)
+                    t = t.parentTransform;
+                return t;
+            }
+        }
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int index) { return children[index]; }
+
+        public void SetParent(Transform p) { SetParent(p, true); }
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (ReferenceEquals(p, parentTransform))
+                return;
+            if (p != null && (ReferenceEquals(p, this) || p.IsChildOf(this)))
+            {
+                Debug.LogError("Cannot parent " + name + " under its own child " + p.name);
+                return;
+            }
+            GameObject go = gameObject;
+            bool wasActive = go.activeInHierarchy;
+            Vector3 wp = position;
+            Quaternion wr = rotation;
+            Vector3 ws = lossyScale;
+            SceneManagement.SceneData scene = root.gameObject.sceneData;
+            if (parentTransform != null)
+                parentTransform.children.Remove(this);
+            parentTransform = p;
+            if (p != null)
+                p.children.Add(this);
+            else
+                go.sceneData = scene;
+            if (worldPositionStays)
+            {
+                position = wp;
+                rotation = wr;
+                if (p != null)
+                {
+                    Vector3 ps = p.lossyScale;
+                    localScl = new Vector3(ps.x != 0f ? ws.x / ps.x : ws.x, ps.y != 0f ? ws.y / ps.y : ws.y, ps.z != 0f ? ws.z / ps.z : ws.z);
+                }
+                else
+                    localScl = ws;
+            }
+            if (go.activeInHierarchy != wasActive)
+                Engine.Sync(go);
+        }
+
+        public bool IsChildOf(Transform p)
+        {
+            for (Transform t = this; t != null; t = t.parentTransform)
+                if (ReferenceEquals(t, p))
+                    return true;
+            return false;
+        }
+
+        public Transform Find(string n)
+        {
+            Transform t = this;
+            foreach (string part in n.Split('/'))
+            {
+                Transform found = null;
+                foreach (Transform c in t.children)
+                {
+                    if (c.name == part)
+                    {
+                        found = c;
+                        break;
+                    }
+                }
+                if (found == null)
+                    return null;
+                t = found;
+            }
+            return t;
+        }
+
+        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
+        public void SetSiblingIndex(int index)
+        {
+            if (parentTransform == null)
+                return;
+            List<Transform> list = parentTransform.children;
+            list.Remove(this);
+            list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
+        }
+        public void SetAsFirstSibling() { SetSiblingIndex(0); }
+        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+        public void DetachChildren()
+        {
+            foreach (Transform c in children.ToArray())
+                c.SetParent(null, true);
+        }
+
+        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+
+        // Copies the local placement of another transform (used when cloning and when a RectTransform replaces a Transform).
+        internal virtual void CopyLocal(Transform other)
+        {
+            SetLocalPosition(other.GetLocalPosition());
+            localRot = other.localRot;
+            localScl = other.localScl;
+        }
+
+        // Puts this transform in place of another one of the same game object (AddComponent<RectTransform>).
+        internal void TakeOver(Transform old)
+        {
+            parentTransform = old.parentTransform;
+            if (parentTransform != null)
+                parentTransform.children[parentTransform.children.IndexOf(old)] = this;
+            foreach (Transform c in old.children)
+            {
+                c.parentTransform = this;
+                children.Add(c);
+            }
+            old.children.Clear();
+            CopyLocal(old);
+        }
+    }
+
+    public sealed class RectTransform : Transform
+    {
+        private Vector2 anchored;
+        private float z;
+        private Vector2 anchorMinValue = new Vector2(0.5f, 0.5f);
+        private Vector2 anchorMaxValue = new Vector2(0.5f, 0.5f);
+        private Vector2 pivotValue = new Vector2(0.5f, 0.5f);
+        private Vector2 sizeDeltaValue = new Vector2(100f, 100f);
+
+        internal RectTransform() { }
+
+        public Vector2 anchoredPosition { get { return anchored; } set { anchored = value; } }
+        public Vector3 anchoredPosition3D { get { return new Vector3(anchored.x, anchored.y, z); } set { anchored = new Vector2(value.x, value.y); z = value.z; } }
+        public Vector2 anchorMin { get { return anchorMinValue; } set { anchorMinValue = value; } }
+        public Vector2 anchorMax { get { return anchorMaxValue; } set { anchorMaxValue = value; } }
+        public Vector2 pivot { get { return pivotValue; } set { pivotValue = value; } }
+        public Vector2 sizeDelta { get { return sizeDeltaValue; } set { sizeDeltaValue = value; } }
+
+        // The rectangle in local space: its size from the parent's rect, the anchors and sizeDelta; placed around the pivot.
+        public Rect rect
+        {
+            get
+            {
+                Vector2 size = sizeDeltaValue;
+                RectTransform p = parentTransform as RectTransform;
+                if (p != null)
+                    size += Vector2.Scale(p.rect.size, anchorMaxValue - anchorMinValue);
+                return new Rect(-pivotValue.x * size.x, -pivotValue.y * size.y, size.x, size.y);
+            }
+        }
+
+        public Vector2 offsetMin
+        {
+            get { return anchored - Vector2.Scale(rect.size, pivotValue); }
+            set
+            {
+                Vector2 d = value - offsetMin;
+                sizeDeltaValue -= d;
+                anchored += Vector2.Scale(d, Vector2.one - pivotValue);
+            }
+        }
+        public Vector2 offsetMax
+        {
+            get { return anchored + Vector2.Scale(rect.size, Vector2.one - pivotValue); }
+            set
+            {
+                Vector2 d = value - offsetMax;
+                sizeDeltaValue += d;
+                anchored += Vector2.Scale(d, pivotValue);
+            }
+        }
+
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            RectTransform p = parentTransform as RectTransform;
+            float parentSize = p == null ? 0f : (axis == Axis.Horizontal ? p.rect.width : p.rect.height);
+            if (axis == Axis.Horizontal)
+                sizeDeltaValue = new Vector2(size - parentSize * (anchorMaxValue.x - anchorMinValue.x), sizeDeltaValue.y);
+            else
+                sizeDeltaValue = new Vector2(sizeDeltaValue.x, size - parentSize * (anchorMaxValue.y - anchorMinValue.y));
+        }
+
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            Rect r = rect;
+            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0f));
+            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0f));
+            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0f));
+            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0f));
+        }
+
+        public enum Axis { Horizontal, Vertical }
+
+        // The point of the parent's rect the anchors refer to (local space of the parent).
+        private Vector2 AnchorReference()
+        {
+            RectTransform p = parentTransform as RectTransform;
+            if (p == null)
+                return Vector2.zero;
+            Rect pr = p.rect;
+            Vector2 a = new Vector2(Mathf.LerpUnclamped(anchorMinValue.x, anchorMaxValue.x, pivotValue.x), Mathf.LerpUnclamped(anchorMinValue.y, anchorMaxValue.y, pivotValue.y));
+            return pr.min + Vector2.Scale(pr.size, a);
+        }
+
+        internal override Vector3 GetLocalPosition()
+        {
+            Vector2 p = AnchorReference() + anchored;
+            return new Vector3(p.x, p.y, z);
+        }
+        internal override void SetLocalPosition(Vector3 v)
+        {
+            anchored = new Vector2(v.x, v.y) - AnchorReference();
+            z = v.z;
+        }
+
+        internal override void CopyLocal(Transform other)
+        {
+            RectTransform r = other as RectTransform;
+            if (r != null)
+            {
+                anchorMinValue = r.anchorMinValue;
+                anchorMaxValue = r.anchorMaxValue;
+                pivotValue = r.pivotValue;
+                sizeDeltaValue = r.sizeDeltaValue;
+                anchored = r.anchored;
+                z = r.z;
+                localRotation = r.localRotation;
+                localScale = r.localScale;
+            }
+            else
+            {
+                Vector3 lp = other.GetLocalPosition();
+                anchored = new Vector2(lp.x, lp.y);
+                z = lp.z;
+                localRotation = other.localRotation;
+                localScale = other.localScale;
+            }
+        }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger { get; set; }
+        public Vector2 offset { get; set; }
+        public Bounds bounds
+        {
+            get
+            {
+                Vector2 min, max;
+                GetWorldBox(out min, out max);
+                return new Bounds(new Vector3((min.x + max.x) * 0.5f, (min.y + max.y) * 0.5f, transform.position.z), new Vector3(max.x - min.x, max.y - min.y, 0f));
+            }
+        }
+        internal virtual void GetWorldBox(out Vector2 min, out Vector2 max)
+        {
+            Vector3 c = transform.TransformPoint(offset);
+            min = max = new Vector2(c.x, c.y);
+        }
+        public bool OverlapPoint(Vector2 point)
+        {
+            Vector2 min, max;
+            GetWorldBox(out min, out max);
+            return point.x >= min.x && point.x <= max.x && point.y >= min.y && point.y <= max.y;
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; } = Vector2.one;
+
+        // Box of the collider in world x,y: its size scaled by the transform, around the transformed offset.
+        internal override void GetWorldBox(out Vector2 min, out Vector2 max)
+        {
+            Vector3 c = transform.TransformPoint(offset);
+            Vector3 s = transform.lossyScale;
+            Vector2 half = new Vector2(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y)) * 0.5f;
+            min = new Vector2(c.x - half.x, c.y - half.y);
+            max = new Vector2(c.x + half.x, c.y + half.y);
+        }
+    }
+}

@@ -1,0 +1,478 @@
+// Stand-in for Unity's textures (Texture2D keeps its pixels; image files decoded and encoded with StbImageSharp
+// and StbImageWriteSharp), render textures, the device camera (WebCamTexture) and sprites: not Unity itself.
+using System;
+using System.IO;
+using StbImageSharp;
+using StbImageWriteSharp;
+using ReadComponents = StbImageSharp.ColorComponents;
+using WriteComponents = StbImageWriteSharp.ColorComponents;
+
+namespace UnityEngine
+{
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5, PVRTC_RGB4 = 32 }
+    public enum TextureWrapMode { Repeat, Clamp }
+
+    public class Texture : Object
+    {
+        public virtual int width { get { return 0; } set { } }
+        public virtual int height { get { return 0; } set { } }
+        public TextureWrapMode wrapMode { get; set; }
+
+        // Pixels row by row from the bottom, for copies between textures; null when there are none.
+        internal virtual Color[] ReadAll() { return null; }
+    }
+
+    public class Texture2D : Texture
+    {
+        int m_Width, m_Height;
+        TextureFormat m_Format;
+        Color[] pixels;
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        {
+            if (width <= 0 || height <= 0)
+                throw new ArgumentException("Texture2D: invalid size " + width + "x" + height);
+            m_Width = width;
+            m_Height = height;
+            m_Format = textureFormat;
+            mipmapCount = mipChain ? 1 + (int)Math.Floor(Math.Log(Math.Max(width, height), 2)) : 1;
+            pixels = new Color[width * height];
+            if (!HasAlpha(textureFormat))
+                Fill(new Color(0f, 0f, 0f, 1f));
+        }
+
+        public override int width { get { return m_Width; } set { throw new InvalidOperationException("Texture2D width can't be set"); } }
+        public override int height { get { return m_Height; } set { throw new InvalidOperationException("Texture2D height can't be set"); } }
+        public TextureFormat format { get { return m_Format; } }
+        public int mipmapCount { get; private set; }
+
+        static bool HasAlpha(TextureFormat f)
+        {
+            return f == TextureFormat.RGBA32 || f == TextureFormat.ARGB32;
+        }
+
+        void Fill(Color c)
+        {
+            for (int i = 0; i < pixels.Length; i++)
+                pixels[i] = c;
+        }
+
+        // As stored: 8 bits a channel, alpha 1 in formats without alpha.
+        Color Stored(Color c)
+        {
+            return new Color(Quantize(c.r), Quantize(c.g), Quantize(c.b), HasAlpha(m_Format) ? Quantize(c.a) : 1f);
+        }
+
+        static float Quantize(float v)
+        {
+            return (float)Math.Round(Mathf.Clamp01(v) * 255f) / 255f;
+        }
+
+        int Wrap(int v, int size)
+        {
+            if (wrapMode == TextureWrapMode.Repeat)
+                return ((v % size) + size) % size;
+            return Math.Max(0, Math.Min(size - 1, v));
+        }
+
+        void CheckBlock(int x, int y, int w, int h)
+        {
+            if (x < 0 || y < 0 || w < 0 || h < 0 || x + w > m_Width || y + h > m_Height)
+                throw new ArgumentException("Texture rectangle is out of bounds (" + x + " + " + w + " > " + m_Width + " or " + y + " + " + h + " > " + m_Height + ")");
+        }
+
+        public Color GetPixel(int x, int y)
+        {
+            return pixels[Wrap(y, m_Height) * m_Width + Wrap(x, m_Width)];
+        }
+
+        public void SetPixel(int x, int y, Color color)
+        {
+            pixels[Wrap(y, m_Height) * m_Width + Wrap(x, m_Width)] = Stored(color);
+        }
+
+        // Sampled with pixel centres at (i + 0.5) / size, as Unity's bilinear filter.
+        public Color GetPixelBilinear(float u, float v)
+        {
+            float fx = u * m_Width - 0.5f, fy = v * m_Height - 0.5f;
+            int x0 = (int)Math.Floor(fx), y0 = (int)Math.Floor(fy);
+            float tx = fx - x0, ty = fy - y0;
+            Color bottom = Color.Lerp(GetPixel(x0, y0), GetPixel(x0 + 1, y0), tx);
+            Color top = Color.Lerp(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), tx);
+            return Color.Lerp(bottom, top, ty);
+        }
+
+        public Color[] GetPixels()
+        {
+            return (Color[])pixels.Clone();
+        }
+
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+        {
+            CheckBlock(x, y, blockWidth, blockHeight);
+            Color[] block = new Color[blockWidth * blockHeight];
+            for (int j = 0; j < blockHeight; j++)
+                Array.Copy(pixels, (y + j) * m_Width + x, block, j * blockWidth, blockWidth);
+            return block;
+        }
+
+        public void SetPixels(Color[] colors)
+        {
+            SetPixels(0, 0, m_Width, m_Height, colors);
+        }
+
+        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
+        {
+            CheckBlock(x, y, blockWidth, blockHeight);
+            if (colors == null || colors.Length < blockWidth * blockHeight)
+                throw new ArgumentException("SetPixels: the array holds fewer pixels than the block");
+            for (int j = 0; j < blockHeight; j++)
+            {
+                for (int i = 0; i < blockWidth; i++)
+                    pixels[(y + j) * m_Width + x + i] = Stored(colors[j * blockWidth + i]);
+            }
+        }
+
+        public Color32[] GetPixels32()
+        {
+            Color32[] result = new Color32[pixels.Length];
+            for (int i = 0; i < pixels.Length; i++)
+                result[i] = pixels[i];
+            return result;
+        }
+
+        public void SetPixels32(Color32[] colors)
+        {
+            if (colors == null || colors.Length < pixels.Length)
+                throw new ArgumentException("SetPixels32: the array holds fewer pixels than the texture");
+            for (int i = 0; i < pixels.Length; i++)
+                pixels[i] = Stored(colors[i]);
+        }
+
+        // Nothing is uploaded anywhere: the pixels are already current.
+        public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
+
+        // A new size; the contents become blank.
+        public bool Resize(int width, int height)
+        {
+            return Resize(width, height, m_Format, mipmapCount > 1);
+        }
+
+        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
+        {
+            if (width <= 0 || height <= 0)
+                return false;
+            m_Width = width;
+            m_Height = height;
+            m_Format = format;
+            mipmapCount = hasMipMap ? 1 + (int)Math.Floor(Math.Log(Math.Max(width, height), 2)) : 1;
+            pixels = new Color[width * height];
+            if (!HasAlpha(format))
+                Fill(new Color(0f, 0f, 0f, 1f));
+            return true;
+        }
+
+        public bool Reinitialize(int width, int height)
+        {
+            return Resize(width, height);
+        }
+
+        public bool Reinitialize(int width, int height, TextureFormat format, bool hasMipMap)
+        {
+            return Resize(width, height, format, hasMipMap);
+        }
+
+        // Decodes a PNG or JPG: the texture takes the image's size (RGBA32 when it has alpha, RGB24 otherwise).
+        public bool LoadImage(byte[] data, bool markNonReadable = false)
+        {
+            ImageResult image;
+            try
+            {
+                image = ImageResult.FromMemory(data, ReadComponents.RedGreenBlueAlpha);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            if (image == null || image.Width <= 0 || image.Height <= 0)
+                return false;
+            bool alpha = image.SourceComp == ReadComponents.RedGreenBlueAlpha || image.SourceComp == ReadComponents.GreyAlpha;
+            Resize(image.Width, image.Height, alpha ? TextureFormat.RGBA32 : TextureFormat.RGB24, mipmapCount > 1);
+            pixels = FromRgba(image.Data, image.Width, image.Height);
+            return true;
+        }
+
+        // Rows of 8-bit RGBA from the top, as image files store them, to pixels from the bottom.
+        internal static Color[] FromRgba(byte[] data, int w, int h)
+        {
+            Color[] result = new Color[w * h];
+            for (int y = 0; y < h; y++)
+            {
+                int src = (h - 1 - y) * w * 4;
+                for (int x = 0; x < w; x++, src += 4)
+                    result[y * w + x] = new Color(data[src] / 255f, data[src + 1] / 255f, data[src + 2] / 255f, data[src + 3] / 255f);
+            }
+            return result;
+        }
+
+        byte[] ToBytes(int channels)
+        {
+            byte[] data = new byte[m_Width * m_Height * channels];
+            int dst = 0;
+            for (int y = m_Height - 1; y >= 0; y--)
+            {
+                for (int x = 0; x < m_Width; x++)
+                {
+                    Color32 c = pixels[y * m_Width + x];
+                    data[dst++] = c.r;
+                    data[dst++] = c.g;
+                    data[dst++] = c.b;
+                    if (channels == 4)
+                        data[dst++] = c.a;
+                }
+            }
+            return data;
+        }
+
+        public byte[] EncodeToPNG()
+        {
+            bool alpha = HasAlpha(m_Format);
+            using (MemoryStream stream = new MemoryStream())
+            {
+                new ImageWriter().WritePng(ToBytes(alpha ? 4 : 3), m_Width, m_Height, alpha ? WriteComponents.RedGreenBlueAlpha : WriteComponents.RedGreenBlue, stream);
+                return stream.ToArray();
+            }
+        }
+
+        public byte[] EncodeToJPG(int quality = 75)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                new ImageWriter().WriteJpg(ToBytes(3), m_Width, m_Height, WriteComponents.RedGreenBlue, stream, Math.Max(1, Math.Min(100, quality)));
+                return stream.ToArray();
+            }
+        }
+
+        internal override Color[] ReadAll()
+        {
+            return pixels;
+        }
+    }
+
+    public class RenderTexture : Texture
+    {
+        int m_Width, m_Height;
+        Color[] pixels;
+        bool created;
+
+        public RenderTexture(int width, int height, int depth)
+        {
+            m_Width = width;
+            m_Height = height;
+            this.depth = depth;
+        }
+
+        public static RenderTexture active { get; set; }
+
+        public override int width { get { return m_Width; } set { m_Width = value; pixels = null; } }
+        public override int height { get { return m_Height; } set { m_Height = value; pixels = null; } }
+        public int depth { get; set; }
+
+        public bool Create()
+        {
+            created = true;
+            return true;
+        }
+
+        public void Release()
+        {
+            created = false;
+            pixels = null;
+        }
+
+        public bool IsCreated()
+        {
+            return created;
+        }
+
+        internal override Color[] ReadAll()
+        {
+            if (pixels == null || pixels.Length != m_Width * m_Height)
+                pixels = new Color[Math.Max(0, m_Width * m_Height)];
+            return pixels;
+        }
+
+        internal void WriteAll(Color[] colors)
+        {
+            pixels = colors;
+            created = true;
+        }
+    }
+
+    public struct WebCamDevice
+    {
+        internal WebCamDevice(string name, bool isFrontFacing)
+        {
+            this.name = name;
+            this.isFrontFacing = isFrontFacing;
+        }
+
+        public string name { get; private set; }
+        public bool isFrontFacing { get; private set; }
+    }
+
+    // The device camera stand-in: one rear camera when GAME_CAMERA_IMAGE names an existing image file,
+    // whose frames are that image; no camera otherwise.
+    public class WebCamTexture : Texture
+    {
+        const string RearCamera = "Rear Camera";
+        int m_Width = 16, m_Height = 16;
+        Color[] frame;
+        bool playing;
+
+        public WebCamTexture() : this("", 0, 0, 0) { }
+        public WebCamTexture(string deviceName) : this(deviceName, 0, 0, 0) { }
+        public WebCamTexture(int requestedWidth, int requestedHeight) : this("", requestedWidth, requestedHeight, 0) { }
+        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight) : this(deviceName, requestedWidth, requestedHeight, 0) { }
+
+        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
+        {
+            this.deviceName = deviceName;
+            this.requestedWidth = requestedWidth;
+            this.requestedHeight = requestedHeight;
+            this.requestedFPS = requestedFPS;
+        }
+
+        static string ImagePath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("GAME_CAMERA_IMAGE");
+                return !string.IsNullOrEmpty(path) && File.Exists(path) ? path : null;
+            }
+        }
+
+        public static WebCamDevice[] devices
+        {
+            get { return ImagePath != null ? new[] { new WebCamDevice(RearCamera, false) } : new WebCamDevice[0]; }
+        }
+
+        public string deviceName { get; set; }
+        public int requestedWidth { get; set; }
+        public int requestedHeight { get; set; }
+        public float requestedFPS { get; set; }
+        public override int width { get { return m_Width; } set { } }
+        public override int height { get { return m_Height; } set { } }
+        public bool isPlaying { get { return playing; } }
+        // A new frame arrives every frame while the camera plays.
+        public bool didUpdateThisFrame { get { return playing; } }
+        public int videoRotationAngle { get { return 0; } }
+        public bool videoVerticallyMirrored { get { return false; } }
+
+        // Starts the device named (or the first one when no name was given): its frames are the image file.
+        public void Play()
+        {
+            string path = ImagePath;
+            if (path == null || (!string.IsNullOrEmpty(deviceName) && deviceName != RearCamera))
+            {
+                Debug.LogWarning("[WebCamTexture] Could not start the camera device '" + deviceName + "'");
+                return;
+            }
+            if (frame == null)
+            {
+                ImageResult image;
+                try
+                {
+                    image = ImageResult.FromMemory(File.ReadAllBytes(path), ReadComponents.RedGreenBlueAlpha);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogWarning("[WebCamTexture] Could not read the camera image " + path + ": " + e.Message);
+                    return;
+                }
+                m_Width = image.Width;
+                m_Height = image.Height;
+                frame = Texture2D.FromRgba(image.Data, image.Width, image.Height);
+            }
+            playing = true;
+        }
+
+        public void Pause() { playing = false; }
+        public void Stop() { playing = false; }
+
+        public Color GetPixel(int x, int y)
+        {
+            if (frame == null)
+                return Color.clear;
+            return frame[Math.Max(0, Math.Min(m_Height - 1, y)) * m_Width + Math.Max(0, Math.Min(m_Width - 1, x))];
+        }
+
+        public Color[] GetPixels()
+        {
+            return GetPixels(0, 0, m_Width, m_Height);
+        }
+
+        // Coordinates outside the frame read its nearest edge pixel.
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+        {
+            Color[] block = new Color[Math.Max(0, blockWidth) * Math.Max(0, blockHeight)];
+            for (int j = 0; j < blockHeight; j++)
+            {
+                for (int i = 0; i < blockWidth; i++)
+                    block[j * blockWidth + i] = GetPixel(x + i, y + j);
+            }
+            return block;
+        }
+
+        public Color32[] GetPixels32()
+        {
+            Color[] colors = GetPixels();
+            Color32[] result = new Color32[colors.Length];
+            for (int i = 0; i < colors.Length; i++)
+                result[i] = colors[i];
+            return result;
+        }
+
+        internal override Color[] ReadAll()
+        {
+            return frame;
+        }
+    }
+
+    public sealed class Sprite : Object
+    {
+        Sprite() { }
+
+        // pivot is given relative to the rect (0..1); the pivot property reads it in pixels.
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+        {
+            Sprite s = new Sprite();
+            s.texture = texture;
+            s.rect = rect;
+            s.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
+            s.pixelsPerUnit = pixelsPerUnit;
+            if (texture != null)
+                s.name = texture.name;
+            return s;
+        }
+
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public Rect textureRect { get { return rect; } }
+        public Vector2 pivot { get; private set; }
+        public float pixelsPerUnit { get; private set; }
+
+        // Local box in world units around the pivot.
+        public Bounds bounds
+        {
+            get
+            {
+                Vector3 size = new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f);
+                Vector3 center = new Vector3((rect.width * 0.5f - pivot.x) / pixelsPerUnit, (rect.height * 0.5f - pivot.y) / pixelsPerUnit, 0f);
+                return new Bounds(center, size);
+            }
+        }
+    }
+}

@@ -292,6 +292,8 @@ namespace UnityEngine
             nextTouches = new Touch[0];
 
             ApplySceneOps();
+            // As in Unity, a coroutine waiting on a finished load resumes before the new scene's Start.
+            ResumeCoroutines(false, WaitAsync);
             RunStarts();
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (mb.script.Update != null && mb.started && mb.enableCalled && !mb.destroyed)
@@ -450,7 +452,7 @@ namespace UnityEngine
             }
         }
 
-        private static void ResumeCoroutines(bool endOfFrame)
+        private static void ResumeCoroutines(bool endOfFrame, int onlyKind = -1)
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
@@ -462,7 +464,7 @@ namespace UnityEngine
                     Finish(c);
                     continue;
                 }
-                if (endOfFrame ? c.waitKind == WaitEndOfFrame : Ready(c))
+                if (onlyKind >= 0 ? c.waitKind == onlyKind && Ready(c) : endOfFrame ? c.waitKind == WaitEndOfFrame : Ready(c))
                     Advance(c);
             }
             coroutines.RemoveAll(c => c.done);

@@ -171,7 +171,7 @@ public static partial class Scenes
     }
 
     // Every agent the baths spawn, in AgentManager's agentRefs order; the developers have one
-    // prefab per variety (indexed by variety, with that variety's look), the other kinds one prefab for all.
+    // prefab per variety (indexed by variety, with its look), the other kinds one for all.
     static List<Agent> BuildAgentPrefabs(Transform prefabs, AgentManager looks)
     {
         var spot = PuzzleSpotPrefab(prefabs);

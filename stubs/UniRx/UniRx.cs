@@ -242,9 +242,17 @@ namespace UniRx
             }
             foreach (Func<bool> ticker in tickers.ToArray())
             {
-                if (!ticker())
+                bool keep = false;
+                try
                 {
-                    tickers.Remove(ticker);
+                    keep = ticker();
+                }
+                finally
+                {
+                    if (!keep)
+                    {
+                        tickers.Remove(ticker);
+                    }
                 }
             }
         }

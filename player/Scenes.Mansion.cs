@@ -68,7 +68,7 @@ public static partial class Scenes
             passage.Division = MansionDoorDivision(doorsContainer.transform, passage.Key.ToString(), passage.DoorPos, passage.Horizontal);
         var mainDoor = MansionDoor(roomsContainer.transform, "MainDoor", new Vector3(10, 12, 3.8f), Door.DoorType.Double);
 
-        var lobby = BuildLobby(roomsContainer.transform, worldCanvas, passages);
+        var lobby = BuildLobby(roomsContainer.transform, worldCanvas);
         var darkroom = BuildDarkroom(roomsContainer.transform, worldCanvas, passages);
         var adventure = BuildAdventure(roomsContainer.transform, worldCanvas, passages);
         var summer = MansionRoom<Summer>(roomsContainer.transform, Theme.SummerOfLove, Theme.Hair,
@@ -130,7 +130,7 @@ public static partial class Scenes
 
     static readonly Dictionary<Room, List<Material>> MansionRoomMaterials = new Dictionary<Room, List<Material>>();
 
-    static Lobby BuildLobby(Transform parent, WorldCanvas canvas, List<MansionPassageSpec> passages)
+    static Lobby BuildLobby(Transform parent, WorldCanvas canvas)
     {
         var lobby = MansionRoom<Lobby>(parent, Theme.Lobby, Theme.Darkroom,
             new[] { (0, 1), (1, 1) }, -1, new DoorDivision[] { null, null });

@@ -136,11 +136,18 @@ public class NavigationCamera : MonoBehaviour
         defaultViewportSize = ViewportSize;
 		// Restores the camera position saved with the game state.
 		PosInSectionUnits = SaveManager.GameState.MansionState.LastCameraPos;
+
+		TouchController.PinchEvent += NewTouchController_PinchEvent;
     }
 
 	private void Start()
 	{
 
+	}
+
+	private void OnDestroy()
+	{
+		TouchController.PinchEvent -= NewTouchController_PinchEvent;
 	}
 
 	static void SetFOV(float targetFOV, bool tween = true, float duration = 1f)

@@ -1,0 +1,56 @@
+using System.Globalization;
+using System.IO;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+public class ExploreTests
+{
+    // The camera line of the screen printed after the given command: x, y and fov.
+    static float[] CameraAfter(string output, string command)
+    {
+        var m = Regex.Match(output.Substring(output.IndexOf(command)), @"camera \(([-\d.]+), ([-\d.]+), [-\d.]+\) fov ([\d.]+)");
+        return new[] { Parse(m.Groups[1].Value), Parse(m.Groups[2].Value), Parse(m.Groups[3].Value) };
+    }
+
+    static float Parse(string s)
+    {
+        return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+
+    [Fact]
+    public void DragIntoTheDarkroomHeldByItsLockedFloorThenPinchAndSwipe()
+    {
+        using (var player = new PlayerRun())
+        {
+            var output = player.Run(
+                "wait 6\npress StartGame\nwait 5\n" +
+                "drag 300 400 600 0 1\nwait 2\nscreen\n" +    // pans left: the Lobby has no neighbour there
+                "drag 700 400 -900 0 1\nwait 3\nscreen\n" +   // into the Darkroom
+                "drag 500 600 0 -600 1\nwait 3\nscreen\n" +   // up: the second floor is locked
+                "swipe 500 400 200 0\npinch 512 384 20\nwait 1\nscreen\n" +
+                "drag 500 400 300 0 1\nwait 2\nscreen\nquit\n");
+
+            Assert.Equal(new[] { 8f, 18f, 28.07f }, CameraAfter(output, "> drag 300"));
+            Assert.Single(Regex.Matches(output, @"Accessed first-time: Darkroom"));
+            var entered = output.Substring(output.IndexOf("[Room] Accessed: Darkroom"));
+            Assert.Contains("Fabric: museum/door_close", entered.Substring(0, entered.IndexOf("> screen")));
+            Assert.Contains("mansion room Darkroom", output.Substring(output.IndexOf("> drag 500 600")));
+            Assert.Equal(new[] { 40f, 18f, 28.07f }, CameraAfter(output, "> drag 700"));
+            Assert.Equal(new[] { 40f, 18f, 28.07f }, CameraAfter(output, "> drag 500 600"));
+            Assert.Contains("Fabric: museum/footstep", output.Substring(output.IndexOf("> swipe")));
+
+            // Zoomed in, the view is smaller than the area: the camera pans, but not past its left wall.
+            var zoomed = CameraAfter(output, "> pinch");
+            Assert.InRange(zoomed[2], 2f, 27f);
+            var panned = CameraAfter(output, "> drag 500 400");
+            Assert.InRange(panned[0], 33f, 39f);
+
+            var state = JObject.Parse(File.ReadAllText(player.SaveFile("GameState.json")));
+            Assert.True((bool)state["RoomStates"]["Darkroom"]["HasBeenAccessed"]);
+            var pos = state["MansionState"]["LastCameraPos"];
+            Assert.Equal((panned[0] - 8) / 16, (float)pos[0], 2);
+            Assert.Equal(1f, (float)pos[1], 2);
+        }
+    }
+}

@@ -108,9 +108,13 @@ public static class ScreenPrinter
         if (room != null)
         {
             bool stars = room.StarDisplay != null && room.StarDisplay.gameObject.activeInHierarchy;
-            output.AppendLine("  map " + Plain(room.Label.text) + " stars " + (stars ? Plain(room.StarDisplay.Label.text) : "0"));
+            output.AppendLine("  map " + Plain(room.Label.text) + " stars " + (stars ? Plain(room.StarDisplay.Label.text) : "0")
+                + (LeanTween.isTweening(room.Background.gameObject) ? " (pulsing)" : ""));
             return;
         }
+        ScrollRect scroll = node.GetComponent<ScrollRect>();
+        if (scroll != null)
+            output.AppendLine("  scroll " + F(scroll.verticalNormalizedPosition) + (scroll.vertical ? "" : " (fixed)"));
         ScoreDisplay score = node.GetComponent<ScoreDisplay>();
         if (score != null)
         {
@@ -148,11 +152,14 @@ public static class ScreenPrinter
         output.AppendLine("mansion room " + (Mansion.CurRoom != null ? Mansion.CurRoom.Theme.ToString() : "none")
             + (Mansion.Locked ? " (locked)" : ""));
         output.AppendLine("camera (" + F(position.x) + ", " + F(position.y) + ", " + F(position.z) + ") fov " + F(camera.fieldOfView));
+        if (Mansion.CurRoom != null)
+            PrintRoomLight(Mansion.CurRoom, output);
 
         Camera view = Camera.main;
         if (view == null)
             return;
         var lines = new List<KeyValuePair<Vector2, string>>();
+        var details = new Dictionary<string, string>();
         foreach (GameObject go in objects)
         {
             if (!go.activeInHierarchy)
@@ -170,6 +177,7 @@ public static class ScreenPrinter
             {
                 entry = go.tag + " " + Describe(go);
                 center = box.bounds.center;
+                details[entry] = ArtShown(go.GetComponent<AbstractArtwork>());
             }
             else
                 continue;
@@ -180,7 +188,39 @@ public static class ScreenPrinter
             lines.Add(new KeyValuePair<Vector2, string>(new Vector2(Mathf.RoundToInt(point.x), Mathf.RoundToInt(point.y)), entry));
         }
         foreach (var line in lines.OrderBy(l => l.Key.x).ThenBy(l => l.Key.y).ThenBy(l => l.Value, StringComparer.Ordinal))
-            output.AppendLine("  " + line.Value + " at " + (int)line.Key.x + " " + (int)line.Key.y);
+        {
+            string detail;
+            details.TryGetValue(line.Value, out detail);
+            output.AppendLine("  " + line.Value + " at " + (int)line.Key.x + " " + (int)line.Key.y + detail);
+        }
+    }
+
+    // An artwork's art holder and processing overlay (with the overlay texture's size) when they show.
+    static string ArtShown(AbstractArtwork artwork)
+    {
+        if (artwork == null)
+            return "";
+        string shown = artwork.ArtHolder != null && artwork.ArtHolder.gameObject.activeSelf ? " art" : "";
+        Texture overlay = artwork.ProcessingOverlay != null && artwork.ProcessingOverlay.gameObject.activeSelf ? artwork.ProcessingOverlay.sharedMaterial.mainTexture : null;
+        return overlay != null ? shown + " overlay " + overlay.width + "x" + overlay.height : shown;
+    }
+
+    // The current room's progress on its dynamic materials; in the Darkroom, the safe light's tint and bulb.
+    static void PrintRoomLight(Room room, StringBuilder output)
+    {
+        var materials = (List<Material>)typeof(Room).GetField("dynamicMaterials", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(room);
+        if (materials.Count == 0 || materials[0] == null)
+            return;
+        output.Append("light saturation " + F(materials[0].GetFloat("_Saturation")) + " emission " + F(materials[0].GetFloat("_Emission")));
+        Darkroom darkroom = room as Darkroom;
+        if (darkroom != null && darkroom.SafeLitMaterials.Length > 0 && darkroom.DualLightBulbMaterial != null)
+        {
+            Color tint = darkroom.SafeLitMaterials[0].GetColor("_Tint");
+            Texture bulb = darkroom.DualLightBulbMaterial.GetTexture("_MainTex");
+            output.Append(" tint (" + F(tint.r) + ", " + F(tint.g) + ", " + F(tint.b) + ") bulb " + (bulb != null ? bulb.name : "none")
+                + " emission " + F(darkroom.DualLightBulbMaterial.GetFloat("_Emission")));
+        }
+        output.AppendLine();
     }
 
     static void PrintSlideshow(List<GameObject> objects, StringBuilder output)
@@ -231,14 +271,15 @@ public static class ScreenPrinter
     {
         FieldInfo phaseField = typeof(Puzzle).GetField("curPhase", BindingFlags.Static | BindingFlags.NonPublic);
         object phase = phaseField != null ? phaseField.GetValue(null) : null;
-        string timer = Timer.Instance != null && Timer.Instance.DisplayText != null && Timer.Instance.DisplayText.gameObject.activeInHierarchy
-            ? Plain(Timer.Instance.DisplayText.text) : "-";
+        string timer = TimerShown(Timer.Instance) ? Plain(Timer.Instance.DisplayText.text) : "-";
         output.AppendLine("puzzle " + Puzzle.Instance.Mode + " phase " + phase + " timer " + timer);
 
         Agent[] grid = Board.Instance.GridAgents;
         if (grid == null || Board.Cols * Board.Rows != grid.Length)
             return;
         var used = new SortedDictionary<char, AgentKind>();
+        // Pieces of kinds with varieties, or of some worth: the script needs both to plan development.
+        var details = new SortedDictionary<char, List<string>>();
         for (int row = Board.Rows - 1; row >= 0; row--)
         {
             var line = new StringBuilder("  ");
@@ -250,11 +291,28 @@ public static class ScreenPrinter
                     letter = '?';
                 if (letter != '.')
                     used[letter] = agent.kind;
+                if (letter != '.' && (AgentManager.GetVarietyNumber(agent.kind) > 1 || agent.Worth > 1))
+                {
+                    if (!details.ContainsKey(letter))
+                        details[letter] = new List<string>();
+                    details[letter].Add("(" + col + "," + row + ") v" + agent.variety + " w" + agent.Worth);
+                }
                 line.Append(letter);
             }
             output.AppendLine(line.ToString());
         }
         if (used.Count > 0)
             output.AppendLine("  key " + string.Join(" ", used.Select(u => u.Key + "=" + u.Value)));
+        foreach (var detail in details)
+            output.AppendLine("  " + detail.Key + " " + string.Join(", ", detail.Value));
+    }
+
+    // Shown while its text is not faded out and it is nearer its place than its hiding spot (it hides by its own size).
+    static bool TimerShown(Timer timer)
+    {
+        if (timer == null || timer.DisplayText == null || !timer.DisplayText.gameObject.activeInHierarchy || timer.DisplayText.color.a < 0.05f)
+            return false;
+        RectTransform rect = timer.GetComponent<RectTransform>();
+        return rect.anchoredPosition.magnitude < rect.rect.size.magnitude * 0.5f;
     }
 }

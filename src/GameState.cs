@@ -51,6 +51,9 @@ public class GameState
 
 	public ArtworkState GetArtworkState(string key)
 	{
+		if (ArtworkStates == null)
+			ArtworkStates = new Dictionary<string, ArtworkState>();
+
 		// A missing or null entry is replaced by a new state, so callers never get null.
 		if (!ArtworkStates.ContainsKey(key) || ArtworkStates[key] == null)
 			ArtworkStates[key] = new ArtworkState();

@@ -500,6 +500,12 @@ public static class LeanTween
         return Push(LTDescr.Kind.Call, null, delayTime).setOnComplete(callback);
     }
 
+    // True while a tween on that object runs.
+    public static bool isTweening(GameObject gameObject)
+    {
+        return tweens.Exists(t => !t.done && ReferenceEquals(t.target, gameObject));
+    }
+
     // Stops the tween with that id if it still runs on that object; it does not complete.
     public static void cancel(GameObject gameObject, int uniqueId)
     {

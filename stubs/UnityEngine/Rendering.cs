@@ -983,9 +983,11 @@ namespace UnityEngine.Audio
         // Stand-in only: the snapshot last transitioned to.
         public AudioMixerSnapshot currentSnapshot { get; internal set; }
 
+        // Prints the change, as the Fabric stand-in prints its events (no audio device).
         public bool SetFloat(string name, float value)
         {
             parameters[name] = value;
+            System.Console.WriteLine("AudioMixer: " + name + " " + value.ToString(System.Globalization.CultureInfo.InvariantCulture));
             return true;
         }
 
@@ -1044,6 +1046,7 @@ namespace UnityEngine.Audio
         // Becomes its mixer's current snapshot (at once: the transition time is not waited for).
         public void TransitionTo(float timeToReach)
         {
+            System.Console.WriteLine("AudioMixer: snapshot " + name);
             current = this;
             if (audioMixer != null)
                 audioMixer.currentSnapshot = this;

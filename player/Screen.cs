@@ -193,6 +193,16 @@ public static class ScreenPrinter
             details.TryGetValue(line.Value, out detail);
             output.AppendLine("  " + line.Value + " at " + (int)line.Key.x + " " + (int)line.Key.y + detail);
         }
+        // The narrators on stage, where they came out.
+        foreach (GameObject go in objects)
+        {
+            LuxBase teller = go.activeInHierarchy ? go.GetComponent<LuxBase>() : null;
+            if ((teller is Lux || teller is Flux) && teller.IsOnStage)
+            {
+                Vector3 point = view.WorldToScreenPoint(teller.transform.position);
+                output.AppendLine("  teller " + teller.Name + " at " + Mathf.RoundToInt(point.x) + " " + Mathf.RoundToInt(point.y));
+            }
+        }
     }
 
     // An artwork's art holder and processing overlay (with the overlay texture's size) when they show.
@@ -305,6 +315,16 @@ public static class ScreenPrinter
             output.AppendLine("  key " + string.Join(" ", used.Select(u => u.Key + "=" + u.Value)));
         foreach (var detail in details)
             output.AppendLine("  " + detail.Key + " " + string.Join(", ", detail.Value));
+        // A guided agent's hint arrows that show (they fade in to 0.35), by the side they point to.
+        foreach (Agent agent in grid)
+        {
+            if (agent == null || agent.GetComponent<AgentNavGuide>() == null)
+                continue;
+            var shown = agent.GetComponentsInChildren<AgentHintArrow>().Where(a => a.GetComponent<SpriteRenderer>().color.a > 0.1f)
+                .Select(a => a.transform.localPosition).Select(p => Mathf.Abs(p.x) > Mathf.Abs(p.y) ? (p.x > 0 ? "right" : "left") : (p.y > 0 ? "up" : "down")).ToList();
+            if (shown.Count > 0)
+                output.AppendLine("  arrows " + string.Join(" ", shown));
+        }
     }
 
     // Shown while its text is not faded out and it is nearer its place than its hiding spot (it hides by its own size).

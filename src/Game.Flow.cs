@@ -269,10 +269,10 @@ public class Game : MonoBehaviour
 						}
 					}
 					else
-						ArtworkMenuWindow.Show();
+						ArtworkMenuWindow.Show(true);
 					break;
 				default:
-					ArtworkMenuWindow.Show();
+					ArtworkMenuWindow.Show(true);
 					break;
 			}
 		}

@@ -1,0 +1,140 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The puzzle scene alone (difficulty 0.5) on the stand-in engine; pieces placed by hand on a cleared board.
+public class PuzzleRulesTests : IDisposable
+{
+    const int Up = 0, Right = 1, Down = 2, Left = 3;
+
+    readonly Board board;
+
+    public PuzzleRulesTests()
+    {
+        EngineHost.SetScreen(1024, 768);
+        Scenes.Register();
+        EngineHost.LoadScene("Puzzle");
+        EngineHost.RunSeconds(3);
+        board = Board.Instance;
+    }
+
+    public void Dispose()
+    {
+        EngineHost.RegisterScene("Empty", () => { });
+        EngineHost.LoadScene("Empty");
+    }
+
+    void Remove(Agent agent)
+    {
+        agent.DestroyCustom();
+        board.RemoveAgentFromGrid(agent);
+    }
+
+    void Clear()
+    {
+        foreach (Agent agent in board.GridAgents.Where(a => a != null).ToList())
+            Remove(agent);
+    }
+
+    static Agent Spawn(AgentKind kind, int index, int variety = 0) => AgentManager.Instance.SpawnAtIndex(kind, index, variety);
+
+    void Move(int index, int dir)
+    {
+        Puzzle.Instance.GetComponent<CollisionController>().MoveTileContentTowardDir(index, dir);
+        EngineHost.RunSeconds(0.6f);
+    }
+
+    [Fact]
+    public void LightsSlideToTheEdgeOrBesideAPieceAndTriggerAnExposingHalide()
+    {
+        Assert.Equal(4 * board.TotalHalides, Bath.Instance.GetTimeLimit());
+        int halide = board.OngoingHalideIndices[0], row = halide / Board.Cols, col = halide % Board.Cols;
+        Clear();
+        AgentManager.Instance.YieldHalide(AgentKind.ExposingHalide, halide);
+        // From the far end of the halide's row, with a second light two tiles on.
+        int step = col >= Board.Cols / 2 ? 1 : -1, dir = step > 0 ? Right : Left, start = row * Board.Cols + (step > 0 ? 0 : Board.Cols - 1);
+        Agent light = Spawn(AgentKind.BasicLight, start), blocker = Spawn(AgentKind.BasicLight, start + 2 * step);
+        Move(start, dir);
+        Assert.Same(light, board.GridAgents[start + step]);
+        Assert.Null(board.GridAgents[start]);
+        Move(start + step, dir);
+        Assert.Same(light, board.GridAgents[start + step]);
+
+        Remove(blocker);
+        int free = BoardStats.GetInstance().GetFreeTileCount();
+        Move(start + step, dir);
+        Assert.Null(board.GridAgents[halide]);
+        Assert.Equal(free + 2, BoardStats.GetInstance().GetFreeTileCount());
+        Assert.DoesNotContain(light, board.GridAgents);
+
+        int from = (row + 1) % Board.Rows * Board.Cols + 2, edge = from - 2 + Board.Cols - 1;
+        Agent slider = Spawn(AgentKind.BasicLight, from);
+        Move(from, Right);
+        Assert.Same(slider, board.GridAgents[edge]);
+        Move(edge, Right);
+        Assert.Same(slider, board.GridAgents[edge]);
+    }
+
+    [Fact]
+    public void DevelopersAreSpawnedForTheGoalsCombineTheirWorthAndDevelopOnlyAMatchingHalide()
+    {
+        Bath.Instance.DebugCompletePhase();
+        EngineHost.RunSeconds(5);
+        Assert.IsType<Development>(Bath.Instance);
+        Func<AgentKind, int, int> worth = (kind, variety) => board.GridAgents.Where(a => a != null && a.kind == kind && a.variety == variety).Sum(a => a.Worth);
+        for (int v = 0; v < 4; v++)
+            Assert.Equal(worth(AgentKind.DeveloperHalide, v), worth(AgentKind.BasicDeveloper, v));
+        Agent taken = board.GridAgents.First(a => a != null && a.kind == AgentKind.BasicDeveloper);
+        Remove(taken);
+        Bath.Instance.PerformActiveResourceCheck(AgentKind.BasicDeveloper, AgentKind.DeveloperHalide);
+        Assert.Equal(worth(AgentKind.DeveloperHalide, taken.variety), worth(AgentKind.BasicDeveloper, taken.variety));
+
+        int halide = board.OngoingHalideIndices[0];
+        Clear();
+        AgentManager.Instance.YieldHalide(AgentKind.DeveloperHalide, halide, 1, true, 2);
+        int step = halide % Board.Cols >= 2 ? -1 : 1, dir = step < 0 ? Right : Left, near = halide + step, far = halide + 2 * step;
+        Agent other = Spawn(AgentKind.BasicDeveloper, near, 0);
+        Move(near, dir);
+        Assert.Same(other, board.GridAgents[near]);
+        Remove(other);
+
+        Agent first = Spawn(AgentKind.BasicDeveloper, near, 1), second = Spawn(AgentKind.BasicDeveloper, far, 1);
+        Move(near, dir);
+        Assert.Same(first, board.GridAgents[near]);
+        int count = BoardStats.GetInstance().GetAgentVarietyCount(AgentKind.BasicDeveloper, 1);
+        Move(far, dir);
+        Assert.Same(second, board.GridAgents[near]);
+        Assert.Null(board.GridAgents[far]);
+        Assert.Equal(2, second.Worth);
+        Assert.Equal(count, BoardStats.GetInstance().GetAgentVarietyCount(AgentKind.BasicDeveloper, 1));
+        Move(near, dir);
+        Assert.Null(board.GridAgents[halide]);
+        EngineHost.RunSeconds(1);
+        Assert.All(board.GetHalideZone(halide), i => Assert.Equal(0, Paper.Instance.ProcessingArray[i]));
+    }
+
+    [Fact]
+    public void TimeUpWithOneSpotExposedDevelopsOnlyThatZoneAndScoresItsShare()
+    {
+        int halide = board.OngoingHalideIndices[0], total = board.TotalHalides;
+        foreach (Agent light in board.GridAgents.Where(a => a != null && a.kind == AgentKind.BasicLight).ToList())
+            Remove(light);
+        int dir = Enumerable.Range(0, 4).First(d => board.GridNeighbors[halide][d] != -1 && board.GridAgents[board.GridNeighbors[halide][d]] == null);
+        Spawn(AgentKind.BasicLight, board.GridNeighbors[halide][dir]);
+        Move(board.GridNeighbors[halide][dir], (dir + 2) % 4);
+
+        EngineHost.RunSeconds(4 * total + 6);
+        Assert.IsType<Development>(Bath.Instance);
+        Assert.Equal(new[] { halide }, board.OngoingHalideIndices);
+        Assert.Equal(total - 1, Bath.LatestUntreatedHalides.Count);
+        var developer = (Halide)board.GridAgents[halide];
+        Assert.Equal(Mathf.RoundToInt(Mathf.Clamp(developer.Zone.Length * 0.5f, 1, 3)), developer.Worth);
+        Assert.Equal(2 + 5 * developer.Worth, Bath.Instance.GetTimeLimit());
+
+        Bath.Instance.DebugCompletePhase();
+        EngineHost.RunSeconds(4);
+        Assert.True(MenuWindow<PuzzleResultsMenuWindow>.Visible);
+        Assert.Equal(1f / total, Puzzle.Instance.PlayerPerformance);
+    }
+}

@@ -154,6 +154,7 @@ public static class ScreenPrinter
         output.AppendLine("camera (" + F(position.x) + ", " + F(position.y) + ", " + F(position.z) + ") fov " + F(camera.fieldOfView));
         if (Mansion.CurRoom != null)
             PrintRoomLight(Mansion.CurRoom, output);
+        PrintMonster(output);
 
         Camera view = Camera.main;
         if (view == null)
@@ -258,7 +259,17 @@ public static class ScreenPrinter
         AbstractCollectable collectable = go.GetComponent<AbstractCollectable>();
         if (collectable != null)
             return collectable.Key + (collectable is CollectablePlaceholder ? " placeholder" : "") + (collectable.IsCollected ? " (collected)" : "");
+        MonsterShadow shadow = go.GetComponent<MonsterShadow>();
+        if (shadow != null && shadow.Eyes.Length > 0 && shadow.Eyes[0].LidsRenderer.sprite == shadow.Eyes[0].ClosedLidsSprite)
+            return go.name + " (eyes closed)";
         return go.name;
+    }
+
+    // The monster over the Dreams artwork while it is on stage, with its image's mask (0 fully revealed, 2 hidden).
+    static void PrintMonster(StringBuilder output)
+    {
+        if (Monster.Instance != null && Monster.IsOnStage)
+            output.AppendLine("monster on stage, image " + F(Monster.Instance.Image.GetComponent<MeshRenderer>().material.GetFloat("_MaskValue")));
     }
 
     static readonly Dictionary<AgentKind, char> Letters = new Dictionary<AgentKind, char>

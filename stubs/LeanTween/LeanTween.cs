@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum LeanTweenType { notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint, easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo, easeInCirc, easeOutCirc, easeInOutCirc, easeInBounce, easeOutBounce, easeInOutBounce, easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic, easeSpring, easeShake, punch, once, clamp, pingPong, animationCurve }
+public enum LeanTweenType { linear, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInQuart, easeOutQuart, easeInOutQuart, easeOutQuint, easeInOutSine, easeOutBack, easeOutElastic }
 
 // One tween: what it drives, its from/to values (up to four components) and its timing.
 public class LTDescr
@@ -331,10 +331,6 @@ public class LTDescr
                 return t * t * t * t * t;
             case "Sine":
                 return 1f - (float)Math.Cos(t * Math.PI / 2.0);
-            case "Expo":
-                return t <= 0f ? 0f : (float)Math.Pow(2.0, 10.0 * t - 10.0);
-            case "Circ":
-                return 1f - (float)Math.Sqrt(Math.Max(0f, 1f - t * t));
             case "Back":
                 return t * t * ((back + 1f) * t - back);
             case "Elastic":
@@ -343,32 +339,8 @@ public class LTDescr
                     return t <= 0f ? 0f : 1f;
                 }
                 return -(float)(Math.Pow(2.0, 10.0 * t - 10.0) * Math.Sin((10.0 * t - 10.75) * 2.0 * Math.PI / 3.0));
-            case "Bounce":
-                return 1f - BounceOut(1f - t);
         }
         return t;
-    }
-
-    private static float BounceOut(float t)
-    {
-        const float n = 7.5625f;
-        const float d = 2.75f;
-        if (t < 1f / d)
-        {
-            return n * t * t;
-        }
-        if (t < 2f / d)
-        {
-            t -= 1.5f / d;
-            return n * t * t + 0.75f;
-        }
-        if (t < 2.5f / d)
-        {
-            t -= 2.25f / d;
-            return n * t * t + 0.9375f;
-        }
-        t -= 2.625f / d;
-        return n * t * t + 0.984375f;
     }
 }
 
@@ -450,13 +422,6 @@ public static class LeanTween
         LTDescr tween = Push(LTDescr.Kind.Value, gameObject, time);
         tween.SetFromValues(from.x, from.y);
         tween.SetTo(to.x, to.y);
-        return tween;
-    }
-
-    public static LTDescr value(GameObject gameObject, Vector3 from, Vector3 to, float time)
-    {
-        LTDescr tween = Push(LTDescr.Kind.Value, gameObject, to, time);
-        tween.SetFromValues(from.x, from.y, from.z);
         return tween;
     }
 

@@ -18,17 +18,9 @@ namespace UniRx
         public override string ToString() { return "()"; }
     }
 
-    // Handed to a coroutine started by Observable.FromCoroutine; set once its subscription is disposed.
+    // Handed to a coroutine started by Observable.FromCoroutine.
     public struct CancellationToken
     {
-        private readonly BooleanDisposable source;
-
-        internal CancellationToken(BooleanDisposable source)
-        {
-            this.source = source;
-        }
-
-        public bool IsCancellationRequested { get { return source != null && source.IsDisposed; } }
     }
 
     internal sealed class BooleanDisposable : IDisposable
@@ -156,8 +148,6 @@ namespace UniRx
         private readonly List<IObserver<T>> observers = new List<IObserver<T>>();
         private T value;
 
-        public ReactiveProperty() { }
-
         public ReactiveProperty(T initialValue) { value = initialValue; }
 
         public T Value
@@ -189,13 +179,11 @@ namespace UniRx
 
     public class BoolReactiveProperty : ReactiveProperty<bool>
     {
-        public BoolReactiveProperty() { }
         public BoolReactiveProperty(bool initialValue) : base(initialValue) { }
     }
 
     public class IntReactiveProperty : ReactiveProperty<int>
     {
-        public IntReactiveProperty() { }
         public IntReactiveProperty(int initialValue) : base(initialValue) { }
     }
 
@@ -298,7 +286,7 @@ namespace UniRx
             return new AnonymousObservable<Unit>(observer =>
             {
                 BooleanDisposable cancel = new BooleanDisposable();
-                MainThreadDispatcher.Run(Wrap(coroutine(new CancellationToken(cancel)), observer, cancel));
+                MainThreadDispatcher.Run(Wrap(coroutine(new CancellationToken()), observer, cancel));
                 return cancel;
             });
         }
@@ -481,21 +469,6 @@ namespace UniRx
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext)
         {
             return source.Subscribe(new AnonymousObserver<T>(onNext, Throw, () => { }));
-        }
-
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError)
-        {
-            return source.Subscribe(new AnonymousObserver<T>(onNext, onError, () => { }));
-        }
-
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action onCompleted)
-        {
-            return source.Subscribe(new AnonymousObserver<T>(onNext, Throw, onCompleted));
-        }
-
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError, Action onCompleted)
-        {
-            return source.Subscribe(new AnonymousObserver<T>(onNext, onError, onCompleted));
         }
     }
 

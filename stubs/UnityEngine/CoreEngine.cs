@@ -32,8 +32,6 @@ namespace UnityEngine
         public static void Pause(bool paused) { Engine.Broadcast(s => s.OnApplicationPause, new object[] { paused }); }
         // Sends OnApplicationQuit to every active script, then destroys every object (OnDisable/OnDestroy), as Unity does on exit.
         public static void Quit() { Engine.QuitNow(); }
-        // True once Quit ran (or a script called Application.Quit and its frame ended).
-        public static bool HasQuit { get { return Engine.hasQuit; } }
         // Every live GameObject of every loaded scene, and those kept with DontDestroyOnLoad.
         public static IEnumerable<GameObject> AllObjects() { return Engine.liveObjects.FindAll(g => !g.destroyed); }
         // Builds a prefab asset: objects created inside build are templates (no lifecycle, not found, in no scene); Instantiate makes live copies.
@@ -45,10 +43,6 @@ namespace UnityEngine
         }
         // Sets the size Screen reports.
         public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
-        // Number of exceptions thrown by scripts (each also printed, as Unity's console would).
-        public static int ExceptionCount { get { return Engine.exceptionCount; } }
-        // Sends a message (e.g. OnBecameVisible) to the scripts of an active object that define it.
-        public static void SendMessage(GameObject target, string method, object argument = null) { Engine.Send(target, method, argument); }
     }
 
     // The engine's internals; used by the other stand-ins of this assembly.
@@ -86,8 +80,8 @@ namespace UnityEngine
         internal static readonly SceneData dontDestroyScene = new SceneData("DontDestroyOnLoad");
         internal static SceneData activeScene, buildingScene;
 
-        internal static int suspend, prefabDepth, exceptionCount;
-        internal static bool quitRequested, hasQuit;
+        internal static int suspend, prefabDepth;
+        internal static bool hasQuit;
         internal static double time, unscaledTime;
         internal static float deltaTime, unscaledDeltaTime, timeScale = 1f;
         internal static int frameCount;
@@ -174,25 +168,7 @@ namespace UnityEngine
 
         internal static void Report(Exception e)
         {
-            exceptionCount++;
             Debug.LogException(e);
-        }
-
-        internal static void Send(GameObject go, string method, object argument)
-        {
-            if (Object.IsNull(go) || !go.activeInHierarchy)
-                return;
-            foreach (Component c in go.components.ToArray())
-            {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb == null || mb.destroyed || !mb.awoken)
-                    continue;
-                MethodInfo m = argument == null ? FindMessage(mb.GetType(), method) : FindMessage(mb.GetType(), method, argument.GetType());
-                if (m == null && argument != null)
-                    m = FindMessage(mb.GetType(), method);
-                if (m != null)
-                    Call(mb, m, m.GetParameters().Length == 0 ? null : new object[] { argument });
-            }
         }
 
         internal static void Broadcast(Func<ScriptInfo, MethodInfo> pick, object[] args)
@@ -306,8 +282,6 @@ namespace UnityEngine
             ResumeCoroutines(true);
             ProcessDestroys();
             touches = new Touch[0];
-            if (quitRequested)
-                QuitNow();
         }
 
         private static void RunStarts()
@@ -334,7 +308,6 @@ namespace UnityEngine
         {
             if (hasQuit)
                 return;
-            quitRequested = false;
             Broadcast(s => s.OnApplicationQuit, null);
             foreach (GameObject go in liveObjects.ToArray())
                 if (!go.destroyed && go.transformComponent.parentTransform == null)
@@ -356,18 +329,11 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = mb, root = routine };
+            Coroutine c = new Coroutine { owner = mb };
             c.stack.Add(routine);
             coroutines.Add(c);
             Advance(c);
             return c;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour mb, IEnumerator routine)
-        {
-            foreach (Coroutine c in coroutines)
-                if (!c.done && c.owner == mb && ReferenceEquals(c.root, routine))
-                    Finish(c);
         }
 
         internal static void StopCoroutine(MonoBehaviour mb, Coroutine c)
@@ -943,7 +909,6 @@ namespace UnityEngine
             {
                 foreach (SceneData s in scenes.ToArray())
                 {
-                    s.loaded = false;
                     foreach (GameObject root in RootsOf(s))
                         DestroyNow(root);
                 }
@@ -978,7 +943,6 @@ namespace UnityEngine
             SceneData scene = scenes.Find(s => s.name == name);
             if (scene == null)
                 return false;
-            scene.loaded = false;
             scenes.Remove(scene);
             if (activeScene == scene)
                 activeScene = scenes.Count > 0 ? scenes[0] : null;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -38,10 +38,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); } }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-
         public Matrix4x4 localToWorldMatrix
         {
             get
@@ -51,19 +47,9 @@ namespace UnityEngine
             }
         }
         public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
-        public bool hasChanged { get; set; }
-
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
 
         public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
         public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
-        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-        public Vector3 TransformVector(Vector3 v) { return localToWorldMatrix.MultiplyVector(v); }
-        public Vector3 InverseTransformVector(Vector3 v) { return worldToLocalMatrix.MultiplyVector(v); }
 
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
         {
@@ -74,33 +60,6 @@ namespace UnityEngine
                 rotation = q * rotation;
         }
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self)
-                localRot = localRot * Quaternion.AngleAxis(angle, axis);
-            else
-                rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-        {
-            position = position + (relativeTo == Space.Self ? TransformDirection(translation) : translation);
-        }
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 dir = worldPosition - position;
-            if (dir != Vector3.zero)
-                rotation = Quaternion.LookRotation(dir, worldUp);
-        }
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
         public Transform root
@@ -163,44 +122,6 @@ namespace UnityEngine
             return false;
         }
 
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform found = null;
-                foreach (Transform c in t.children)
-                {
-                    if (c.name == part)
-                    {
-                        found = c;
-                        break;
-                    }
-                }
-                if (found == null)
-                    return null;
-                t = found;
-            }
-            return t;
-        }
-
-        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
-        public void SetSiblingIndex(int index)
-        {
-            if (parentTransform == null)
-                return;
-            List<Transform> list = parentTransform.children;
-            list.Remove(this);
-            list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
-        }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray())
-                c.SetParent(null, true);
-        }
-
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         // Copies the local placement of another transform (used when cloning and when a RectTransform replaces a Transform).
@@ -239,7 +160,6 @@ namespace UnityEngine
         internal RectTransform() { }
 
         public Vector2 anchoredPosition { get { return anchored; } set { anchored = value; } }
-        public Vector3 anchoredPosition3D { get { return new Vector3(anchored.x, anchored.y, z); } set { anchored = new Vector2(value.x, value.y); z = value.z; } }
         public Vector2 anchorMin { get { return anchorMinValue; } set { anchorMinValue = value; } }
         public Vector2 anchorMax { get { return anchorMaxValue; } set { anchorMaxValue = value; } }
         public Vector2 pivot { get { return pivotValue; } set { pivotValue = value; } }
@@ -257,48 +177,6 @@ namespace UnityEngine
                 return new Rect(-pivotValue.x * size.x, -pivotValue.y * size.y, size.x, size.y);
             }
         }
-
-        public Vector2 offsetMin
-        {
-            get { return anchored - Vector2.Scale(rect.size, pivotValue); }
-            set
-            {
-                Vector2 d = value - offsetMin;
-                sizeDeltaValue -= d;
-                anchored += Vector2.Scale(d, Vector2.one - pivotValue);
-            }
-        }
-        public Vector2 offsetMax
-        {
-            get { return anchored + Vector2.Scale(rect.size, Vector2.one - pivotValue); }
-            set
-            {
-                Vector2 d = value - offsetMax;
-                sizeDeltaValue += d;
-                anchored += Vector2.Scale(d, pivotValue);
-            }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            RectTransform p = parentTransform as RectTransform;
-            float parentSize = p == null ? 0f : (axis == Axis.Horizontal ? p.rect.width : p.rect.height);
-            if (axis == Axis.Horizontal)
-                sizeDeltaValue = new Vector2(size - parentSize * (anchorMaxValue.x - anchorMinValue.x), sizeDeltaValue.y);
-            else
-                sizeDeltaValue = new Vector2(sizeDeltaValue.x, size - parentSize * (anchorMaxValue.y - anchorMinValue.y));
-        }
-
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            Rect r = rect;
-            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0f));
-            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0f));
-            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0f));
-            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0f));
-        }
-
-        public enum Axis { Horizontal, Vertical }
 
         // The point of the parent's rect the anchors refer to (local space of the parent).
         private Vector2 AnchorReference()
@@ -351,25 +229,10 @@ namespace UnityEngine
     {
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
-        public Bounds bounds
-        {
-            get
-            {
-                Vector2 min, max;
-                GetWorldBox(out min, out max);
-                return new Bounds(new Vector3((min.x + max.x) * 0.5f, (min.y + max.y) * 0.5f, transform.position.z), new Vector3(max.x - min.x, max.y - min.y, 0f));
-            }
-        }
         internal virtual void GetWorldBox(out Vector2 min, out Vector2 max)
         {
             Vector3 c = transform.TransformPoint(offset);
             min = max = new Vector2(c.x, c.y);
-        }
-        public bool OverlapPoint(Vector2 point)
-        {
-            Vector2 min, max;
-            GetWorldBox(out min, out max);
-            return point.x >= min.x && point.x <= max.x && point.y >= min.y && point.y <= max.y;
         }
     }
 

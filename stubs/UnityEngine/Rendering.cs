@@ -13,7 +13,6 @@ namespace UnityEngine
         [SerializeField] float m_NearClipPlane = 0.3f;
         [SerializeField] float m_FarClipPlane = 1000f;
         [SerializeField] Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
-        [SerializeField] float m_Depth;
         float m_Aspect = -1f;
 
         // The first enabled camera on an active object tagged MainCamera.
@@ -30,28 +29,11 @@ namespace UnityEngine
             }
         }
 
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> list = new List<Camera>();
-                foreach (Camera c in FindObjectsOfType<Camera>())
-                {
-                    if (c.enabled)
-                        list.Add(c);
-                }
-                return list.ToArray();
-            }
-        }
-
-        public static int allCamerasCount { get { return allCameras.Length; } }
-
         public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = Mathf.Clamp(value, 0.00001f, 179f); } }
         public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
         public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
         public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
         public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
-        public float depth { get { return m_Depth; } set { m_Depth = value; } }
 
         // Normalized viewport rectangle on the screen.
         public Rect rect
@@ -83,11 +65,6 @@ namespace UnityEngine
                 return r.height > 0f ? r.width / r.height : 1f;
             }
             set { m_Aspect = value; }
-        }
-
-        public void ResetAspect()
-        {
-            m_Aspect = -1f;
         }
 
         // Half the view's height at the given distance in front of the camera.
@@ -149,43 +126,18 @@ namespace UnityEngine
         {
             return ViewportPointToRay(ScreenToViewportPoint(position));
         }
-
-        // Whether any part of the world box lies inside this camera's view.
-        internal bool Sees(Bounds bounds)
-        {
-            Vector3 min = bounds.min, max = bounds.max;
-            float x0 = float.PositiveInfinity, y0 = float.PositiveInfinity, x1 = float.NegativeInfinity, y1 = float.NegativeInfinity;
-            float z0 = float.PositiveInfinity, z1 = float.NegativeInfinity;
-            for (int i = 0; i < 8; i++)
-            {
-                Vector3 corner = new Vector3((i & 1) == 0 ? min.x : max.x, (i & 2) == 0 ? min.y : max.y, (i & 4) == 0 ? min.z : max.z);
-                Vector3 local = Quaternion.Inverse(transform.rotation) * (corner - transform.position);
-                z0 = Math.Min(z0, local.z);
-                z1 = Math.Max(z1, local.z);
-                float z = Math.Max(local.z, m_NearClipPlane);
-                float halfH = HalfHeight(z), halfW = halfH * aspect;
-                float vx = local.x / halfW, vy = local.y / halfH;
-                x0 = Math.Min(x0, vx); x1 = Math.Max(x1, vx);
-                y0 = Math.Min(y0, vy); y1 = Math.Max(y1, vy);
-            }
-            return z1 >= m_NearClipPlane && z0 <= m_FarClipPlane && x1 >= -1f && x0 <= 1f && y1 >= -1f && y0 <= 1f;
-        }
     }
 
     public struct RaycastHit
     {
-        internal RaycastHit(Collider collider, Vector3 point, Vector3 normal, float distance)
+        internal RaycastHit(Collider collider, float distance)
         {
             this.collider = collider;
-            this.point = point;
-            this.normal = normal;
             this.distance = distance;
         }
 
         public Collider collider { get; private set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
     }
 
@@ -193,8 +145,6 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
-        public static bool queriesHitTriggers = true;
 
         // Nearest hit among the active, enabled colliders on the layers of the mask.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -212,19 +162,12 @@ namespace UnityEngine
             return found;
         }
 
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Cast(ray, maxDistance, layerMask).ToArray();
-        }
-
         static List<RaycastHit> Cast(Ray ray, float maxDistance, int layerMask)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
             foreach (Collider c in Object.FindObjectsOfType<Collider>())
             {
                 if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0)
-                    continue;
-                if (c.isTrigger && !queriesHitTriggers)
                     continue;
                 RaycastHit hit;
                 if (c.Raycast(ray, out hit, maxDistance))
@@ -237,10 +180,8 @@ namespace UnityEngine
     public class Collider : Component
     {
         [SerializeField] bool m_Enabled = true;
-        [SerializeField] bool m_IsTrigger;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
 
         // World-space axis-aligned box around the collider.
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
@@ -250,22 +191,20 @@ namespace UnityEngine
         {
             hitInfo = default(RaycastHit);
             float distance;
-            Vector3 normal;
-            if (!Intersect(ray, maxDistance, out distance, out normal))
+            if (!Intersect(ray, maxDistance, out distance))
                 return false;
-            hitInfo = new RaycastHit(this, ray.origin + ray.direction * distance, normal, distance);
+            hitInfo = new RaycastHit(this, distance);
             return true;
         }
 
-        internal virtual bool Intersect(Ray ray, float maxDistance, out float distance, out Vector3 normal)
+        internal virtual bool Intersect(Ray ray, float maxDistance, out float distance)
         {
             distance = 0f;
-            normal = Vector3.zero;
             return false;
         }
 
         // The world AABB of a box given in the transform's local space.
-        internal static Bounds WorldBounds(Transform t, Vector3 center, Vector3 size)
+        internal static Bounds WorldBounds(Transform t, Vector3 size)
         {
             Matrix4x4 m = t.localToWorldMatrix;
             Vector3 h = size * 0.5f;
@@ -273,7 +212,7 @@ namespace UnityEngine
             Vector3 max = new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity);
             for (int i = 0; i < 8; i++)
             {
-                Vector3 p = m.MultiplyPoint3x4(center + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z));
+                Vector3 p = m.MultiplyPoint3x4(new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z));
                 min = Vector3.Min(min, p);
                 max = Vector3.Max(max, p);
             }
@@ -283,20 +222,17 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        [SerializeField] Vector3 m_Center = Vector3.zero;
         [SerializeField] Vector3 m_Size = Vector3.one;
 
-        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public Vector3 size { get { return m_Size; } set { m_Size = value; } }
 
-        public override Bounds bounds { get { return WorldBounds(transform, m_Center, m_Size); } }
+        public override Bounds bounds { get { return WorldBounds(transform, m_Size); } }
 
         // Slab test in the box's local space; the local direction is not normalized, so the ray
         // parameter stays the world distance.
-        internal override bool Intersect(Ray ray, float maxDistance, out float distance, out Vector3 normal)
+        internal override bool Intersect(Ray ray, float maxDistance, out float distance)
         {
             distance = 0f;
-            normal = Vector3.zero;
             Vector3 scale = transform.lossyScale;
             if (scale.x == 0f || scale.y == 0f || scale.z == 0f)
                 return false;
@@ -305,11 +241,10 @@ namespace UnityEngine
             Vector3 d = toLocal.MultiplyVector(ray.direction);
             float[] origin = { o.x, o.y, o.z };
             float[] dir = { d.x, d.y, d.z };
-            float[] lo = { m_Center.x - Math.Abs(m_Size.x) * 0.5f, m_Center.y - Math.Abs(m_Size.y) * 0.5f, m_Center.z - Math.Abs(m_Size.z) * 0.5f };
-            float[] hi = { m_Center.x + Math.Abs(m_Size.x) * 0.5f, m_Center.y + Math.Abs(m_Size.y) * 0.5f, m_Center.z + Math.Abs(m_Size.z) * 0.5f };
+            float[] lo = { -Math.Abs(m_Size.x) * 0.5f, -Math.Abs(m_Size.y) * 0.5f, -Math.Abs(m_Size.z) * 0.5f };
+            float[] hi = { Math.Abs(m_Size.x) * 0.5f, Math.Abs(m_Size.y) * 0.5f, Math.Abs(m_Size.z) * 0.5f };
             float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
             int axis = -1;
-            float side = 0f;
             for (int i = 0; i < 3; i++)
             {
                 if (Math.Abs(dir[i]) < 1e-12f)
@@ -325,7 +260,6 @@ namespace UnityEngine
                 {
                     tMin = near;
                     axis = i;
-                    side = dir[i] > 0f ? -1f : 1f;
                 }
                 tMax = Math.Min(tMax, far);
                 if (tMin > tMax)
@@ -333,13 +267,7 @@ namespace UnityEngine
             }
             if (axis < 0 || tMin < 0f || tMin > maxDistance)
                 return false;
-            float[] s = { scale.x, scale.y, scale.z };
-            Vector3 n = Vector3.zero;
-            if (axis == 0) n.x = side * Math.Sign(s[0]);
-            else if (axis == 1) n.y = side * Math.Sign(s[1]);
-            else n.z = side * Math.Sign(s[2]);
             distance = tMin;
-            normal = (transform.rotation * n).normalized;
             return true;
         }
     }
@@ -348,12 +276,8 @@ namespace UnityEngine
     {
         [SerializeField] bool m_Enabled = true;
         [SerializeField] Material[] m_Materials = new Material[1];
-        [SerializeField] int m_SortingOrder;
-        [SerializeField] string m_SortingLayerName = "Default";
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-        public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value; } }
 
         public Material sharedMaterial
         {
@@ -364,12 +288,6 @@ namespace UnityEngine
                     m_Materials = new Material[1];
                 m_Materials[0] = value;
             }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_Materials.Clone(); }
-            set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
         }
 
         // The renderer's own copy of the first material, made on first access as Unity does; a material
@@ -390,25 +308,6 @@ namespace UnityEngine
             }
         }
 
-        public Material[] materials
-        {
-            get
-            {
-                for (int i = 0; i < m_Materials.Length; i++)
-                    Instanced(i);
-                return (Material[])m_Materials.Clone();
-            }
-            set
-            {
-                sharedMaterials = value;
-                foreach (Material m in m_Materials)
-                {
-                    if (m != null)
-                        m.instanceOwner = this;
-                }
-            }
-        }
-
         Material Instanced(int index)
         {
             Material m = m_Materials[index];
@@ -420,37 +319,6 @@ namespace UnityEngine
             m_Materials[index] = copy;
             return copy;
         }
-
-        public virtual Bounds bounds
-        {
-            get
-            {
-                MeshFilter filter = GetComponent<MeshFilter>();
-                if (filter != null && filter.sharedMesh != null)
-                {
-                    Bounds local = filter.sharedMesh.bounds;
-                    return Collider.WorldBounds(transform, local.center, local.size);
-                }
-                return new Bounds(transform.position, Vector3.zero);
-            }
-        }
-
-        // Enabled, on an active object, and inside the view of an active camera.
-        public bool isVisible
-        {
-            get
-            {
-                if (!m_Enabled || !gameObject.activeInHierarchy)
-                    return false;
-                Bounds b = bounds;
-                foreach (Camera c in Camera.allCameras)
-                {
-                    if (c.Sees(b))
-                        return true;
-                }
-                return false;
-            }
-        }
     }
 
     public class MeshRenderer : Renderer { }
@@ -459,24 +327,9 @@ namespace UnityEngine
     {
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Color m_Color = Color.white;
-        [SerializeField] bool m_FlipX;
-        [SerializeField] bool m_FlipY;
 
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Color color { get { return m_Color; } set { m_Color = value; } }
-        public bool flipX { get { return m_FlipX; } set { m_FlipX = value; } }
-        public bool flipY { get { return m_FlipY; } set { m_FlipY = value; } }
-
-        public override Bounds bounds
-        {
-            get
-            {
-                if (m_Sprite == null)
-                    return new Bounds(transform.position, Vector3.zero);
-                Bounds local = m_Sprite.bounds;
-                return Collider.WorldBounds(transform, local.center, local.size);
-            }
-        }
     }
 
     public class MeshFilter : Component
@@ -511,7 +364,6 @@ namespace UnityEngine
     public struct CombineInstance
     {
         public Mesh mesh { get; set; }
-        public int subMeshIndex { get; set; }
         public Matrix4x4 transform { get; set; }
     }
 
@@ -551,27 +403,13 @@ namespace UnityEngine
             return array == null ? new T[0] : (T[])array.Clone();
         }
 
-        public int vertexCount { get { return m_Vertices.Length; } }
-
         // Setting the vertices recomputes the bounds, as in Unity.
         public Vector3[] vertices { get { return Copy(m_Vertices); } set { m_Vertices = Copy(value); RecalculateBounds(); } }
-        public Vector3[] normals { get { return Copy(m_Normals); } set { m_Normals = Copy(value); } }
         public Vector4[] tangents { get { return Copy(m_Tangents); } set { m_Tangents = Copy(value); } }
         public Vector2[] uv { get { return Copy(m_UV); } set { m_UV = Copy(value); } }
         public Color[] colors { get { return Copy(m_Colors); } set { m_Colors = Copy(value); } }
         public int[] triangles { get { return Copy(m_Triangles); } set { m_Triangles = Copy(value); RecalculateBounds(); } }
         public Bounds bounds { get { return m_Bounds; } set { m_Bounds = value; } }
-
-        public void Clear()
-        {
-            m_Vertices = new Vector3[0];
-            m_Normals = new Vector3[0];
-            m_Tangents = new Vector4[0];
-            m_UV = new Vector2[0];
-            m_Colors = new Color[0];
-            m_Triangles = new int[0];
-            m_Bounds = new Bounds(Vector3.zero, Vector3.zero);
-        }
 
         public void RecalculateBounds()
         {
@@ -604,59 +442,6 @@ namespace UnityEngine
             for (int i = 0; i < sum.Length; i++)
                 sum[i] = sum[i].normalized;
             m_Normals = sum;
-        }
-
-        public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true, bool useMatrices = true)
-        {
-            List<Vector3> verts = new List<Vector3>(), norms = new List<Vector3>();
-            List<Vector4> tans = new List<Vector4>();
-            List<Vector2> uvs = new List<Vector2>();
-            List<Color> cols = new List<Color>();
-            List<int> tris = new List<int>();
-            bool anyNormals = false, anyTangents = false, anyUV = false, anyColors = false;
-            foreach (CombineInstance ci in combine)
-            {
-                if (ci.mesh == null)
-                    continue;
-                anyNormals |= ci.mesh.m_Normals.Length > 0;
-                anyTangents |= ci.mesh.m_Tangents.Length > 0;
-                anyUV |= ci.mesh.m_UV.Length > 0;
-                anyColors |= ci.mesh.m_Colors.Length > 0;
-            }
-            foreach (CombineInstance ci in combine)
-            {
-                Mesh m = ci.mesh;
-                if (m == null)
-                    continue;
-                Matrix4x4 t = useMatrices ? ci.transform : Matrix4x4.identity;
-                int offset = verts.Count;
-                int n = m.m_Vertices.Length;
-                for (int i = 0; i < n; i++)
-                {
-                    verts.Add(t.MultiplyPoint3x4(m.m_Vertices[i]));
-                    if (anyNormals)
-                        norms.Add(i < m.m_Normals.Length ? t.MultiplyVector(m.m_Normals[i]).normalized : Vector3.zero);
-                    if (anyTangents)
-                    {
-                        Vector4 tg = i < m.m_Tangents.Length ? m.m_Tangents[i] : new Vector4(1f, 0f, 0f, 1f);
-                        Vector3 dir = t.MultiplyVector(new Vector3(tg.x, tg.y, tg.z)).normalized;
-                        tans.Add(new Vector4(dir.x, dir.y, dir.z, tg.w));
-                    }
-                    if (anyUV)
-                        uvs.Add(i < m.m_UV.Length ? m.m_UV[i] : Vector2.zero);
-                    if (anyColors)
-                        cols.Add(i < m.m_Colors.Length ? m.m_Colors[i] : Color.white);
-                }
-                foreach (int index in m.m_Triangles)
-                    tris.Add(index + offset);
-            }
-            m_Vertices = verts.ToArray();
-            m_Normals = norms.ToArray();
-            m_Tangents = tans.ToArray();
-            m_UV = uvs.ToArray();
-            m_Colors = cols.ToArray();
-            m_Triangles = tris.ToArray();
-            RecalculateBounds();
         }
     }
 
@@ -701,7 +486,6 @@ namespace UnityEngine
         Shader m_Shader;
         Dictionary<int, float> floats = new Dictionary<int, float>();
         Dictionary<int, Color> colors = new Dictionary<int, Color>();
-        Dictionary<int, Vector4> vectors = new Dictionary<int, Vector4>();
         Dictionary<int, Texture> textures = new Dictionary<int, Texture>();
         Dictionary<int, Vector2> offsets = new Dictionary<int, Vector2>();
         Dictionary<int, Vector2> scales = new Dictionary<int, Vector2>();
@@ -720,7 +504,6 @@ namespace UnityEngine
             name = source.name;
             floats = new Dictionary<int, float>(source.floats);
             colors = new Dictionary<int, Color>(source.colors);
-            vectors = new Dictionary<int, Vector4>(source.vectors);
             textures = new Dictionary<int, Texture>(source.textures);
             offsets = new Dictionary<int, Vector2>(source.offsets);
             scales = new Dictionary<int, Vector2>(source.scales);
@@ -737,18 +520,10 @@ namespace UnityEngine
             return Shader.PropertyToID(name);
         }
 
-        public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
-
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
         public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
-
-        public bool HasProperty(string name) { return HasProperty(Id(name)); }
-        public bool HasProperty(int nameID)
-        {
-            return floats.ContainsKey(nameID) || colors.ContainsKey(nameID) || vectors.ContainsKey(nameID) || textures.ContainsKey(nameID);
-        }
 
         public void SetFloat(string name, float value) { SetFloat(Id(name), value); }
         public void SetFloat(int nameID, float value) { floats[nameID] = value; }
@@ -759,11 +534,6 @@ namespace UnityEngine
         public void SetColor(int nameID, Color value) { colors[nameID] = value; }
         public Color GetColor(string name) { return GetColor(Id(name)); }
         public Color GetColor(int nameID) { Color v; return colors.TryGetValue(nameID, out v) ? v : Color.white; }
-
-        public void SetVector(string name, Vector4 value) { SetVector(Id(name), value); }
-        public void SetVector(int nameID, Vector4 value) { vectors[nameID] = value; }
-        public Vector4 GetVector(string name) { return GetVector(Id(name)); }
-        public Vector4 GetVector(int nameID) { Vector4 v; return vectors.TryGetValue(nameID, out v) ? v : Vector4.zero; }
 
         public void SetTexture(string name, Texture value) { SetTexture(Id(name), value); }
         public void SetTexture(int nameID, Texture value) { textures[nameID] = value; }
@@ -785,7 +555,7 @@ namespace UnityEngine
         public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
     }
 
-    public enum LightType { Spot, Directional, Point, Area }
+    public enum LightType { Point }
 
     public class Light : Behaviour
     {
@@ -802,41 +572,10 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public struct Particle
-        {
-            public Vector3 position { get; set; }
-            public Vector3 velocity { get; set; }
-            public Color32 startColor { get; set; }
-            public float startSize { get; set; }
-            public float startLifetime { get; set; }
-            public float remainingLifetime { get; set; }
-        }
-
-        public struct MinMaxCurve
-        {
-            public MinMaxCurve(float constant) : this() { this.constant = constant; }
-            public float constant { get; set; }
-            public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
-        }
-
         public struct MinMaxGradient
         {
-            public MinMaxGradient(Color color) : this() { this.color = color; }
-            public MinMaxGradient(Gradient gradient) : this() { this.gradient = gradient; }
-            public Color color { get; set; }
-            public Gradient gradient { get; set; }
+            public MinMaxGradient(Color color) : this() { }
             public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
-            public static implicit operator MinMaxGradient(Gradient gradient) { return new MinMaxGradient(gradient); }
-        }
-
-        // Module views write through to their particle system.
-        public struct MainModule
-        {
-            readonly ParticleSystem s;
-            internal MainModule(ParticleSystem s) { this.s = s; }
-            public MinMaxGradient startColor { get { return s.m_StartColor; } set { s.m_StartColor = value; } }
-            public MinMaxCurve startSize { get { return s.m_StartSize; } set { s.m_StartSize = value; } }
-            public MinMaxCurve startLifetime { get { return s.m_StartLifetime; } set { s.m_StartLifetime = value; } }
         }
 
         public struct EmissionModule
@@ -850,82 +589,21 @@ namespace UnityEngine
         {
             readonly ParticleSystem s;
             internal ColorOverLifetimeModule(ParticleSystem s) { this.s = s; }
-            public bool enabled { get { return s.m_ColorOverLifetimeEnabled; } set { s.m_ColorOverLifetimeEnabled = value; } }
             public MinMaxGradient color { get { return s.m_ColorOverLifetime; } set { s.m_ColorOverLifetime = value; } }
         }
 
-        [SerializeField] MinMaxGradient m_StartColor = new MinMaxGradient(Color.white);
-        [SerializeField] MinMaxCurve m_StartSize = new MinMaxCurve(1f);
-        [SerializeField] MinMaxCurve m_StartLifetime = new MinMaxCurve(5f);
         [SerializeField] bool m_EmissionEnabled = true;
-        [SerializeField] bool m_ColorOverLifetimeEnabled;
         [SerializeField] MinMaxGradient m_ColorOverLifetime = new MinMaxGradient(Color.white);
-        readonly List<Particle> particles = new List<Particle>();
-        bool playing;
-        bool paused;
 
-        public MainModule main { get { return new MainModule(this); } }
         public EmissionModule emission { get { return new EmissionModule(this); } }
         public ColorOverLifetimeModule colorOverLifetime { get { return new ColorOverLifetimeModule(this); } }
 
-        public bool isPlaying { get { return playing && !paused; } }
-        public bool isPaused { get { return paused; } }
-        public bool isStopped { get { return !playing && particles.Count == 0; } }
-        public int particleCount { get { return particles.Count; } }
-
-        public void Play(bool withChildren = true) { playing = true; paused = false; }
-        public void Pause(bool withChildren = true) { paused = playing; }
-        public void Stop(bool withChildren = true) { playing = false; paused = false; }
-        public void Clear(bool withChildren = true) { particles.Clear(); }
-
-        // New particles at the system's position, with the main module's start values.
-        public void Emit(int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                Particle p = new Particle();
-                p.position = transform.position;
-                p.startColor = m_StartColor.color;
-                p.startSize = m_StartSize.constant;
-                p.startLifetime = p.remainingLifetime = m_StartLifetime.constant;
-                particles.Add(p);
-            }
-        }
-
-        public int GetParticles(Particle[] particles)
-        {
-            int n = Math.Min(particles.Length, this.particles.Count);
-            this.particles.CopyTo(0, particles, 0, n);
-            return n;
-        }
-
-        public void SetParticles(Particle[] particles, int size)
-        {
-            this.particles.Clear();
-            for (int i = 0; i < Math.Min(size, particles.Length); i++)
-                this.particles.Add(particles[i]);
-        }
+        public void Play(bool withChildren = true) { }
     }
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        readonly HashSet<string> triggers = new HashSet<string>();
-        string state;
-
-        public float speed { get; set; } = 1f;
-
-        public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
-        public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) ? v : triggers.Contains(name); }
-        public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
-        public void SetInteger(string name, int value) { ints[name] = value; }
-        public int GetInteger(string name) { int v; return ints.TryGetValue(name, out v) ? v : 0; }
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { state = stateName; }
+        public void SetTrigger(string name) { }
     }
 
     public static class RenderSettings
@@ -970,86 +648,27 @@ namespace UnityEngine
     // Hears the scene's sounds in Unity; here it only marks the object (audio goes through the Fabric stand-in).
     public sealed class AudioListener : Behaviour { }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, MiddleCenter }
 }
 
 namespace UnityEngine.Audio
 {
     public class AudioMixer : Object
     {
-        readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
-        readonly Dictionary<string, AudioMixerSnapshot> snapshots = new Dictionary<string, AudioMixerSnapshot>();
-
-        // Stand-in only: the snapshot last transitioned to.
-        public AudioMixerSnapshot currentSnapshot { get; internal set; }
-
         // Prints the change, as the Fabric stand-in prints its events (no audio device).
         public bool SetFloat(string name, float value)
         {
-            parameters[name] = value;
             System.Console.WriteLine("AudioMixer: " + name + " " + value.ToString(System.Globalization.CultureInfo.InvariantCulture));
             return true;
-        }
-
-        public bool GetFloat(string name, out float value)
-        {
-            return parameters.TryGetValue(name, out value);
-        }
-
-        public bool ClearFloat(string name)
-        {
-            return parameters.Remove(name);
-        }
-
-        // The mixer's snapshot of that name (made on first request, as the mixer asset would hold it).
-        public AudioMixerSnapshot FindSnapshot(string name)
-        {
-            AudioMixerSnapshot s;
-            if (!snapshots.TryGetValue(name, out s))
-            {
-                s = new AudioMixerSnapshot(this, name);
-                snapshots[name] = s;
-            }
-            return s;
-        }
-
-        // The snapshot with the largest weight becomes the current one.
-        public void TransitionToSnapshots(AudioMixerSnapshot[] snapshots, float[] weights, float timeToReach)
-        {
-            int best = -1;
-            for (int i = 0; i < snapshots.Length && i < weights.Length; i++)
-            {
-                if (best < 0 || weights[i] > weights[best])
-                    best = i;
-            }
-            if (best >= 0)
-                currentSnapshot = snapshots[best];
         }
     }
 
     public class AudioMixerSnapshot : Object
     {
-        // Stand-in for a snapshot asset made on its own; one from AudioMixer.FindSnapshot belongs to that mixer.
-        public AudioMixerSnapshot() { }
-
-        internal AudioMixerSnapshot(AudioMixer mixer, string name)
-        {
-            audioMixer = mixer;
-            this.name = name;
-        }
-
-        public AudioMixer audioMixer { get; private set; }
-
-        // Stand-in only: the snapshot last transitioned to, over every mixer.
-        public static AudioMixerSnapshot current { get; private set; }
-
-        // Becomes its mixer's current snapshot (at once: the transition time is not waited for).
+        // Prints the snapshot's name (the transition time is not waited for).
         public void TransitionTo(float timeToReach)
         {
             System.Console.WriteLine("AudioMixer: snapshot " + name);
-            current = this;
-            if (audioMixer != null)
-                audioMixer.currentSnapshot = this;
         }
     }
 }
@@ -1058,32 +677,11 @@ namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour
     {
-        public virtual bool IsActive()
-        {
-            return isActiveAndEnabled;
-        }
     }
 
     public class EventSystem : UIBehaviour
     {
         static readonly List<EventSystem> systems = new List<EventSystem>();
-
-        // The most recently enabled event system.
-        public static EventSystem current
-        {
-            get
-            {
-                systems.RemoveAll(s => s == null);
-                return systems.Count > 0 ? systems[systems.Count - 1] : null;
-            }
-        }
-
-        public GameObject currentSelectedGameObject { get; private set; }
-
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            currentSelectedGameObject = selected;
-        }
 
         protected void OnEnable()
         {

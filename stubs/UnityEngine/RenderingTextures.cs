@@ -10,7 +10,7 @@ using WriteComponents = StbImageWriteSharp.ColorComponents;
 namespace UnityEngine
 {
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5, PVRTC_RGB4 = 32 }
-    public enum TextureWrapMode { Repeat, Clamp }
+    public enum TextureWrapMode { Repeat }
 
     public class Texture : Object
     {
@@ -45,7 +45,6 @@ namespace UnityEngine
 
         public override int width { get { return m_Width; } set { throw new InvalidOperationException("Texture2D width can't be set"); } }
         public override int height { get { return m_Height; } set { throw new InvalidOperationException("Texture2D height can't be set"); } }
-        public TextureFormat format { get { return m_Format; } }
         public int mipmapCount { get; private set; }
 
         static bool HasAlpha(TextureFormat f)
@@ -93,29 +92,9 @@ namespace UnityEngine
             pixels[Wrap(y, m_Height) * m_Width + Wrap(x, m_Width)] = Stored(color);
         }
 
-        // Sampled with pixel centres at (i + 0.5) / size, as Unity's bilinear filter.
-        public Color GetPixelBilinear(float u, float v)
-        {
-            float fx = u * m_Width - 0.5f, fy = v * m_Height - 0.5f;
-            int x0 = (int)Math.Floor(fx), y0 = (int)Math.Floor(fy);
-            float tx = fx - x0, ty = fy - y0;
-            Color bottom = Color.Lerp(GetPixel(x0, y0), GetPixel(x0 + 1, y0), tx);
-            Color top = Color.Lerp(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), tx);
-            return Color.Lerp(bottom, top, ty);
-        }
-
         public Color[] GetPixels()
         {
             return (Color[])pixels.Clone();
-        }
-
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-        {
-            CheckBlock(x, y, blockWidth, blockHeight);
-            Color[] block = new Color[blockWidth * blockHeight];
-            for (int j = 0; j < blockHeight; j++)
-                Array.Copy(pixels, (y + j) * m_Width + x, block, j * blockWidth, blockWidth);
-            return block;
         }
 
         public void SetPixels(Color[] colors)
@@ -133,22 +112,6 @@ namespace UnityEngine
                 for (int i = 0; i < blockWidth; i++)
                     pixels[(y + j) * m_Width + x + i] = Stored(colors[j * blockWidth + i]);
             }
-        }
-
-        public Color32[] GetPixels32()
-        {
-            Color32[] result = new Color32[pixels.Length];
-            for (int i = 0; i < pixels.Length; i++)
-                result[i] = pixels[i];
-            return result;
-        }
-
-        public void SetPixels32(Color32[] colors)
-        {
-            if (colors == null || colors.Length < pixels.Length)
-                throw new ArgumentException("SetPixels32: the array holds fewer pixels than the texture");
-            for (int i = 0; i < pixels.Length; i++)
-                pixels[i] = Stored(colors[i]);
         }
 
         // Nothing is uploaded anywhere: the pixels are already current.
@@ -172,16 +135,6 @@ namespace UnityEngine
             if (!HasAlpha(format))
                 Fill(new Color(0f, 0f, 0f, 1f));
             return true;
-        }
-
-        public bool Reinitialize(int width, int height)
-        {
-            return Resize(width, height);
-        }
-
-        public bool Reinitialize(int width, int height, TextureFormat format, bool hasMipMap)
-        {
-            return Resize(width, height, format, hasMipMap);
         }
 
         // Decodes a PNG or JPG: the texture takes the image's size (RGBA32 when it has alpha, RGB24 otherwise).
@@ -265,36 +218,19 @@ namespace UnityEngine
     {
         int m_Width, m_Height;
         Color[] pixels;
-        bool created;
 
         public RenderTexture(int width, int height, int depth)
         {
             m_Width = width;
             m_Height = height;
-            this.depth = depth;
         }
-
-        public static RenderTexture active { get; set; }
 
         public override int width { get { return m_Width; } set { m_Width = value; pixels = null; } }
         public override int height { get { return m_Height; } set { m_Height = value; pixels = null; } }
-        public int depth { get; set; }
-
-        public bool Create()
-        {
-            created = true;
-            return true;
-        }
 
         public void Release()
         {
-            created = false;
             pixels = null;
-        }
-
-        public bool IsCreated()
-        {
-            return created;
         }
 
         internal override Color[] ReadAll()
@@ -307,7 +243,6 @@ namespace UnityEngine
         internal void WriteAll(Color[] colors)
         {
             pixels = colors;
-            created = true;
         }
     }
 
@@ -332,17 +267,9 @@ namespace UnityEngine
         Color[] frame;
         bool playing;
 
-        public WebCamTexture() : this("", 0, 0, 0) { }
-        public WebCamTexture(string deviceName) : this(deviceName, 0, 0, 0) { }
-        public WebCamTexture(int requestedWidth, int requestedHeight) : this("", requestedWidth, requestedHeight, 0) { }
-        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight) : this(deviceName, requestedWidth, requestedHeight, 0) { }
-
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
         {
             this.deviceName = deviceName;
-            this.requestedWidth = requestedWidth;
-            this.requestedHeight = requestedHeight;
-            this.requestedFPS = requestedFPS;
         }
 
         static string ImagePath
@@ -360,12 +287,8 @@ namespace UnityEngine
         }
 
         public string deviceName { get; set; }
-        public int requestedWidth { get; set; }
-        public int requestedHeight { get; set; }
-        public float requestedFPS { get; set; }
         public override int width { get { return m_Width; } set { } }
         public override int height { get { return m_Height; } set { } }
-        public bool isPlaying { get { return playing; } }
         // A new frame arrives every frame while the camera plays.
         public bool didUpdateThisFrame { get { return playing; } }
         public int videoRotationAngle { get { return 0; } }
@@ -409,11 +332,6 @@ namespace UnityEngine
             return frame[Math.Max(0, Math.Min(m_Height - 1, y)) * m_Width + Math.Max(0, Math.Min(m_Width - 1, x))];
         }
 
-        public Color[] GetPixels()
-        {
-            return GetPixels(0, 0, m_Width, m_Height);
-        }
-
         // Coordinates outside the frame read its nearest edge pixel.
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
@@ -426,15 +344,6 @@ namespace UnityEngine
             return block;
         }
 
-        public Color32[] GetPixels32()
-        {
-            Color[] colors = GetPixels();
-            Color32[] result = new Color32[colors.Length];
-            for (int i = 0; i < colors.Length; i++)
-                result[i] = colors[i];
-            return result;
-        }
-
         internal override Color[] ReadAll()
         {
             return frame;
@@ -445,34 +354,12 @@ namespace UnityEngine
     {
         Sprite() { }
 
-        // pivot is given relative to the rect (0..1); the pivot property reads it in pixels.
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
         {
             Sprite s = new Sprite();
-            s.texture = texture;
-            s.rect = rect;
-            s.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-            s.pixelsPerUnit = pixelsPerUnit;
             if (texture != null)
                 s.name = texture.name;
             return s;
-        }
-
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Rect textureRect { get { return rect; } }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
-
-        // Local box in world units around the pivot.
-        public Bounds bounds
-        {
-            get
-            {
-                Vector3 size = new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f);
-                Vector3 center = new Vector3((rect.width * 0.5f - pivot.x) / pixelsPerUnit, (rect.height * 0.5f - pivot.y) / pixelsPerUnit, 0f);
-                return new Bounds(center, size);
-            }
         }
     }
 }

@@ -1,34 +1,26 @@
 // Stand-in for the Vectrosity line-drawing library (not Vectrosity itself): lines keep their points,
-// colours and texture; nothing is drawn.
+// colour and texture; nothing is drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace Vectrosity
 {
-    public enum LineType { Continuous, Discrete, Points }
+    public enum LineType { Continuous, Discrete }
 
     public class VectorLine
     {
-        private static Camera canvasCamera;
-
-        public string name;
         public LineType lineType = LineType.Discrete;
-        public float lineWidth;
         public Texture texture;
         public float textureScale;
         public float textureOffset;
-        public bool active = true;
 
         private Color lineColor = Color.white;
-        private readonly List<Color> segmentColors = new List<Color>();
 
         // An empty list with a capacity is filled with that many zero points, as Vectrosity does.
         public VectorLine(string name, List<Vector2> points, float width)
         {
-            this.name = name;
             points2 = points;
-            lineWidth = width;
             while (points.Count < points.Capacity)
             {
                 points.Add(Vector2.zero);
@@ -54,19 +46,9 @@ namespace Vectrosity
             get { return lineType == LineType.Continuous ? Math.Max(0, points2.Count - 1) : points2.Count / 2; }
         }
 
-        // Colours every segment; the main colour stays as it was.
+        // Would colour every segment; nothing is drawn, so only the main colour is kept (and stays as it was).
         public void SetColor(Color c)
         {
-            segmentColors.Clear();
-            for (int i = 0; i < Math.Max(1, SegmentCount); i++)
-            {
-                segmentColors.Add(c);
-            }
-        }
-
-        public Color GetColor(int index)
-        {
-            return segmentColors[index];
         }
 
         // The rectangle's outline: four pairs of points for a discrete line, five points for a continuous one.
@@ -125,14 +107,12 @@ namespace Vectrosity
 
         public static void SetCanvasCamera(Camera camera)
         {
-            canvasCamera = camera;
         }
 
         public static void Destroy(ref VectorLine line)
         {
             if (line != null)
             {
-                line.active = false;
                 line.points2.Clear();
             }
             line = null;

@@ -15,7 +15,7 @@ public class CreditsTests
     {
         using (var player = new PlayerRun())
         {
-            SettingsTests.WriteSave(player);
+            player.WriteSave(Saves.AdventureOpen());
             var output = player.Run("wait 3\npress ShowSettings\nwait 0.5\npress ShowCredits\nwait 2\nscreen\nwait 1\ntap 500 400\nscreen\nwait 2\nscreen\npress Photo gallery\npress Back\nwait 1\nscreen\nquit\n");
             var screens = output.Split("> screen").Skip(1).ToArray();
             Assert.Contains("window CreditsMenuWindow\n  scroll", screens[0]);

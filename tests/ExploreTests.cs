@@ -1,7 +1,5 @@
 using System.Globalization;
-using System.IO;
 using System.Text.RegularExpressions;
-using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class ExploreTests
@@ -9,7 +7,7 @@ public class ExploreTests
     // The camera line of the screen printed after the given command: x, y and fov.
     static float[] CameraAfter(string output, string command)
     {
-        var m = Regex.Match(output.Substring(output.IndexOf(command)), @"camera \(([-\d.]+), ([-\d.]+), [-\d.]+\) fov ([\d.]+)");
+        var m = Regex.Match(PlayerRun.After(output, command), @"camera \(([-\d.]+), ([-\d.]+), [-\d.]+\) fov ([\d.]+)");
         return new[] { Parse(m.Groups[1].Value), Parse(m.Groups[2].Value), Parse(m.Groups[3].Value) };
     }
 
@@ -33,12 +31,12 @@ public class ExploreTests
 
             Assert.Equal(new[] { 8f, 18f, 28.07f }, CameraAfter(output, "> drag 300"));
             Assert.Single(Regex.Matches(output, @"Accessed first-time: Darkroom"));
-            var entered = output.Substring(output.IndexOf("[Room] Accessed: Darkroom"));
-            Assert.Contains("Fabric: museum/door_close", entered.Substring(0, entered.IndexOf("> screen")));
-            Assert.Contains("mansion room Darkroom", output.Substring(output.IndexOf("> drag 500 600")));
+            var entered = PlayerRun.After(output, "[Room] Accessed: Darkroom");
+            Assert.Contains("Fabric: museum/door_close", PlayerRun.Before(entered, "> screen"));
+            Assert.Contains("mansion room Darkroom", PlayerRun.After(output, "> drag 500 600"));
             Assert.Equal(new[] { 40f, 18f, 28.07f }, CameraAfter(output, "> drag 700"));
             Assert.Equal(new[] { 40f, 18f, 28.07f }, CameraAfter(output, "> drag 500 600"));
-            Assert.Contains("Fabric: museum/footstep", output.Substring(output.IndexOf("> swipe")));
+            Assert.Contains("Fabric: museum/footstep", PlayerRun.After(output, "> swipe"));
 
             // Zoomed in, the view is smaller than the area: the camera pans, but not past its left wall.
             var zoomed = CameraAfter(output, "> pinch");
@@ -46,7 +44,7 @@ public class ExploreTests
             var panned = CameraAfter(output, "> drag 500 400");
             Assert.InRange(panned[0], 33f, 39f);
 
-            var state = JObject.Parse(File.ReadAllText(player.SaveFile("GameState.json")));
+            var state = player.Saved();
             Assert.True((bool)state["RoomStates"]["Darkroom"]["HasBeenAccessed"]);
             var pos = state["MansionState"]["LastCameraPos"];
             Assert.Equal((panned[0] - 8) / 16, (float)pos[0], 2);

@@ -1,47 +1,30 @@
-using System.IO;
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
 public class MonsterTests
 {
     // Every passage up to Dreams open, every artwork but dre_10 complete, the camera on dre_10 (section (6,4)).
-    static void WriteSave(PlayerRun player)
+    static string Save()
     {
         string[] keys = { "DarkroomEntrance", "DarkroomSecondFloor", "AdventureEntrance", "SummerEntrance", "SummerExit", "HairEntrance", "SolitudeEntrance", "SolitudeExit", "WinterEntrance", "DreamsEntrance" };
         string[] rooms = { "Lobby", "Darkroom", "Adventure", "SummerOfLove", "Hair", "Solitude", "Winter", "Dreams" };
         string[] arts = { "lob_0", "dar_0", "adv_0", "sum_0", "hai_0", "sol_0", "win_0" };
-        string save = "{\"IsNew\":false,\"TutorialCompleted\":true,\"AudioToggledOn\":true,\"MansionState\":{\"LastCameraPos\":[6.0,4.0],\"AccessStates\":{"
+        return "{\"IsNew\":false,\"TutorialCompleted\":true,\"AudioToggledOn\":true,\"MansionState\":{\"LastCameraPos\":[6.0,4.0],\"AccessStates\":{"
             + string.Join(",", keys.Select(k => "\"" + k + "\":1")) + "},\"LatestUnlockedRoom\":7,\"WasEnlargerAccessed\":true,\"WasLuxFreed\":true,"
             + "\"CollectedItems\":{\"camera\":true}},\"RoomStates\":{" + string.Join(",", rooms.Select(r => "\"" + r + "\":{\"HasBeenPassed\":true,\"HasBeenAccessed\":true}"))
             + "},\"ArtworkStates\":{" + string.Join(",", arts.Select(a => "\"" + a + "\":{\"Completion\":1.0,\"WasNarrated\":true,\"HasBeenAccessed\":true}")) + "}}";
-        Directory.CreateDirectory(Path.GetDirectoryName(player.SaveFile("GameState.json")));
-        File.WriteAllText(player.SaveFile("GameState.json"), save);
     }
 
-    // The boss fight won, found once for this seeded puzzle: "CRD" swipes the tile at column C, row R toward
-    // D (Up, Right, Down, Left) and waits 0.6 s; "wS" waits S seconds. Exposure, then the development twice.
+    // The boss fight won, found once for this seeded puzzle (tile moves for PlayerRun.Moves): exposure, then the development twice.
     const string BossFightWon = "15R 24L 64L 63R 40L 30U 00U 20U 10U 50R 70U w3 22U 24L 52L 42U 43L 34D 31L 44U 45D 41L 21U 24L 51L "
         + "53D 11R 40U 41L 11U 03U 10U 13R 63L 03D 55R 62U 64L 65D 70L 60U 61R 20R 30U 54D 33R 53U 55L 51L 05R 15D 12R 41U 42U 43R "
         + "63U 64R 74D w0.5 34L 24D 44U 43U 44R 54L 52U 55D 53L 42U 62L 20U 22U 25L 05D 64L 54D 72L 52U 55L 45L 10R 00R 10U 11R 61U "
         + "62L 21U 22L 51U 65L 74L 54U 55D 51R 60U 61R 50R 41R 70U 71U 22U 72L 02D 44D 41R 51U 55R 65D 63L 20U 03D 01R 21U 23R w2.5";
 
-    static string Swipes(string route)
-    {
-        string[] deltas = { "0 150", "-150 0", "0 -150", "150 0" };
-        return string.Concat(route.Split(' ').Select(t => t[0] == 'w' ? "wait " + t.Substring(1) + "\n"
-            : "swipe " + (176 + 96 * (t[0] - '0')) + " " + (144 + 96 * (t[1] - '0')) + " " + deltas["ULDR".IndexOf(t[2])] + "\nwait 0.6\n"));
-    }
-
-    static string[] Screens(string output)
-    {
-        return output.Split("> screen\n").Skip(1).Select(s => s.Substring(0, s.IndexOf("\n> ") + 1)).ToArray();
-    }
-
     static string Presses(int count)
     {
-        return string.Concat(Enumerable.Repeat("press Continue\nwait 3\n", count));
+        return PlayerRun.Times(count, "press Continue\nwait 3");
     }
 
     const string ToHole = "drag 512 384 142 0 1\nwait 1.5\n", FromHole = "drag 512 384 -142 0 1\nwait 1.5\n";
@@ -51,12 +34,12 @@ public class MonsterTests
     {
         using (var player = new PlayerRun())
         {
-            WriteSave(player);
+            player.WriteSave(Save());
             var output = player.Run("wait 3\n" + ToHole + FromHole + ToHole + FromHole + ToHole + "screen\n" + FromHole + "screen\n" + ToHole + "screen\n"
                 + "tap 511 301\nwait 0.3\nscreen\nwait 1.5\nscreen\n" + FromHole + "tap 512 439\nwait 1.5\nscreen\nwait 7.5\nscreen\n"
-                + Swipes(BossFightWon) + "wait 6\nscreen\n" + Presses(3) + "screen\n" + Presses(4) + "screen\n" + Presses(4) + "screen\n"
+                + PlayerRun.Moves(BossFightWon) + "wait 6\nscreen\n" + Presses(3) + "screen\n" + Presses(4) + "screen\n" + Presses(4) + "screen\n"
                 + Presses(2) + "screen\nwait 62\nscreen\n" + Presses(2) + "screen\nquit\n");
-            var screens = Screens(output);
+            var screens = PlayerRun.Screens(output);
             Assert.DoesNotContain("Exception", output);
             // The third pass over the hole brings the shadow out, leaving hides it, the fourth brings it out again.
             Assert.Contains("  MonsterShadow MonsterShadow at 511 301\n", screens[0]);
@@ -88,7 +71,7 @@ public class MonsterTests
             Assert.Contains("\"The shadows are gone and every room is lit again.\"", screens[12]);
             Assert.Contains("teller Flux at 768 384\n", screens[12]);
             Assert.Contains("mansion room Dreams\n", screens[13]);
-            var state = JObject.Parse(File.ReadAllText(player.SaveFile("GameState.json")));
+            var state = player.Saved();
             Assert.True((bool)state["MansionState"]["WasMonsterDefeated"]);
             Assert.True((bool)state["MansionState"]["WasFluxIntroduced"]);
             Assert.True((bool)state["ArtworkStates"]["dre_10"]["WasNarrated"]);
@@ -100,9 +83,9 @@ public class MonsterTests
     {
         using (var player = new PlayerRun())
         {
-            WriteSave(player);
+            player.WriteSave(Save());
             var output = player.Run("wait 3\ntap 512 439\nwait 9\npress Pause\nwait 0.5\npress Exit\nwait 4\nscreen\ntap 512 439\nwait 4\nscreen\nquit\n");
-            var screens = Screens(output);
+            var screens = PlayerRun.Screens(output);
             // Back from the abandoned fight: the monster laughs and stays, the camera zooms out, the mansion unlocks.
             Assert.Contains("Fabric: vox/laughter_", output);
             Assert.Contains("mansion room Dreams\ncamera (104, 55, -24) fov 28.07\n", screens[0]);
@@ -110,7 +93,7 @@ public class MonsterTests
             // With the monster on stage, dre_10 roars and goes straight to the boss fight.
             Assert.Contains("> tap 512 439\nFabric: vox/roar\n", output);
             Assert.Contains("puzzle BossFight phase Exposure", screens[1]);
-            Assert.False((bool)JObject.Parse(File.ReadAllText(player.SaveFile("GameState.json")))["MansionState"]["WasMonsterDefeated"]);
+            Assert.False((bool)player.Saved()["MansionState"]["WasMonsterDefeated"]);
         }
     }
 

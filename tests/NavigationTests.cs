@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -77,9 +76,7 @@ public class NavigationTests
         {
             using (var player = new PlayerRun())
             {
-                Directory.CreateDirectory(Path.Combine(player.DataDir, "save"));
-                File.WriteAllText(player.SaveFile("GameState.json"),
-                    "{\"AudioToggledOn\":true,\"MansionState\":{\"LastCameraPos\":[2.0,1.0],\"WasLuxFreed\":true}," +
+                player.WriteSave("{\"AudioToggledOn\":true,\"MansionState\":{\"LastCameraPos\":[2.0,1.0],\"WasLuxFreed\":true}," +
                     "\"RoomStates\":{\"Lobby\":{\"HasBeenAccessed\":true},\"Darkroom\":{\"HasBeenAccessed\":true}}," +
                     "\"ArtworkStates\":{\"dar_0\":{\"Completion\":" + completion + "}}}");
                 var output = player.Run("wait 3\ndrag 500 600 0 -600 1\nwait 2\ndrag 1000 400 -1200 0 1\nwait 3\nscreen\nquit\n");

@@ -12,7 +12,7 @@ public class PlotTests
                 + "swipe 320 384 0 -200\nwait 1\ntap 500 400\nwait 1\nscreen\nswipe 320 192 400 0\nwait 1\ntap 500 400\nwait 1\nscreen\n"
                 + "swipe 704 192 -400 0\nwait 0.6\nswipe 320 192 0 400\nwait 1\nscreen\n"
                 + "tap 500 400\nwait 4.5\nscreen\ntap 500 400\nwait 2\nscreen\ntap 500 400\nwait 3\nscreen\ntap 500 400\nwait 2\ntap 292 439\nwait 1\nquit\n");
-            var screens = StoryRun.Screens(output);
+            var screens = PlayerRun.Screens(output);
             Assert.Contains("Fabric: vox/sad\n> screen", output);
             Assert.Contains("\"I am stuck in the enlarger. Help me get out!\"", screens[0]);
             Assert.Contains("puzzle Plotted phase Exposure timer -\n  .....\n  .....\n  ..X..\n  .....\n  .....\n", screens[0]);
@@ -32,7 +32,7 @@ public class PlotTests
             Assert.Contains("teller Lux at 768 384", screens[8]);
             Assert.Contains("> tap 292 439\n> wait 1\nFabric: music/eccentric_fade_out", output);
             Assert.DoesNotContain("Exception", output);
-            var mansion = StoryRun.Saved(player)["MansionState"];
+            var mansion = player.Saved()["MansionState"];
             Assert.True((bool)mansion["WasLuxFreed"]);
             Assert.True((bool)mansion["WasEnlargerAccessed"]);
             Assert.Equal(1, (int)mansion["AccessStates"]["DarkroomSecondFloor"]);

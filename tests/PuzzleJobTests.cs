@@ -1,6 +1,3 @@
-using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 public class PuzzleJobTests
@@ -12,22 +9,14 @@ public class PuzzleJobTests
         + "\"ArtworkStates\":{\"dar_0\":{\"Completion\":1.0,\"WasNarrated\":true}}}";
 
     // adv_0's seeded board: all six spots exposed, then four of its six zones developed.
-    const string Exposure = "1,3,U 2,3,L 2,1,L 4,3,R 7,3,U 1,2,D 1,0,R 4,1,R";
-    const string Development = "2,2,U 2,3,L 6,5,L 5,3,L 5,2,U 5,5,L 1,5,D 3,0,R 0,3,R 5,3,D 6,0,U 5,0,R 7,0,U 7,2,D 7,0,L";
-
-    // Swipes on tiles "col,row,direction" (tile (c, r) at pixel (176 + 96c, 144 + 96r)).
-    static string Moves(string moves)
-    {
-        return string.Concat(moves.Split(' ').Select(m => m.Split(',')).Select(m => "swipe " + (176 + 96 * int.Parse(m[0])) + " " + (144 + 96 * int.Parse(m[1]))
-            + (m[2] == "U" ? " 0 150" : m[2] == "D" ? " 0 -150" : m[2] == "L" ? " -150 0" : " 150 0") + "\nwait 0.6\n"));
-    }
+    const string Exposure = "13U 23L 21L 43R 73U 12D 10R 41R";
+    const string Development = "22U 23L 65L 53L 52U 55L 15D 30R 03R 53D 60U 50R 70U 72D 70L";
 
     static string[] Run(PlayerRun player, string script, out string output)
     {
-        Directory.CreateDirectory(player.SaveFile(""));
-        File.WriteAllText(player.SaveFile("GameState.json"), Save);
+        player.WriteSave(Save);
         output = player.Run("wait 4\ntap 622 439\nwait 5\nscreen\n" + script + "quit\n");
-        return Regex.Matches(output, @"> screen\n(.*?)(?=\n> |$)", RegexOptions.Singleline).Select(m => m.Groups[1].Value).ToArray();
+        return PlayerRun.Screens(output);
     }
 
     [Fact]
@@ -35,7 +24,7 @@ public class PuzzleJobTests
     {
         using (var player = new PlayerRun())
         {
-            string play = Moves(Exposure) + "wait 4\nscreen\n" + Moves(Development) + "wait 80\nscreen\n";
+            string play = PlayerRun.Moves(Exposure) + "wait 4\nscreen\n" + PlayerRun.Moves(Development) + "wait 80\nscreen\n";
             var screens = Run(player, play + "press Restart\nwait 5\n" + play + "press Continue\nwait 8\nscreen\n", out string output);
 
             Assert.Contains("puzzle Default phase Exposure timer 0:24\n  ........\n  .E.....E\n  Ell.l...\n  .l......\n  E.l.l..E\n  ..E.....\n", screens[0]);
@@ -55,7 +44,7 @@ public class PuzzleJobTests
             Assert.Contains("Artwork adv_0 stars 2 ", screens[5]);
             Assert.Contains("art overlay 8x6", screens[5]);
 
-            var save = File.ReadAllText(player.SaveFile("GameState.json"));
+            var save = player.SavedText();
             Assert.Contains("\"adv_0\":{\"Completion\":0.6666667,\"Mask\":[2,2,0,0,0,0,0,0,2,2,0,0,0,0,0,0,0,0,0,2,2,2,2,2,0,0,0,2,2,2,2,2,", save);
             Assert.Contains("\"WidthInBoard\":8", save);
             Assert.Contains("\"SummerEntrance\":1", save);
@@ -68,7 +57,7 @@ public class PuzzleJobTests
     {
         using (var player = new PlayerRun())
         {
-            var screens = Run(player, Moves("1,3,U") + "wait 0.4\npress Pause\nwait 0.5\nscreen\nwait 3\nscreen\npress Resume\nwait 1.2\nscreen\n"
+            var screens = Run(player, PlayerRun.Moves("13U") + "wait 0.4\npress Pause\nwait 0.5\nscreen\nwait 3\nscreen\npress Resume\nwait 1.2\nscreen\n"
                 + "press Pause\nwait 0.5\npress Restart\nwait 5.5\nscreen\nwait 30\nscreen\npress Retry\nwait 4.5\nscreen\npress Pause\nwait 0.5\npress Exit\nwait 6\nscreen\n", out string output);
 
             const string fresh = "phase Exposure timer 0:23\n  ........\n  .E.....E\n  Ell.l...\n";
@@ -77,14 +66,14 @@ public class PuzzleJobTests
             Assert.DoesNotContain("PuzzlePauseMenuWindow", screens[3]);
             Assert.Contains("timer 0:22", screens[3]);
             Assert.Contains(fresh, screens[4]);
-            var timeUp = output.Substring(output.IndexOf("> wait 30"));
+            var timeUp = PlayerRun.After(output, "> wait 30");
             Assert.Contains("Fabric: puzzle/end_countdown\n", timeUp);
             Assert.Contains("window PuzzleFailMenuWindow\n  text \"The photograph is lost\"\n  button Retry", screens[5]);
             Assert.Contains(fresh, screens[6]);
             Assert.Contains("mansion room Adventure\n", screens[7]);
             Assert.Contains("Artwork adv_0 stars 0 at 622 439", screens[7]);
 
-            var save = File.ReadAllText(player.SaveFile("GameState.json"));
+            var save = player.SavedText();
             Assert.Contains("\"adv_0\":{\"Completion\":0.0,\"Mask\":null", save);
             Assert.DoesNotContain("SummerEntrance", save);
         }

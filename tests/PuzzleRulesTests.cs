@@ -6,7 +6,7 @@ using Xunit;
 // The puzzle scene alone (difficulty 0.5) on the stand-in engine; pieces placed by hand on a cleared board.
 public class PuzzleRulesTests : IDisposable
 {
-    const int Up = 0, Right = 1, Down = 2, Left = 3;
+    const int Right = 1, Left = 3;
 
     readonly Board board;
 
@@ -49,21 +49,34 @@ public class PuzzleRulesTests : IDisposable
     public void LightsSlideToTheEdgeOrBesideAPieceAndTriggerAnExposingHalide()
     {
         Assert.Equal(4 * board.TotalHalides, Bath.Instance.GetTimeLimit());
-        int halide = board.OngoingHalideIndices[0], row = halide / Board.Cols, col = halide % Board.Cols;
+        // A halide with three tiles or more in line before it up to the edge (the debugger's test image sets the board's size).
+        int halide = -1, dir = 0, start = 0;
+        foreach (int h in board.OngoingHalideIndices)
+            for (int d = 0; d < 4 && halide < 0; d++)
+            {
+                int count = 0;
+                for (start = h; board.GridNeighbors[start][(d + 2) % 4] >= 0; count++)
+                    start = board.GridNeighbors[start][(d + 2) % 4];
+                if (count >= 3)
+                {
+                    halide = h;
+                    dir = d;
+                }
+            }
+        int row = halide / Board.Cols, next = board.GridNeighbors[start][dir];
         Clear();
         AgentManager.Instance.YieldHalide(AgentKind.ExposingHalide, halide);
-        // From the far end of the halide's row, with a second light two tiles on.
-        int step = col >= Board.Cols / 2 ? 1 : -1, dir = step > 0 ? Right : Left, start = row * Board.Cols + (step > 0 ? 0 : Board.Cols - 1);
-        Agent light = Spawn(AgentKind.BasicLight, start), blocker = Spawn(AgentKind.BasicLight, start + 2 * step);
+        // From that edge, with a second light two tiles on.
+        Agent light = Spawn(AgentKind.BasicLight, start), blocker = Spawn(AgentKind.BasicLight, board.GridNeighbors[next][dir]);
         Move(start, dir);
-        Assert.Same(light, board.GridAgents[start + step]);
+        Assert.Same(light, board.GridAgents[next]);
         Assert.Null(board.GridAgents[start]);
-        Move(start + step, dir);
-        Assert.Same(light, board.GridAgents[start + step]);
+        Move(next, dir);
+        Assert.Same(light, board.GridAgents[next]);
 
         Remove(blocker);
         int free = BoardStats.GetInstance().GetFreeTileCount();
-        Move(start + step, dir);
+        Move(next, dir);
         Assert.Null(board.GridAgents[halide]);
         Assert.Equal(free + 2, BoardStats.GetInstance().GetFreeTileCount());
         Assert.DoesNotContain(light, board.GridAgents);

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -6,8 +5,7 @@ public class SafeLightTests
 {
     static string RunInDarkroom(PlayerRun player, float dar0Completion)
     {
-        Directory.CreateDirectory(Path.GetDirectoryName(player.SaveFile("GameState.json")));
-        File.WriteAllText(player.SaveFile("GameState.json"), "{\"IsNew\":false,\"MansionState\":{\"LastCameraPos\":[2.0,1.0]},"
+        player.WriteSave("{\"IsNew\":false,\"MansionState\":{\"LastCameraPos\":[2.0,1.0]},"
             + "\"RoomStates\":{\"Darkroom\":{\"HasBeenAccessed\":true},\"Lobby\":{\"HasBeenAccessed\":true}},"
             + "\"ArtworkStates\":{\"dar_0\":{\"Completion\":" + dar0Completion.ToString(System.Globalization.CultureInfo.InvariantCulture) + "}}}");
         return player.Run("wait 3\nscreen\ntap 787 439\nwait 1\nscreen\ntap 787 439\nwait 1\nscreen\nquit\n");
@@ -26,10 +24,10 @@ public class SafeLightTests
             Assert.DoesNotContain("bulb_safe", output);
 
             output = RunInDarkroom(player, 1f);
-            var screens = output.Split("> screen");
-            Assert.Contains("light saturation 0.95 emission 0 " + Regular, screens[1]);
-            Assert.Contains("light saturation 0.95 emission 0 " + Safe, screens[2]);
-            Assert.Contains(Regular, screens[3]);
+            var screens = PlayerRun.Screens(output);
+            Assert.Contains("light saturation 0.95 emission 0 " + Regular, screens[0]);
+            Assert.Contains("light saturation 0.95 emission 0 " + Safe, screens[1]);
+            Assert.Contains(Regular, screens[2]);
         }
     }
 

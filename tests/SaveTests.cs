@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.IO;
 using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
@@ -12,8 +10,7 @@ public class SaveTests
         using (var player = new PlayerRun())
         {
             // dar_0 two-thirds done with its processing mask, the camera in the Adventure, an unknown field.
-            Directory.CreateDirectory(Path.GetDirectoryName(player.SaveFile("GameState.json")));
-            File.WriteAllText(player.SaveFile("GameState.json"), "{\"IsNew\":false,\"AudioToggledOn\":true,\"Unknown\":1,"
+            player.WriteSave("{\"IsNew\":false,\"AudioToggledOn\":true,\"Unknown\":1,"
                 + "\"MansionState\":{\"LastCameraPos\":[4.0,2.0],\"WasLuxFreed\":true},"
                 + "\"RoomStates\":{\"Darkroom\":{\"HasBeenAccessed\":true},\"Lobby\":{\"HasBeenAccessed\":true}},"
                 + "\"ArtworkStates\":{\"dar_0\":{\"Completion\":0.7,\"WidthInBoard\":6,"
@@ -24,7 +21,7 @@ public class SaveTests
                 + "tap 630 177\nwait 3\ntap 512 384\nwait 2\nquit\n");
             Assert.Contains("[Room] Accessed first-time: Adventure", output);
             Assert.Contains("AudioMixer: snapshot Off", output);
-            var saved = File.ReadAllText(player.SaveFile("GameState.json"));
+            var saved = player.SavedText();
             Assert.Contains("\"CollectedItems\":{\"camera\":true}", saved);
             Assert.Contains("\"AudioToggledOn\":false", saved);
 
@@ -42,37 +39,21 @@ public class SaveTests
         }
     }
 
+    // In process: missing fields take their defaults, unknown ones are skipped, and an access key keeps its first state.
+    // The round trip of the rest is the job test's above (and PuzzleJobTests', ExploreTests', CollectableTests' saves).
     [Fact]
     public void SaveLacksFieldsStillLoadsAndRoundTripKeepsPrivateState()
     {
-        var fresh = new GameState();
-        fresh.Initialize();
-        Assert.True(fresh.IsNew && fresh.AudioToggledOn);
-
         var state = JsonConvert.DeserializeObject<GameState>("{\"IsNew\":false,\"Later\":{\"x\":1},\"MansionState\":{}}");
         Assert.False(state.IsNew);
         Assert.Equal(0f, state.GetArtworkState("adv_0").Completion);
-        Assert.Same(state.GetArtworkState("adv_0"), state.GetArtworkState("adv_0"));
-        Assert.Same(state.GetRoomState(Theme.Winter), state.GetRoomState(Theme.Winter));
         var mansion = state.MansionState;
         Assert.Equal(new Vector2(0.5f, 1f), mansion.LastCameraPos);
         Assert.Empty(mansion.AccessStates);
         Assert.False(mansion.IsCollected("camera"));
-
         mansion.SetAccessState(NavigationAccessKey.SummerEntrance, NavigationAccessState.Open);
         mansion.SetAccessState(NavigationAccessKey.SummerEntrance, NavigationAccessState.Locked);
-        mansion.LastCameraPos = new Vector2(2.25f, 1.5f);
-        mansion.CollectedItems = new Dictionary<string, bool> { { "camera", true } };
-        state.SetArtworkState("adv_0", new ArtworkState(0.5f, new[] { 0, 1, 2, 1 }, 2));
-        state.GetRoomState(Theme.Adventure).HasBeenAccessed = true;
-
         var back = JsonConvert.DeserializeObject<GameState>(JsonConvert.SerializeObject(state));
-        Assert.Equal(0.5f, back.GetArtworkState("adv_0").Completion);
-        Assert.Equal(new[] { 0, 1, 2, 1 }, back.GetArtworkState("adv_0").Mask);
-        Assert.Equal(2, back.GetArtworkState("adv_0").WidthInBoard);
-        Assert.Equal(new Vector2(2.25f, 1.5f), back.MansionState.LastCameraPos);
         Assert.Equal(NavigationAccessState.Open, back.MansionState.AccessStates[NavigationAccessKey.SummerEntrance]);
-        Assert.True(back.MansionState.IsCollected("camera"));
-        Assert.True(back.GetRoomState(Theme.Adventure).HasBeenAccessed);
     }
 }

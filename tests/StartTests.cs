@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 public class StartTests
@@ -9,13 +8,15 @@ public class StartTests
         using (var player = new PlayerRun())
         {
             var output = player.Run("wait 6\nscreen\npress StartGame\nwait 5\nscreen\nquit\n");
-            var afterStart = output.Substring(output.IndexOf("> press StartGame"));
-            Assert.Contains("window WelcomeMenuWindow", output.Substring(0, output.IndexOf("> press StartGame")));
+            var afterStart = PlayerRun.After(output, "> press StartGame");
+            Assert.Contains("window WelcomeMenuWindow", PlayerRun.Before(output, "> press StartGame"));
             Assert.DoesNotContain("WelcomeMenuWindow", afterStart);
             Assert.Contains("Fabric: museum/door_close", afterStart);
             Assert.Contains("mansion room Lobby", afterStart);
             Assert.Contains("hint Drag", afterStart);
-            Assert.True(File.Exists(player.SaveFile("GameState.json")));
+            // A new game starts with the sound on.
+            Assert.Contains("AudioMixer: snapshot On", afterStart);
+            Assert.Contains("\"AudioToggledOn\":true", player.SavedText());
 
             output = player.Run("wait 6\nscreen\nquit\n");
             Assert.DoesNotContain("WelcomeMenuWindow", output);

@@ -1,43 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-
-// Shared by the story, plot and tutorial tests.
-static class StoryRun
-{
-    // A save with Lux freed, in the Darkroom's second floor; ARTS holds the artworks' states.
-    public const string LuxFreed = "{\"IsNew\":false,\"AudioToggledOn\":true,\"MansionState\":{\"LastCameraPos\":[2.0,2.0],"
-        + "\"AccessStates\":{\"DarkroomEntrance\":1,\"DarkroomSecondFloor\":1},\"WasLuxFreed\":true},"
-        + "\"RoomStates\":{\"Darkroom\":{\"HasBeenAccessed\":true},\"Lobby\":{\"HasBeenAccessed\":true}},\"ArtworkStates\":{ARTS}}";
-
-    public static void Save(PlayerRun player, string arts)
-    {
-        Directory.CreateDirectory(Path.GetDirectoryName(player.SaveFile("GameState.json")));
-        File.WriteAllText(player.SaveFile("GameState.json"), LuxFreed.Replace("ARTS", arts));
-    }
-
-    public static JObject Saved(PlayerRun player)
-    {
-        return JObject.Parse(File.ReadAllText(player.SaveFile("GameState.json")));
-    }
-
-    // What each `screen` printed, in order.
-    public static string[] Screens(string output)
-    {
-        return output.Split("> screen\n").Skip(1).Select(s => s.Substring(0, s.IndexOf("\n> ") + 1)).ToArray();
-    }
-
-    // Swipes on the board, each followed by a wait.
-    public static string Swipes(string wait, params string[] swipes)
-    {
-        return string.Concat(swipes.Select(s => "swipe " + s + "\nwait " + wait + "\n"));
-    }
-}
 
 public class StoryTests
 {
@@ -46,16 +12,18 @@ public class StoryTests
     {
         using (var player = new PlayerRun())
         {
-            StoryRun.Save(player, "");
+            player.WriteSave(Saves.SecondFloor(""));
             var output = player.Run("wait 3\ntap 760 439\nwait 1.6\nscreen\nwait 2.5\nscreen\ntap 500 400\nwait 0.5\nscreen\ntap 500 400\nwait 2\nscreen\nquit\n");
-            var screens = StoryRun.Screens(output);
+            var screens = PlayerRun.Screens(output);
             Assert.Contains("Fabric: museum/lux_in\nFabric: vox/neutral\n> screen", output);
             Assert.Contains("text \"This frame is for a photo you take.\"\n  button Continue\nmansion", screens[0]);
             Assert.Contains("teller Lux at 768 384", screens[0]);
+            Assert.DoesNotContain("PhotoShootingMenuWindow", screens[0]);
             Assert.Contains("photo you take.\"\n  button Continue\nwindow GestureHintsMenuWindow\n  hint Tap", screens[1]);
             Assert.Contains("text \"We need a camera first. Keep looking around.\"\n  button Continue\nmansion", screens[2]);
             Assert.Contains("window MansionGameplayMenuWindow\n  button ShowSettings \"Settings\"\nmansion room Darkroom\n", screens[3]);
-            Assert.True((bool)StoryRun.Saved(player)["PlayerContinuedStorySequence"]);
+            Assert.Contains("fov 28.07", screens[3]);
+            Assert.True((bool)player.Saved()["PlayerContinuedStorySequence"]);
         }
     }
 

@@ -7,22 +7,20 @@ public class TutorialTests
     {
         using (var player = new PlayerRun())
         {
-            StoryRun.Save(player, "");
+            player.WriteSave(Saves.SecondFloor(""));
             var output = player.Run("wait 5\ntap 292 439\nwait 5\nscreen\n"
                 // The swipe only continues the slate: the board is locked.
-                + "swipe 560 432 -150 0\nwait 0.6\ntap 500 400\nwait 2\nscreen\n"
-                + StoryRun.Swipes("0.6", "272 528 -150 0", "560 432 -150 0", "176 240 0 -150", "176 144 150 0") + "screen\n"
-                + StoryRun.Swipes("4", "752 624 0 -150") + "screen\ntap 500 400\nwait 2\nscreen\n"
-                + StoryRun.Swipes("0.6", "464 240 150 0", "656 240 0 150", "176 432 150 0", "368 144 150 0", "560 336 0 -150", "752 240 0 -150") + "screen\n"
-                + StoryRun.Swipes("1", "752 144 -150 0") + "screen\ntap 500 400\nwait 4\n"
-                + StoryRun.Swipes("0.6", "560 240 150 0", "560 144 0 150", "560 240 -150 0") + "screen\n"
-                + StoryRun.Swipes("0.6", "272 432 0 -150", "176 432 0 -150", "656 432 -150 0") + StoryRun.Swipes("1", "176 432 0 150") + "screen\n"
+                + PlayerRun.Moves("43L") + "tap 500 400\nwait 2\nscreen\n"
+                + PlayerRun.Moves("14L 43L 01D 00R") + "screen\n"
+                + PlayerRun.Moves("65D", "4") + "screen\ntap 500 400\nwait 2\nscreen\n"
+                + PlayerRun.Moves("31R 51U 03R 20R 42D 61D") + "screen\n"
+                + PlayerRun.Moves("60L", "1") + "screen\ntap 500 400\nwait 4\n"
+                + PlayerRun.Moves("41R 40U 41L") + "screen\n"
+                + PlayerRun.Moves("13D 03D 53L") + PlayerRun.Moves("03U", "1") + "screen\n"
                 + "tap 500 400\nwait 2\nscreen\n"
-                + StoryRun.Swipes("0.7", "656 240 0 -150", "656 144 -150 0", "848 432 0 -150", "848 528 0 -150", "848 432 -150 0", "848 336 -150 0",
-                    "560 336 0 150", "560 240 0 150", "560 432 -150 0", "464 432 -150 0", "752 336 -150 0", "560 336 0 150", "560 432 -150 0",
-                    "176 432 0 150", "368 240 150 0", "272 336 0 -150", "272 240 150 0", "656 240 0 -150", "656 144 150 0")
+                + PlayerRun.Moves("51D 50L 73D 74D 73L 72L 42U 41U 43L 33L 62L 42U 43L 03U 21R 12D 11R 51D 50R", "0.7")
                 + "wait 3\nscreen\nwait 4\nscreen\nquit\n");
-            var screens = StoryRun.Screens(output);
+            var screens = PlayerRun.Screens(output);
             Assert.Contains("\"Hello! I am Lux, a little ray of light.\"", screens[0]);
             Assert.Contains("puzzle Guided phase Exposure timer -\n  ........\n  ........\n  ....l...\n", screens[0]);
             Assert.Contains("\"Swipe a light into a spot to expose it. Expose them all.\"", screens[1]);
@@ -39,7 +37,7 @@ public class TutorialTests
             Assert.Contains("window PuzzleResultsMenuWindow\n  text \"Results\"\n  stars 3/3\npuzzle Guided phase Results timer -", screens[10]);
             Assert.Contains("Artwork dar_0 stars 3 at", screens[11]);
             Assert.DoesNotContain("PuzzleGameplayMenuWindow", output);
-            var saved = StoryRun.Saved(player);
+            var saved = player.Saved();
             Assert.True((bool)saved["TutorialCompleted"]);
             Assert.Equal(1f, (float)saved["ArtworkStates"]["dar_0"]["Completion"]);
         }
@@ -50,7 +48,7 @@ public class TutorialTests
     {
         using (var player = new PlayerRun())
         {
-            StoryRun.Save(player, "\"dar_0\":{\"Completion\":0.5}");
+            player.WriteSave(Saves.SecondFloor("\"dar_0\":{\"Completion\":0.5}"));
             var output = player.Run("wait 3\ntap 292 439\nwait 2\npress Replay\nwait 5\nscreen\nquit\n");
             Assert.Contains("window PuzzleGameplayMenuWindow\n  button Pause\nwindow StorySlateMenuWindow\n  text \"Hello! I am Lux", output);
         }

@@ -20,10 +20,10 @@ public class UserFrameTests
             Directory.CreateDirectory(player.DataDir);
             File.WriteAllBytes(cameraImage, image.EncodeToPNG());
 
-            LuxFreedSave.Write(player, "2,2", "1", Collected);
-            var output = player.Run(LuxFreedSave.Script("wait 4", "tap 760 439", "wait 3", "screen", "press TakePhoto", "wait 1", "screen",
+            player.WriteSave(Saves.LuxFreed("2,2", "1", Collected));
+            var output = player.Run(PlayerRun.Script("wait 4", "tap 760 439", "wait 3", "screen", "press TakePhoto", "wait 1", "screen",
                 "press No, take another", "wait 1", "screen", "press TakePhoto", "wait 1", "press Yes, continue", "wait 5", "screen"), null, cameraImage);
-            var screens = LuxFreedSave.Screens(output);
+            var screens = PlayerRun.Screens(output);
             Assert.Contains("window PhotoShootingMenuWindow\n  button TakePhoto \"Shutter\"\n", screens[0]);
             Assert.Contains("text \"Do you want to proceed and develop this photograph in the Darkroom?\"", screens[1]);
             Assert.Contains("\"No, take another\"", screens[1]);
@@ -47,27 +47,20 @@ public class UserFrameTests
     {
         using (var player = new PlayerRun())
         {
-            LuxFreedSave.Write(player, "2,2", "1");
-            var screens = LuxFreedSave.Screens(player.Run(LuxFreedSave.Script("wait 4", "tap 760 439", "wait 3", "screen", "tap 500 400", "wait 2",
-                "tap 500 400", "wait 2", "screen")));
-            Assert.Contains("text \"This frame is for a photo you take.\"", screens[0]);
-            Assert.DoesNotContain("PhotoShootingMenuWindow", screens[0]);
-            Assert.DoesNotContain("(locked)", screens[1]);
-            Assert.Contains("fov 28.07", screens[1]);
-
+            // Its intro without a camera: StoryTests.LuxTellsTheUserFrameLinesAndTheSlateWaitsForTapsWithAHint.
             // A photo with some completion: the menu, whose retake reopens the camera (none here).
             Directory.CreateDirectory(player.SaveFile("UserCollection"));
             File.WriteAllBytes(player.SaveFile("UserCollection/dar_u.jpg"), new Texture2D(60, 80).EncodeToJPG());
-            LuxFreedSave.Write(player, "2,2", "1", Collected, ",\"dar_u\":{\"Completion\":0.5}");
-            var output = player.Run(LuxFreedSave.Script("wait 4", "tap 760 439", "wait 3", "screen", "press RetakePhoto", "wait 2", "screen"));
-            screens = LuxFreedSave.Screens(output);
+            player.WriteSave(Saves.LuxFreed("2,2", "1", Collected, ",\"dar_u\":{\"Completion\":0.5}"));
+            var output = player.Run(PlayerRun.Script("wait 4", "tap 760 439", "wait 3", "screen", "press RetakePhoto", "wait 2", "screen"));
+            var screens = PlayerRun.Screens(output);
             Assert.Contains("window ArtworkMenuWindow\n  stars 1.5/3\n  button Replay\n  button RetakePhoto \"Retake photo\"\n  button Close", screens[0]);
             Assert.Contains("window PhotoShootingMenuWindow", screens[1]);
             Assert.Contains("[CameraStream] No devices were found", output);
 
             // A photo not yet played: straight into its puzzle.
-            LuxFreedSave.Write(player, "2,2", "1", Collected);
-            screens = LuxFreedSave.Screens(player.Run(LuxFreedSave.Script("wait 4", "tap 760 439", "wait 6", "screen")));
+            player.WriteSave(Saves.LuxFreed("2,2", "1", Collected));
+            screens = PlayerRun.Screens(player.Run(PlayerRun.Script("wait 4", "tap 760 439", "wait 6", "screen")));
             Assert.Contains("puzzle Default phase Exposure", screens[0]);
         }
     }

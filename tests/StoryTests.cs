@@ -46,14 +46,15 @@ public class StoryTests
     {
         var windows = new GameObject("Windows", typeof(RectTransform));
         windows.SetActive(false);
-        windows.AddComponent<MenuWindowManager>().StorySlateWindowPrefab = EngineHost.Prefab(() =>
-        {
-            var window = new GameObject("StorySlate", typeof(RectTransform), typeof(CanvasGroup)).AddComponent<StorySlateMenuWindow>();
-            window.Content = window.GetComponent<CanvasGroup>();
-            window.ContentText = new GameObject("ContentText", typeof(RectTransform)).AddComponent<Text>();
-            window.ContentText.transform.SetParent(window.transform);
-            return window;
-        });
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        var slate = new GameObject("StorySlate", typeof(RectTransform), typeof(CanvasGroup));
+        slate.transform.SetParent(prefabs.transform);
+        var window = slate.AddComponent<StorySlateMenuWindow>();
+        window.Content = window.GetComponent<CanvasGroup>();
+        window.ContentText = new GameObject("ContentText", typeof(RectTransform)).AddComponent<Text>();
+        window.ContentText.transform.SetParent(window.transform);
+        windows.AddComponent<MenuWindowManager>().StorySlateWindowPrefab = window;
         windows.SetActive(true);
         StoryManager.Initialize();
         StoryManager.CancelAll();

@@ -63,7 +63,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal Transform transformComponent;
         internal bool activeSelfFlag = true;
-        internal bool template;
         internal SceneManagement.SceneData sceneData;
         private string tagName = "Untagged";
 

@@ -34,13 +34,6 @@ namespace UnityEngine
         public static void Quit() { Engine.QuitNow(); }
         // Every live GameObject of every loaded scene, and those kept with DontDestroyOnLoad.
         public static IEnumerable<GameObject> AllObjects() { return Engine.liveObjects.FindAll(g => !g.destroyed); }
-        // Builds a prefab asset: objects created inside build are templates (no lifecycle, not found, in no scene); Instantiate makes live copies.
-        public static T Prefab<T>(Func<T> build) where T : Object
-        {
-            Engine.prefabDepth++;
-            try { return build(); }
-            finally { Engine.prefabDepth--; }
-        }
         // Sets the size Screen reports.
         public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
     }
@@ -80,7 +73,7 @@ namespace UnityEngine
         internal static readonly SceneData dontDestroyScene = new SceneData("DontDestroyOnLoad");
         internal static SceneData activeScene, buildingScene;
 
-        internal static int suspend, prefabDepth;
+        internal static int suspend;
         internal static bool hasQuit;
         internal static double time, unscaledTime;
         internal static float deltaTime, unscaledDeltaTime, timeScale = 1f;
@@ -91,11 +84,6 @@ namespace UnityEngine
 
         internal static void RegisterGameObject(GameObject go)
         {
-            if (prefabDepth > 0)
-            {
-                go.template = true;
-                return;
-            }
             liveObjects.Add(go);
             go.sceneData = buildingScene ?? activeScene;
             if (suspend > 0)
@@ -107,8 +95,6 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
                 mb.script = Info(mb.GetType());
-            if (c.owner.template)
-                return;
             if (mb != null)
                 behaviours.Add(mb);
             Collider2D col = c as Collider2D;
@@ -188,7 +174,7 @@ namespace UnityEngine
         // Brings the scripts of an object and its children in line with their active state (Awake, OnEnable, OnDisable).
         internal static void Sync(GameObject go)
         {
-            if (go.template || go.destroyed)
+            if (go.destroyed)
                 return;
             if (suspend > 0)
             {
@@ -222,7 +208,7 @@ namespace UnityEngine
         internal static void SyncBehaviour(MonoBehaviour mb)
         {
             GameObject go = mb.owner;
-            if (mb.destroyed || go == null || go.template || go.destroyed)
+            if (mb.destroyed || go == null || go.destroyed)
                 return;
             if (suspend > 0)
             {
@@ -550,12 +536,9 @@ namespace UnityEngine
                 foreach (Component c in g.components)
                     c.destroyed = true;
             }
-            if (!go.template)
-            {
-                liveObjects.RemoveAll(g => g.destroyed);
-                behaviours.RemoveAll(b => b.destroyed);
-                colliders2D.RemoveAll(b => b.destroyed);
-            }
+            liveObjects.RemoveAll(g => g.destroyed);
+            behaviours.RemoveAll(b => b.destroyed);
+            colliders2D.RemoveAll(b => b.destroyed);
         }
 
         internal static void DontDestroyOnLoad(Object target)
@@ -563,7 +546,7 @@ namespace UnityEngine
             GameObject go = target as GameObject;
             if (go == null && target is Component)
                 go = ((Component)target).owner;
-            if (Object.IsNull(go) || go.template)
+            if (Object.IsNull(go))
                 return;
             go.transformComponent.root.owner.sceneData = dontDestroyScene;
         }

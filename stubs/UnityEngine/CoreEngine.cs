@@ -750,21 +750,9 @@ namespace UnityEngine
                 return v;
             if (depth > 10)
                 return null;
-            if (t.IsArray)
-            {
-                Array a = (Array)v;
-                Array copy = Array.CreateInstance(t.GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++)
-                    copy.SetValue(CopySerialized(a.GetValue(i), map, depth + 1), i);
-                return copy;
-            }
-            if (IsList(t))
-            {
-                IList copy = (IList)Activator.CreateInstance(t);
-                foreach (object item in (IList)v)
-                    copy.Add(CopySerialized(item, map, depth + 1));
-                return copy;
-            }
+            object items = CopyItems(v, t, item => CopySerialized(item, map, depth + 1));
+            if (items != null)
+                return items;
             if (t.Assembly == engineAssembly)
                 return CopyEngineValue(v, map, depth);
             if (!IsSerializableType(t, false))
@@ -773,6 +761,27 @@ namespace UnityEngine
             foreach (KeyValuePair<FieldInfo, bool> p in FieldsToCopy(t))
                 p.Key.SetValue(result, CopySerialized(p.Key.GetValue(v), map, depth + 1));
             return result;
+        }
+
+        // A copy of an array or a list, each item copied by copyItem; null for anything else.
+        private static object CopyItems(object v, Type t, Func<object, object> copyItem)
+        {
+            if (t.IsArray)
+            {
+                Array a = (Array)v;
+                Array copy = Array.CreateInstance(t.GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++)
+                    copy.SetValue(copyItem(a.GetValue(i)), i);
+                return copy;
+            }
+            if (IsList(t))
+            {
+                IList copy = (IList)Activator.CreateInstance(t);
+                foreach (object item in (IList)v)
+                    copy.Add(copyItem(item));
+                return copy;
+            }
+            return null;
         }
 
         // Copy of an engine-side value (stand-in state): collections and engine classes deep, delegates rebound to the clone.
@@ -787,21 +796,9 @@ namespace UnityEngine
             Type t = v.GetType();
             if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType || depth > 16)
                 return v;
-            if (t.IsArray)
-            {
-                Array a = (Array)v;
-                Array copy = Array.CreateInstance(t.GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++)
-                    copy.SetValue(CopyEngineValue(a.GetValue(i), map, depth + 1), i);
-                return copy;
-            }
-            if (IsList(t))
-            {
-                IList copy = (IList)Activator.CreateInstance(t);
-                foreach (object item in (IList)v)
-                    copy.Add(CopyEngineValue(item, map, depth + 1));
-                return copy;
-            }
+            object items = CopyItems(v, t, item => CopyEngineValue(item, map, depth + 1));
+            if (items != null)
+                return items;
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>))
             {
                 IDictionary copy = (IDictionary)Activator.CreateInstance(t);

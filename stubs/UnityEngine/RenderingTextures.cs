@@ -32,15 +32,8 @@ namespace UnityEngine
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
-            if (width <= 0 || height <= 0)
+            if (!Resize(width, height, textureFormat, mipChain))
                 throw new ArgumentException("Texture2D: invalid size " + width + "x" + height);
-            m_Width = width;
-            m_Height = height;
-            m_Format = textureFormat;
-            mipmapCount = mipChain ? 1 + (int)Math.Floor(Math.Log(Math.Max(width, height), 2)) : 1;
-            pixels = new Color[width * height];
-            if (!HasAlpha(textureFormat))
-                Fill(new Color(0f, 0f, 0f, 1f));
         }
 
         public override int width { get { return m_Width; } set { throw new InvalidOperationException("Texture2D width can't be set"); } }

@@ -113,8 +113,7 @@ public static partial class Scenes
         BuildNavigationCamera(root.transform);
         Obj("NavigationController", root.transform).AddComponent<NavigationController>();
         var interaction = Obj("InteractionController", root.transform).AddComponent<InteractionController>();
-        // InteractionController passes this mask's value to Physics.Raycast as the ray's length: layer 8
-        // gives 256 units, past the back wall.
+        // The tappable objects (artworks, collectables, the enlarger, the switch, shadows) are on layer 8.
         interaction.InteractionLayer = 1 << 8;
 
         // Lux, Flux and the Monster (Scenes.Mansion.Characters.cs).
@@ -161,6 +160,7 @@ public static partial class Scenes
         // First floor (section 0): the enlarger, the safe light switch and the dual light bulb.
         MansionProp<Table>(darkroom.transform, "EnlargerTable", new Vector3(36, 13, MansionPropZ), new Vector3(4, 2, 2), MansionMaterial("Table"));
         var enlargerGo = Obj("Enlarger", darkroom.transform);
+        enlargerGo.layer = 8;
         enlargerGo.transform.localPosition = new Vector3(36, 15.5f, MansionPropZ);
         enlargerGo.AddComponent<MeshRenderer>().sharedMaterial = MansionMaterial("Enlarger");
         MansionCollider(enlargerGo, new Vector3(2.5f, 3f, 2f));
@@ -173,6 +173,7 @@ public static partial class Scenes
 
         var switchGo = Obj("SafeLightSwitch", darkroom.transform);
         switchGo.tag = "InteractiveObject";
+        switchGo.layer = 8;
         switchGo.transform.localPosition = new Vector3(45, 19, MansionWallZ);
         switchGo.AddComponent<MeshRenderer>().sharedMaterial = MansionMaterial("Switch");
         MansionCollider(switchGo, new Vector3(1f, 1.5f, 0.3f));

@@ -80,8 +80,8 @@ public class AccessManager : MonoBehaviour {
 
     /// <summary>
     /// Splits the composite key into its single flags and unlocks each edge; a flag with no edge in
-    /// the map throws. When focusing, the camera moves to the first edge's target and the unlock
-    /// runs in its callback, with the sound half a second later.
+    /// the map throws. When focusing on a first edge with a listed setup, the camera moves to its
+    /// target and the unlock runs in its callback, with the sound half a second later.
     /// </summary>
     public static IEnumerator UnlockAccessRoutine(NavigationAccessKey compositeKey, bool focusTarget = true) {
         var toUnlock = new List<NavigationEdge>();
@@ -96,7 +96,7 @@ public class AccessManager : MonoBehaviour {
             yield break;
         }
 
-        if (focusTarget) {
+        if (focusTarget && GetSetup(toUnlock.First().AccessKey) != null) {
             var toFocus = toUnlock.First();
             var setup = GetSetup(toFocus.AccessKey);
             

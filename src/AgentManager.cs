@@ -474,15 +474,14 @@ public class AgentManager : MonoBehaviour
 
     /// <summary>
     /// Advances and returns the kind's rotating variety; kinds without a counter always get 0.
-    /// Example: 4 varieties at difficulty 1 cycles 1,2,3,4,0. Values above the look arrays' size
-    /// index past them in Yield.
+    /// Example: 4 varieties at difficulty 1 cycles 1,2,3,0; it never reaches the kind's count.
     /// </summary>
     public static int GetNextVariety(AgentKind kind)
     {
         if (!NextVariety.ContainsKey(kind)) return 0;
 
         NextVariety[kind]++;
-        if (NextVariety[kind] > GetVarietyNumber(kind) * Puzzle.Difficulty)
+        if (NextVariety[kind] > GetVarietyNumber(kind) * Puzzle.Difficulty || NextVariety[kind] == GetVarietyNumber(kind))
             NextVariety[kind] = 0;
 
         return NextVariety[kind];

@@ -69,8 +69,8 @@ public class AgentNavGuide : MonoBehaviour
 
     private void Agent_CollisionPerformed(CollisionType collisionType, Agent collisionAgent)
     {
-        // targetIndex must have a value; a null hint throws here.
-        var indexDiff = Board.GetDistBetweenTiles(agent.Index, targetIndex.Value);
+        // A null hint clears the arrows.
+        var indexDiff = targetIndex.HasValue ? Board.GetDistBetweenTiles(agent.Index, targetIndex.Value) : new int[2];
 
         if (indexDiff[0] == 0 && indexDiff[1] == 0)
         {

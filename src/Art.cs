@@ -22,6 +22,7 @@ public static class ArtHelper {
 public class ArtRepository {
 	[JsonProperty("Artworks")]
 	private Dictionary<string, ArtworkData> artworks;
+	[JsonProperty("TutorialArtworkSID")]
 	public int TutorialArtworkSID { get; private set; }
 
 	public ArtworkData this [string SID]

@@ -128,8 +128,8 @@ public class ArtworkMenuWindow : MenuWindow<ArtworkMenuWindow>
 
         if (!isUserArtwork)
         {
-            // Unplayed artworks show a placeholder title.
-            string title = artwork.Completion > 0 ? ArtHelper.Repository[artwork.Key].FullTitle : "**[y]? ? ?**";
+            // Unplayed artworks, and those with no repository entry, show a placeholder title.
+            string title = artwork.Completion > 0 && ArtHelper.Repository[artwork.Key] != null ? ArtHelper.Repository[artwork.Key].FullTitle : "**[y]? ? ?**";
             TextFormatter.SetRichHighlightFormat(ref title);
             Title.text = title;
         }

@@ -45,9 +45,11 @@ public class Collectable : AbstractCollectable
         Renderer rdr = GetComponentInChildren<Renderer>();
         if (rdr != null)
         {
-            // This edits the shared material, so every renderer using it changes too.
-            rdr.sharedMaterial.SetFloat("_RimIntensity", value ? 0f : 2f);
-            rdr.sharedMaterial.SetFloat("_Emission", value ? 0.5f : 0f);
+            // Set on this renderer alone, so items sharing the material keep their own look.
+            var properties = new MaterialPropertyBlock();
+            properties.SetFloat("_RimIntensity", value ? 0f : 2f);
+            properties.SetFloat("_Emission", value ? 0.5f : 0f);
+            rdr.SetPropertyBlock(properties);
         }
     }
 }

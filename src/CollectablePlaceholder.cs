@@ -21,8 +21,10 @@ public class CollectablePlaceholder : AbstractCollectable
             Renderer rdr = GetComponentInChildren<Renderer>();
             if (rdr != null)
             {
-                // Applied to the shared material, so it affects all users of that material.
-                rdr.sharedMaterial.SetFloat("_Emission", value ? 0.4f : -1f);
+                // Set on this renderer alone, so placeholders sharing the material each show their own state.
+                var properties = new MaterialPropertyBlock();
+                properties.SetFloat("_Emission", value ? 0.4f : -1f);
+                rdr.SetPropertyBlock(properties);
             }
         }
     }

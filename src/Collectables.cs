@@ -15,6 +15,7 @@ public static class CollectableHelper {
 public class CollectableRepository {
 	[JsonProperty("Collectables")]
 	private Dictionary<string, CollectableData> collectables;
+	[JsonProperty("TutorialArtworkSID")]
 	public int TutorialArtworkSID { get; private set; }
 
 	/// <summary>

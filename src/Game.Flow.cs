@@ -57,8 +57,7 @@ public class Game : MonoBehaviour
 
 	public void EnterPuzzle(int cols, int rows, float difficulty, int randomSeed, PuzzlePhase startPhase = PuzzlePhase.Exposure, PuzzleMode mode = PuzzleMode.Default)
 	{
-		// Puzzles without an artwork always use a 5×5 board, since cols and rows are passed but
-		// ignored by the routine.
+		// Puzzles without an artwork use a board of the given columns and rows.
 		StartCoroutine(PuzzleEnterRoutine(null, difficulty, randomSeed, startPhase, mode, cols, rows));
 	}
 
@@ -183,7 +182,7 @@ public class Game : MonoBehaviour
 		puzzle = Puzzle.Instance;
 
 		if (texture == null)
-			puzzle.Initialize(5, 5, difficulty, randomSeed);
+			puzzle.Initialize(cols, rows, difficulty, randomSeed);
 		else
 			puzzle.Initialize(texture, difficulty, randomSeed);
 

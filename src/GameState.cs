@@ -4,9 +4,9 @@ using Newtonsoft.Json;
 public class GameState
 {
 	public bool PlayerContinuedStorySequence { get; set; }
-	public bool IsNew { get; set; }
+	public bool IsNew { get; set; } = true;
 	public bool TutorialCompleted { get; set; }
-	public bool AudioToggledOn { get; set; }
+	public bool AudioToggledOn { get; set; } = true;
 	
 	public MansionState MansionState { get; set; }
 	
@@ -20,7 +20,8 @@ public class GameState
 	private Dictionary<string, ArtworkState> ArtworkStates { get; set; }
 
 	/// <summary>
-	/// Fills any collections missing after loading and marks the state new with audio on.
+	/// Fills any collections missing after loading; a state not loaded from a save starts new, with
+	/// audio on.
 	/// </summary>
 	public void Initialize()
 	{
@@ -32,10 +33,6 @@ public class GameState
 
 		if (ArtworkStates == null)
 			ArtworkStates = new Dictionary<string, ArtworkState>();
-
-		// The values set here override any loaded ones.
-		IsNew = true;
-		AudioToggledOn = true;
 	}
 
 	public RoomState GetRoomState(Theme key)

@@ -37,9 +37,9 @@ public class GenericChoicePopupMenuWindow : MenuWindow<GenericChoicePopupMenuWin
             choice.Initialize(options[i], i);
             choice.Button.onClick.AddListener(() =>
             {
-                choiceCallback(choice.ChoiceId);
-                // Callback runs before the popup closes, so it may open another window.
+                // The popup closes before the callback runs, so the callback may show another popup.
                 Instance.Close();
+                choiceCallback(choice.ChoiceId);
             });
 
             choice.RectTransform.SetParent(Instance.ChoiceWrapper, false);

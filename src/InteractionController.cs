@@ -46,9 +46,8 @@ public class InteractionController : MonoBehaviour
         Ray r = NavigationCamera.ScreenPointToRay(screenCoords);
 
         RaycastHit hit;
-        // The third Raycast argument is maxDistance, not the layer mask, so the LayerMask value is
-        // read as a distance and the mask is not applied.
-        if (!Physics.Raycast(r, out hit, InteractionLayer.value))
+        // Only objects on the interaction layer are hit, at any distance.
+        if (!Physics.Raycast(r, out hit, Mathf.Infinity, InteractionLayer.value))
             return;
 
         switch (hit.transform.tag)

@@ -105,7 +105,7 @@ public abstract class MenuWindow : MonoBehaviour
         {
             if (tween != null)
             {
-                LeanTween.cancel(gameObject, tween.id);
+                LeanTween.cancel(tween == transitionTweens[1] ? Content.gameObject : gameObject, tween.id);
             }
         }
 

@@ -74,7 +74,7 @@ public class MenuWindowManager : MonoBehaviour
         MonoBehaviour instance = Instantiate(typeMappings[type]);
         instance.gameObject.name = type.Name;
         // Parents under the manager, keeping the prefab layout.
-        instance.GetComponent<RectTransform>().SetParent(transform);
+        instance.GetComponent<RectTransform>().SetParent(transform, false);
     }
 
     private static MenuWindow GetInstance(Type type)

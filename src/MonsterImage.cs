@@ -46,8 +46,7 @@ public class MonsterImage : MonoBehaviour
 	{
 		this.Instance = this;
 		this.meshRenderer = GetComponent<MeshRenderer>();
-		// Null when the main texture is not a RenderTexture, in which case OnDestroy would throw
-		// on Release.
+		// Null when the main texture is not a RenderTexture; OnDestroy then has nothing to release.
 		this.renderTexture = this.meshRenderer.material.mainTexture as RenderTexture;
 
 		// Starts fully concealed until Reveal is called.
@@ -56,7 +55,8 @@ public class MonsterImage : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		renderTexture.Release();
+		if (renderTexture != null)
+			renderTexture.Release();
 	}
 
 	void OnUpdateTransition(float value)

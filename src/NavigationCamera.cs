@@ -284,6 +284,7 @@ public class NavigationCamera : MonoBehaviour
 
 					yield return null;
 				}
+				Position = originalPos;
 				break;
 			case CameraShakingMode.FOV:
 				float originalFOV = Camera.fieldOfView;
@@ -298,6 +299,7 @@ public class NavigationCamera : MonoBehaviour
 
 					yield return null;
 				}
+				SetFOV(originalFOV, false);
 				break;
 		}
 	}
@@ -322,8 +324,9 @@ public class NavigationCamera : MonoBehaviour
 		switch (other.tag)
 		{
 			case "MonsterHole":
-				// Leaving a hole hides its shadow whether or not the monster was defeated.
-				other.GetComponent<MonsterHole>().Shadow.gameObject.SetActive(false);
+				// Leaving a hole hides its shadow, if it has one, whether or not the monster was defeated.
+				if (other.GetComponent<MonsterHole>().Shadow != null)
+					other.GetComponent<MonsterHole>().Shadow.gameObject.SetActive(false);
 				break;
 		}
 	}

@@ -9,7 +9,8 @@ public class NavigationController: MonoBehaviour
 	public static event Action<Theme> RoomAccessedEvent;
 	public static event Action<Theme> RoomAccessedFirstTimeEvent;
 
-	const float Speed = 0.6f;
+	// World units panned for a drag across the whole screen.
+	const float Speed = 36f;
 	Vector3 targetPos;
 	NavigationBounds bounds;
 	float[] limits;
@@ -172,11 +173,11 @@ public class NavigationController: MonoBehaviour
 	{
 		if (bounds == null) return;
 
-		// Dividing by screen size makes drag speed independent of resolution, and dividing by
-		// deltaTime turns it into a velocity.
+		// Dividing by screen size makes the pan independent of resolution; it follows the finger's
+		// movement whatever the frame rate.
 		Vector2 vel = new Vector2(
 				deltaPos.x	/Screen.width,
-				deltaPos.y	/Screen.height) / deltaTime;
+				deltaPos.y	/Screen.height);
 
 		targetPos.x -= vel.x * Speed;
 		// A side is clamped only when the area flags that edge in bounds.Limits; unflagged edges

@@ -91,9 +91,9 @@ public class Paper : MonoBehaviour
 				imageMeshFilter.mesh.colors = vertexColors;
 			});
 
-			// Entry 0 has the longest delay, so resetting in its completion runs after every fade
-			// has started.
-			if(i == 0) {
+			// The last entry faded has the longest delay, so resetting in its completion runs after
+			// every fade has started.
+			if(processingArray.Take(i).All(tile => this.processingArray[tile] == 2)) {
 				seq.setOnComplete(() => {
 					Debug.Log("Paper reset");
 					Reset();

@@ -169,6 +169,7 @@ public abstract class Room : MonoBehaviour {
 		// Monster holes are removed only when the room is fully complete.
 		foreach (var monsterHole in monsterHoles)
 			Destroy(monsterHole.gameObject);
+		monsterHoles = new MonsterHole[0];
 	}
 
 	public virtual void OnAccessedFirstTime()

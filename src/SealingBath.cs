@@ -166,7 +166,7 @@ public class SealingBath : Bath
 			Debug.Log("Cur Running Rounds: " + curRunningRounds);
 
 			List<int> usedIndeces = new List<int>();
-			for(int i=0; i<activeIndeces.Count; i++) {
+			while(activeIndeces.Count > 0) {
 				if(curRunningRounds < maxRounds) {
 					// Picking from activeIndeces and removing the pick keeps any latent entry from
 					// being started twice in one pass.

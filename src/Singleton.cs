@@ -22,7 +22,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
   {
     get
     {
-      // Once any instance has been destroyed, Instance returns null from then on.
+      // Once the application is quitting, Instance returns null from then on.
       if (applicationIsQuitting)
         return null;
 
@@ -60,7 +60,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
     }
   }
 
-  public void OnDestroy()
+  public void OnApplicationQuit()
   {
     applicationIsQuitting = true;
   }

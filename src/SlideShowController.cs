@@ -113,8 +113,9 @@ public class SlideShowController : MonoBehaviour
                 slideTemplates[templateIndex].transform.localPosition = new Vector3(dest.x, dest.y, slideDepth);
                 slideTemplates[templateIndex].gameObject.SetActive(true);
 
-                // Travel time grows with distance: 1 s plus 0.1 s per unit, so 20 units takes 3 s.
-                float transitionTime = 1f + dest.magnitude * 0.1f;
+                // Travel time grows with the distance from the previous slide: 1 s plus 0.1 s per unit,
+                // so 20 units takes 3 s.
+                float transitionTime = 1f + (dest - (Vector2)slideTemplates[prevTemplateIndex].transform.localPosition).magnitude * 0.1f;
 
                 LeanTween.moveLocal(Camera.gameObject, (Vector3)dest + SlideShowCamera.FocusOffset, transitionTime).setEase(LeanTweenType.easeInOutQuart)
                 .setOnUpdate((Vector3 value) => UpdateBackgroundTextureOffset(value));

@@ -106,7 +106,7 @@ public class Timer : MonoBehaviour {
     {
         secondsLeft += secs;
         // Time added above ten seconds leaves the countdown warning.
-        if (secondsLeft > 10 && State != TimerState.Running) {
+        if (secondsLeft > 10 && State == TimerState.CountingDown) {
             ChangeState(TimerState.Running);
             Puzzle.Instance.OnTimeIsRunningOut(false);
         }

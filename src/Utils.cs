@@ -28,7 +28,8 @@ public static class Utils
             src.y = dest.y;
             src.x = src.y / ratio;
             if (src.x > dest.x) {
-                return FitWithinBounds (src, dest, 0);
+                // When the width overflows, this matches width instead.
+                return new Vector2 (dest.x, dest.x * ratio);
             }
         }
 

@@ -31,4 +31,12 @@ public class BoardTests
             Object.DestroyImmediate(board.gameObject);
         }
     }
+
+    // An image too large either way fits its bounds with its shape kept.
+    [Fact]
+    public void ImagesFitWithinTheirBounds()
+    {
+        Assert.Equal(new Vector2(80, 40), Utils.FitWithinBounds(new Vector2(200, 100), new Vector2(100, 40)));
+        Assert.Equal(new Vector2(50, 50), Utils.FitWithinBounds(new Vector2(100, 100), new Vector2(50, 80)));
+    }
 }

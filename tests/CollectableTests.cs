@@ -1,4 +1,6 @@
+using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 public class CollectableTests
@@ -51,5 +53,28 @@ public class CollectableTests
             Assert.Contains("window ItemDetailsMenuWindow\n  text \"Camera\"", screens[1]);
             Assert.Contains("window ArtworkMenuWindow\n  text \"? ? ?\"\n  stars 0/3\n  button Replay\n  button Close", screens[2]);
         }
+    }
+
+    // In process: stands that share one material each show their own state.
+    [Fact]
+    public void StandsSharingAMaterialShowTheirOwnState()
+    {
+        var shared = new Material(Shader.Find("Standard"));
+        var stands = new[] { true, false }.Select(collected =>
+        {
+            var go = new GameObject("Stand");
+            go.AddComponent<MeshRenderer>().sharedMaterial = shared;
+            var stand = go.AddComponent<CollectablePlaceholder>();
+            stand.IsCollected = collected;
+            return stand;
+        }).ToArray();
+        var properties = new MaterialPropertyBlock();
+        Assert.Equal(new[] { 0.4f, -1f }, stands.Select(s =>
+        {
+            s.GetComponent<Renderer>().GetPropertyBlock(properties);
+            return properties.GetFloat("_Emission");
+        }));
+        foreach (var stand in stands)
+            Object.DestroyImmediate(stand.gameObject);
     }
 }

@@ -1,5 +1,7 @@
 using System.Globalization;
+using System.Reflection;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 public class ExploreTests
@@ -50,5 +52,23 @@ public class ExploreTests
             Assert.Equal((panned[0] - 8) / 16, (float)pos[0], 2);
             Assert.Equal(1f, (float)pos[1], 2);
         }
+    }
+
+    // In process: a stroke to the right, then the same stroke back in one frame at half the frame rate, pans back to the start.
+    [Fact]
+    public void APanFollowsTheFingerWhateverTheFrameRate()
+    {
+        var go = new GameObject("NavigationController");
+        go.SetActive(false);
+        var controller = go.AddComponent<NavigationController>();
+        var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+        typeof(NavigationController).GetField("bounds", flags).SetValue(controller, new NavigationBounds { Limits = new bool[4] });
+        typeof(NavigationController).GetField("limits", flags).SetValue(controller, new float[4]);
+        var drag = typeof(NavigationController).GetMethod("NewTouchController_DragEvent", flags);
+        drag.Invoke(controller, new object[] { new Vector2(51.2f, 0), 1f / 60 });
+        drag.Invoke(controller, new object[] { new Vector2(51.2f, 0), 1f / 60 });
+        drag.Invoke(controller, new object[] { new Vector2(-102.4f, 0), 1f / 30 });
+        Assert.Equal(0f, ((Vector3)typeof(NavigationController).GetField("targetPos", flags).GetValue(controller)).x, 3);
+        Object.DestroyImmediate(go);
     }
 }

@@ -65,7 +65,7 @@ public class MonsterTests
             Assert.Contains("teller Flux at 512 346\n", screens[8]);
             Assert.Contains("slideshow slide_", screens[9]);
             Assert.Contains("teller Lux at 256 346\n  teller Flux at 768 346\n", screens[10]);
-            Assert.Contains("window CreditsMenuWindow\n  scroll 0.98 (fixed)\n", screens[11]);
+            Assert.Contains("window CreditsMenuWindow\n  scroll 0.92 (fixed)\n", screens[11]);
             // The credits end, the game restarts and Flux tells the closing lines once; the mansion is unlocked.
             Assert.Contains("Fabric: music/ending_stop\n", output);
             Assert.Contains("\"The shadows are gone and every room is lit again.\"", screens[12]);

@@ -61,6 +61,10 @@ public class NavigationTests
         Assert.Equal(new[] { true, true, true, false }, NavigationMap.GetBoundsForArea(1).Limits);
         AccessManager.LockAccess(NavigationAccessKey.DarkroomEntrance);
         Assert.Equal(new[] { true, true, true, true }, NavigationMap.GetBoundsForArea(1).Limits);
+        // Unlocked with focus, a passage with no setup listed opens without the camera's move.
+        var routine = AccessManager.UnlockAccessRoutine(NavigationAccessKey.DarkroomEntrance);
+        while (routine.MoveNext()) { }
+        Assert.Equal(new[] { true, true, true, false }, NavigationMap.GetBoundsForArea(1).Limits);
 
         foreach (var c in new Component[] { lobby, darkroom, lone, manager })
             Object.DestroyImmediate(c.gameObject);
@@ -76,7 +80,7 @@ public class NavigationTests
         {
             using (var player = new PlayerRun())
             {
-                player.WriteSave("{\"AudioToggledOn\":true,\"MansionState\":{\"LastCameraPos\":[2.0,1.0],\"WasLuxFreed\":true}," +
+                player.WriteSave("{\"IsNew\":false,\"AudioToggledOn\":true,\"MansionState\":{\"LastCameraPos\":[2.0,1.0],\"WasLuxFreed\":true}," +
                     "\"RoomStates\":{\"Lobby\":{\"HasBeenAccessed\":true},\"Darkroom\":{\"HasBeenAccessed\":true}}," +
                     "\"ArtworkStates\":{\"dar_0\":{\"Completion\":" + completion + "}}}");
                 var output = player.Run("wait 3\ndrag 500 600 0 -600 1\nwait 2\ndrag 1000 400 -1200 0 1\nwait 3\nscreen\nquit\n");

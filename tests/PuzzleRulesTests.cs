@@ -125,6 +125,47 @@ public class PuzzleRulesTests : IDisposable
         Assert.Null(board.GridAgents[halide]);
         EngineHost.RunSeconds(1);
         Assert.All(board.GetHalideZone(halide), i => Assert.Equal(0, Paper.Instance.ProcessingArray[i]));
+
+        // The boss fight's revert fades the developed tiles back, then resets the whole paper.
+        Paper.Instance.Revert();
+        EngineHost.RunSeconds(4);
+        Assert.All(Paper.Instance.ProcessingArray, state => Assert.Equal(2, state));
+
+        // At difficulty 1 the developers' rotating variety stays within their four looks.
+        Puzzle.Difficulty = 1f;
+        var varieties = Enumerable.Range(0, 5).Select(_ => AgentManager.GetNextVariety(AgentKind.BasicDeveloper)).ToArray();
+        Puzzle.Difficulty = 0.5f;
+        Assert.All(varieties, v => Assert.InRange(v, 0, 3));
+    }
+
+    [Fact]
+    public void TheLuxOrbsArrowsPointToItsTargetUntilANullHintClearsThem()
+    {
+        Clear();
+        Agent lux = Spawn(AgentKind.Lux, 0);
+        EngineHost.RunSeconds(0.1f);
+        Func<int> shown = () => lux.GetComponentsInChildren<AgentHintArrow>().Count(a => a.GetComponent<SpriteRenderer>().color.a > 0.1f);
+        lux.Hint(Board.TotalTiles - 1);
+        EngineHost.RunSeconds(1);
+        Assert.Equal(2, shown());
+        lux.Hint(null);
+        EngineHost.RunSeconds(1);
+        Assert.Equal(0, shown());
+    }
+
+    [Fact]
+    public void AddedTimeLeavesTheCountdownButWakesNoStoppedTimer()
+    {
+        // The exposure's running timer set to five seconds counts down at its next tick.
+        var timer = Timer.Instance;
+        timer.Set(5);
+        EngineHost.RunSeconds(1.1f);
+        Assert.Equal(Timer.TimerState.CountingDown, timer.State);
+        timer.Add(20);
+        Assert.Equal(Timer.TimerState.Running, timer.State);
+        timer.Stop();
+        timer.Add(20);
+        Assert.Equal(Timer.TimerState.Disabled, timer.State);
     }
 
     [Fact]

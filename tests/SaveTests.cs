@@ -39,13 +39,16 @@ public class SaveTests
         }
     }
 
-    // In process: missing fields take their defaults, unknown ones are skipped, and an access key keeps its first state.
+    // In process: missing fields take their defaults, unknown ones are skipped, Initialize keeps what was loaded, and an
+    // access key keeps its first state.
     // The round trip of the rest is the job test's above (and PuzzleJobTests', ExploreTests', CollectableTests' saves).
     [Fact]
     public void SaveLacksFieldsStillLoadsAndRoundTripKeepsPrivateState()
     {
-        var state = JsonConvert.DeserializeObject<GameState>("{\"IsNew\":false,\"Later\":{\"x\":1},\"MansionState\":{}}");
+        var state = JsonConvert.DeserializeObject<GameState>("{\"IsNew\":false,\"AudioToggledOn\":false,\"Later\":{\"x\":1},\"MansionState\":{}}");
+        state.Initialize();
         Assert.False(state.IsNew);
+        Assert.False(state.AudioToggledOn);
         Assert.Equal(0f, state.GetArtworkState("adv_0").Completion);
         var mansion = state.MansionState;
         Assert.Equal(new Vector2(0.5f, 1f), mansion.LastCameraPos);

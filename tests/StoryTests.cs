@@ -95,6 +95,9 @@ public class StoryTests
             "B out", "B Neutral", "B leaves", "B done", "C done" }, log);
 
         StoryManager.CancelAll();
+        // The manager destroyed, as a scene's own would be on unloading, is made again when next needed.
+        Object.DestroyImmediate(StoryManager.Instance.gameObject);
+        Assert.NotNull(StoryManager.Instance);
         Object.DestroyImmediate(windows);
     }
 

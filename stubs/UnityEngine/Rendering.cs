@@ -319,6 +319,20 @@ namespace UnityEngine
             m_Materials[index] = copy;
             return copy;
         }
+
+        // Values that override the material's for this renderer alone; a copy is kept, as Unity does.
+        Dictionary<string, float> propertyFloats = new Dictionary<string, float>();
+
+        public void SetPropertyBlock(MaterialPropertyBlock properties) { propertyFloats = new Dictionary<string, float>(properties.floats); }
+        public void GetPropertyBlock(MaterialPropertyBlock dest) { dest.floats = new Dictionary<string, float>(propertyFloats); }
+    }
+
+    public class MaterialPropertyBlock
+    {
+        internal Dictionary<string, float> floats = new Dictionary<string, float>();
+
+        public void SetFloat(string name, float value) { floats[name] = value; }
+        public float GetFloat(string name) { float value; return floats.TryGetValue(name, out value) ? value : 0f; }
     }
 
     public class MeshRenderer : Renderer { }

@@ -127,7 +127,7 @@ public abstract class AbstractArtwork : AbstractMansionComponent, IPlotTrigger
         // up.
         DestroyImmediate(ArtHolder.sharedMaterial);
 
-        ArtHolder.material = Instantiate(ArtHolderMaterial) as Material;
+        ArtHolder.material = Instantiate(ArtHolderMaterial);
         ArtHolder.sharedMaterial.mainTexture = ArtTexture;
     }
 

@@ -8,7 +8,7 @@ public class Darkroom : Room {
 	/// <summary>
 	/// The fixed tint applied to safe-lit materials while the safe light is on.
 	/// </summary>
-	public static Color SafeLightColor = (Color32) new Color32(244, 66, 77, 255);
+	public static Color SafeLightColor = new Color32(244, 66, 77, 255);
 	
 	public static Color RegularLightColor = Color.white;
 

@@ -68,8 +68,7 @@ public class NavigationCamera : MonoBehaviour
 	{
 		get
 		{
-			Vector2 n = Vector2.Scale((Vector2)Camera.transform.position - (Vector2)positionOffset, Mansion.RoomSectionSizeInverted);
-			return n;
+			return Vector2.Scale((Vector2)Camera.transform.position - (Vector2)positionOffset, Mansion.RoomSectionSizeInverted);
 		}
 		private set
 		{
@@ -192,8 +191,7 @@ public class NavigationCamera : MonoBehaviour
         // camera is off its default FOV.
         if (zoomingArea != null || Camera.fieldOfView != defaultFOV)
         {
-            float duration = d;
-            SetFOV(zoomingArea != null ? GetFOVForZoomingArea((Vector2)zoomingArea) : defaultFOV, true, duration);
+            SetFOV(zoomingArea != null ? GetFOVForZoomingArea((Vector2)zoomingArea) : defaultFOV, true, d);
         }
 
 		if (callback != null)

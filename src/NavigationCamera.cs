@@ -131,7 +131,7 @@ public class NavigationCamera : MonoBehaviour
 
         
         // Set on play
-        Camera.fieldOfView = defaultFOV = 2 * Mathf.Atan(Mansion.RoomSectionSize.y * (0.5f / (6 * Mansion.RoomSectionSize.z))) * Mathf.Rad2Deg;
+        Camera.fieldOfView = defaultFOV = 2 * Mathf.Atan(Mansion.RoomSectionSize.y * (0.5f / (DepthFactor * Mansion.RoomSectionSize.z))) * Mathf.Rad2Deg;
         defaultViewportSize = ViewportSize;
 		// Restores the camera position saved with the game state.
 		PosInSectionUnits = SaveManager.GameState.MansionState.LastCameraPos;

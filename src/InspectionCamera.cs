@@ -121,7 +121,7 @@ public class InspectionCamera : MonoBehaviour
 
 						// coroutine for closing and reveal
 						Observable.FromCoroutine(_ => CloseAndRevealCollectable(_, collectable))
-							.Subscribe(asd => {
+							.Subscribe(_ => {
 								// Runs when the reveal coroutine ends; a count of 1 marks the
 								// first collectable, which gets the intro sequence. That sequence
 								// hides the modal when it is done.

@@ -7,7 +7,7 @@ public class FixingHalide : SerialHalide
         base.LateInit(goal);
         marker = AgentManager.ProduceHalideMarker(Halide.MarkerShape.Pentagon, transform.position, MarkerScale, varietyColor, markerLineTexture, true);
         // Fades only to the locked alpha when deployed.
-        deploymentAlpha = IsLockedAlpha;
+        deploymentAlpha = LockedAlpha;
     }
 
     protected override CollisionType DetermineCollisionType()

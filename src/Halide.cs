@@ -25,7 +25,7 @@ public class Halide : Agent
     protected float deploymentAlpha = 1f;
     protected int enumIndex = -1;
 
-    protected static float IsLockedAlpha = 0.2f;
+    protected static float LockedAlpha = 0.2f;
 
     public int[] Zone
     {
@@ -145,7 +145,7 @@ public class Halide : Agent
         {
             marker.texture = disabledMarkerLineTexture;
             // Locked markers keep the variety hue at the reduced alpha.
-            marker.color = new Color(varietyColor.r, varietyColor.g, varietyColor.b, IsLockedAlpha);
+            marker.color = new Color(varietyColor.r, varietyColor.g, varietyColor.b, LockedAlpha);
         }
         else
         {

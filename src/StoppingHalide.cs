@@ -14,7 +14,7 @@ public class StoppingHalide : SerialHalide
 	protected override void OnDeploy ()
 	{
 		// Set before base.OnDeploy so the deploy uses the faded alpha for locked targets.
-		deploymentAlpha = isLocked ? IsLockedAlpha : 1f;
+		deploymentAlpha = isLocked ? LockedAlpha : 1f;
 		base.OnDeploy ();
 	}
 

@@ -325,42 +325,42 @@ public class Board : MonoBehaviour
 		};
 
 		int totalHalideCount = 0;
-		int[] rando, lastStart, chosenZoneDims;
+		int[] zoneSize, lastStart, zoneStart;
 		lastStart = new int[2];
 		halideZones = new Dictionary<int, int[]>();
 
 		for(int i=zoneMatrixDims[0]-1; i>=0; i--) {
-			rando = new int[2];
+			zoneSize = new int[2];
 			// The final band (i == 0) takes every remaining row, so zones always cover the grid to
 			// its bottom edge; columns below do the same.
-			rando[0] = (i!=0) ? Randor.Range(1, availableZone[0]+1) : Rows-lastStart[0];
+			zoneSize[0] = (i!=0) ? Randor.Range(1, availableZone[0]+1) : Rows-lastStart[0];
 			lastStart[1] = 0;
 
 			for(int j=zoneMatrixDims[1]-1; j>=0; j--) {
-				rando[1] = (j!=0) ? Randor.Range(1, availableZone[1]+1) : Cols-lastStart[1];
-				chosenZoneDims = new int[2] { lastStart[0], lastStart[1] };
+				zoneSize[1] = (j!=0) ? Randor.Range(1, availableZone[1]+1) : Cols-lastStart[1];
+				zoneStart = new int[2] { lastStart[0], lastStart[1] };
 
-				int[] chosenZonePool = new int[rando[0]*rando[1]];
-				for(int y=0; y<rando[0]; y++) {
-					for(int x=0; x<rando[1]; x++) {
-						int zoneAbsIndex = (chosenZoneDims[0] + y) * Cols + chosenZoneDims[1] + x;
+				int[] chosenZonePool = new int[zoneSize[0]*zoneSize[1]];
+				for(int y=0; y<zoneSize[0]; y++) {
+					for(int x=0; x<zoneSize[1]; x++) {
+						int zoneAbsIndex = (zoneStart[0] + y) * Cols + zoneStart[1] + x;
 
-						chosenZonePool[y*rando[1] + x] = zoneAbsIndex; // this also adds by rows! (because the array is a 1-dimensional array)
+						chosenZonePool[y*zoneSize[1] + x] = zoneAbsIndex; // this also adds by rows! (because the array is a 1-dimensional array)
 					}
 				}
 
 				// The halide sits on a random tile inside its own zone, and that tile index is the
 				// zone's dictionary key.
-				int randomInsertion = (chosenZoneDims[0] + Randor.Range(0, rando[0])) * Cols + (chosenZoneDims[1] + Randor.Range(0, rando[1]));
+				int randomInsertion = (zoneStart[0] + Randor.Range(0, zoneSize[0])) * Cols + (zoneStart[1] + Randor.Range(0, zoneSize[1]));
 				backupHalideIndices.Add(randomInsertion);
 				halideZones.Add(randomInsertion, chosenZonePool);
 
-				lastStart[1] = lastStart[1] + rando[1];
+				lastStart[1] = lastStart[1] + zoneSize[1];
 
 				totalHalideCount++;
 			}
 
-			lastStart[0] = lastStart[0] + rando[0];
+			lastStart[0] = lastStart[0] + zoneSize[0];
 		}
 	}
 

@@ -52,12 +52,12 @@ public class DevelopmentGuide : Development
 				HalideBatchDescriptor halideBatchDescr = new HalideBatchDescriptor(AgentKind.BasicDeveloper, 2);
 				halideBatchDescr.SetVarieties(new int[] { 0, 1 });
 				halideBatchDescr.SetGoals(new int[] { 4, 3 });
-				List<Halide> halides = agentManager.RandomYieldHalides(halideBatchDescr);
+				List<Halide> demoHalides = agentManager.RandomYieldHalides(halideBatchDescr);
 
 				// Bubbles are cleared first, then placed around each demo target so the targets
 				// stay reachable.
 				FlushKind(AgentKind.BasicBubble);
-				foreach (var halide in halides)
+				foreach (var halide in demoHalides)
 				{
 					agentManager.FillNeighbors(halide.Index, AgentKind.BasicBubble);
 				}

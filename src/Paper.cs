@@ -72,10 +72,10 @@ public class Paper : MonoBehaviour
 	public void Revert() {
 		// Shuffled tile order; the loop runs from the end, so the last entry fades first and entry
 		// 0 last with the longest delay.
-		List<int> processingArray = Enumerable.Range(0, this.processingArray.Length).ToList();
-		Utils.Shuffle(processingArray);
-		for(int i = processingArray.Count - 1; i >= 0; i--) {
-			int curTile = processingArray[i];
+		List<int> tileOrder = Enumerable.Range(0, this.processingArray.Length).ToList();
+		Utils.Shuffle(tileOrder);
+		for(int i = tileOrder.Count - 1; i >= 0; i--) {
+			int curTile = tileOrder[i];
 
 			// Tiles in state 2 are skipped and keep their colour.
 			if(this.processingArray[curTile] == 2) {
@@ -84,7 +84,7 @@ public class Paper : MonoBehaviour
 			LTDescr seq = LeanTween.value(gameObject, vertexColors[curTile], Color.clear, 0.5f);
 
 			seq.setEase(LeanTweenType.easeOutCubic);
-			seq.setDelay(0.05f * (processingArray.Count - i - 1));
+			seq.setDelay(0.05f * (tileOrder.Count - i - 1));
 
 			seq.setOnUpdate((Color color) => {
 				vertexColors[curTile] = color;
@@ -93,7 +93,7 @@ public class Paper : MonoBehaviour
 
 			// The last entry faded has the longest delay, so resetting in its completion runs after
 			// every fade has started.
-			if(processingArray.Take(i).All(tile => this.processingArray[tile] == 2)) {
+			if(tileOrder.Take(i).All(tile => this.processingArray[tile] == 2)) {
 				seq.setOnComplete(() => {
 					Debug.Log("Paper reset");
 					Reset();

@@ -20,7 +20,7 @@ public class Tray : MonoBehaviour
 		float marg = 1 - screenGutter;
 		// Half of the inner size plus one border width puts each edge piece's centre on the frame
 		// line. Example: inner 8x6 with gutter 0.1 gives (4.45, 3.45).
-		Vector3 hugeScale = new Vector3(puzzleDims.x + marg, puzzleDims.y + marg) * 0.5f;
+		Vector3 edgeOffset = new Vector3(puzzleDims.x + marg, puzzleDims.y + marg) * 0.5f;
 
 		// Parts form a 3x3 grid indexed row by row: 0-2 top, 3-5 middle, 6-8 bottom, with 4 as the
 		// centre.
@@ -57,15 +57,15 @@ public class Tray : MonoBehaviour
 			}
 		}
 
-		parts[0].transform.localPosition = Vector3.Scale(hugeScale, new Vector3(-1, -1)); // top left: (-1, -1)
-		parts[2].transform.localPosition = Vector3.Scale(hugeScale, new Vector3(1, -1)); // top right: (1, -1)
-		parts[6].transform.localPosition = Vector3.Scale(hugeScale, new Vector3(-1, 1)); // bottom left: (-1, 1)
-		parts[8].transform.localPosition = Vector3.Scale(hugeScale, new Vector3(1, 1)); // bottom right: (1, 1)
+		parts[0].transform.localPosition = Vector3.Scale(edgeOffset, new Vector3(-1, -1)); // top left: (-1, -1)
+		parts[2].transform.localPosition = Vector3.Scale(edgeOffset, new Vector3(1, -1)); // top right: (1, -1)
+		parts[6].transform.localPosition = Vector3.Scale(edgeOffset, new Vector3(-1, 1)); // bottom left: (-1, 1)
+		parts[8].transform.localPosition = Vector3.Scale(edgeOffset, new Vector3(1, 1)); // bottom right: (1, 1)
 
-		parts[1].transform.localPosition = new Vector3(0, -hugeScale.y); // top: (0, -1)
-		parts[7].transform.localPosition = new Vector3(0, hugeScale.y); // bottom: (0, 1)
-		parts[3].transform.localPosition = new Vector3(-hugeScale.x, 0); // left: (-1, 0)
-		parts[5].transform.localPosition = new Vector3(hugeScale.x, 0); // right: (1, 0)
+		parts[1].transform.localPosition = new Vector3(0, -edgeOffset.y); // top: (0, -1)
+		parts[7].transform.localPosition = new Vector3(0, edgeOffset.y); // bottom: (0, 1)
+		parts[3].transform.localPosition = new Vector3(-edgeOffset.x, 0); // left: (-1, 0)
+		parts[5].transform.localPosition = new Vector3(edgeOffset.x, 0); // right: (1, 0)
 
 		Transform liquidRect = liquid.transform;
 		// The liquid extends liquidPadding past every inner edge, so its width and height each

@@ -43,7 +43,7 @@ public class Puzzle : MonoBehaviour
 
     bool supportsPause;
 
-	PuzzleDebugger debuggger;
+	PuzzleDebugger debugger;
 
     public static float GetRelativeDifficulty(float baseline)
     {
@@ -84,8 +84,8 @@ public class Puzzle : MonoBehaviour
         Environment.SetLightingMode(PuzzleEnvironment.LightingType.Safe);
 
 		if (ContentModuleDebugger.Debuggable) {
-			debuggger = GetComponent<PuzzleDebugger> ();
-			debuggger.Begin ();
+			debugger = GetComponent<PuzzleDebugger> ();
+			debugger.Begin ();
 		}
 	}
 

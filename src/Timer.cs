@@ -92,7 +92,7 @@ public class Timer : MonoBehaviour {
     public void Set (int secs)
     {
         secondsLeft = secs;
-        _Update();
+        UpdateDisplay();
 
         ChangeState(TimerState.Set);
     }
@@ -110,7 +110,7 @@ public class Timer : MonoBehaviour {
             ChangeState(TimerState.Running);
             Puzzle.Instance.OnTimeIsRunningOut(false);
         }
-        _Update();
+        UpdateDisplay();
     }
 
     void ChangeState (TimerState newState)
@@ -144,13 +144,13 @@ public class Timer : MonoBehaviour {
             yield return new WaitForSeconds(1);
 
             secondsLeft--;
-            _Update();
+            UpdateDisplay();
         }
 
         OnTimeUp();
     }
 	
-    void _Update ()
+    void UpdateDisplay ()
     {
         int tempSecs = secondsLeft % 60;
         // Formats as m:ss, e.g. 75 seconds shows "1:15".

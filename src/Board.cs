@@ -117,7 +117,7 @@ public class Board : MonoBehaviour
 		Cols = cols;
 		Rows = rows;
 		TotalTiles = Cols * Rows;
-		Aspect = (float)Cols / (float)Rows;
+		Aspect = (float)Cols / Rows;
 		Dimensions = new Vector2(Cols, Rows);
 		DiagonalLength = Mathf.Sqrt(Rows*Rows + Cols*Cols);
 

@@ -17,7 +17,7 @@ public class ExposureGuide : Exposure
 		// Build makes only the guide orb and locks play; halides arrive in "deploy_light".
 		luxAgent = agentManager.SpawnAtIndex(AgentKind.Lux, Board.Center) as LuxOrb;
 		luxAgent.kind = AgentKind.BasicLight;
-		lux = luxAgent.GetComponent<LuxOrb>().LuxBase;
+		lux = luxAgent.LuxBase;
 		
 		StoryManager.TellSequence(new SequenceDescriptor(StorySequenceKey, lux, TellerOptions.Default, Advance));
 		Puzzle.Instance.Lock(true);

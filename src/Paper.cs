@@ -48,7 +48,7 @@ public class Paper : MonoBehaviour
 		imageMeshFilter = ImageRenderer.gameObject.GetComponent<MeshFilter>();
 		imageMeshFilter.mesh = PlaneMesh.Create(meshCols - 1, meshRows - 1, 1f, 1f, PlaneMesh.AnchorPoint.Center);
 
-		Vector2 texScale = new Vector2((float)meshCols / Mathf.Max(meshCols, fitImageSize.x), (float)meshRows / Mathf.Max(meshRows, fitImageSize.y));
+		Vector2 texScale = new Vector2(meshCols / Mathf.Max(meshCols, fitImageSize.x), meshRows / Mathf.Max(meshRows, fitImageSize.y));
 		ImageRenderer.material.mainTextureScale = texScale;
 		ImageRenderer.material.mainTextureOffset = (-texScale + Vector2.one) * 0.5f;
 		ImageRenderer.material.SetTexture("_MainTex", imageTexture);

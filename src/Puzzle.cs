@@ -24,7 +24,7 @@ public class Puzzle : MonoBehaviour
     public static event Action LayoutReadyEvent;
 
     static PuzzlePhase curPhase;
-    PuzzlePhase NextPhase { get { return (PuzzlePhase)(curPhase + 1); } }
+    PuzzlePhase NextPhase { get { return curPhase + 1; } }
     static int curSubPhase;
 
     Board board;
@@ -215,7 +215,7 @@ public class Puzzle : MonoBehaviour
                 Environment.SetLightingMode(PuzzleEnvironment.LightingType.Normal, 2);
                 // Share of halides processed, e.g. 80 total with 20 unprocessed gives 0.75; a
                 // board with zero halides would divide by zero.
-                PlayerPerformance = (float)(board.TotalHalides - board.TotalUnprocessedHalides) / (float)board.TotalHalides;
+                PlayerPerformance = (float)(board.TotalHalides - board.TotalUnprocessedHalides) / board.TotalHalides;
                 Debug.LogFormat("[Puzzle] Player performance: {0} (unprocessed: {1}, total: {2})", PlayerPerformance, board.TotalUnprocessedHalides, board.TotalHalides);
                 paper.FogNonFixedZones();
                 MenuWindow<PuzzleGameplayMenuWindow>.Hide();

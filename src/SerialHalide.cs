@@ -94,8 +94,8 @@ public class SerialHalide : Halide
 	/// </summary>
 	protected CompletionDiagnosis EvalCompletionDiagnosis()
 	{
-		var roundProgress = (float)successfulRoundCount / (float)roundCount;
-		var totalTime = (float)curRound / (float)roundCount;
+		var roundProgress = (float)successfulRoundCount / roundCount;
+		var totalTime = (float)curRound / roundCount;
 		if (roundProgress >= Puzzle.Difficulty)
 			return CompletionDiagnosis.Done;
 		if (totalTime - roundProgress > (1 - Puzzle.Difficulty))

@@ -274,7 +274,6 @@ public class AgentManager : MonoBehaviour
         }
 
         var freeNeighborsCount = shuffledLocationIndices.Count;
-        var spawned = 0;
         var nextVariety = variety;
         for (var i = 0; i < freeNeighborsCount; i++)
         {
@@ -286,8 +285,6 @@ public class AgentManager : MonoBehaviour
 
             var l = SpawnAtIndex(fillKind, board.GridNeighbors[index][ni], nextVariety);
             if (autoDeploy) l.Deploy();
-
-            spawned++;
         }
     }
 
@@ -397,8 +394,7 @@ public class AgentManager : MonoBehaviour
             board.RemoveAgentFromGrid(index, true);
         }
 
-        var newA = SpawnAtIndex(halideKind, index, variety);
-        var newH = (Halide)newA;
+        var newH = (Halide)SpawnAtIndex(halideKind, index, variety);
         newH.Zone = board.GetHalideZone(index);
         newH.LateInit(goal);
         if (autoDeploy) newH.Deploy();
@@ -540,11 +536,10 @@ public class AgentManager : MonoBehaviour
         var line = new VectorLine("HalideMarkerLine", markerPerimeterLocations, 0.1f);
         // Half-size is 0.4 of scale.x. Example: scale 1 gives a 0.8 square.
         var markerOffset3 = new Vector3(1f, 1f, 0) * scale.x * 0.5f * 0.8f;
-        var markerPos3 = position;
         switch (shape)
         {
             case Halide.MarkerShape.Square:
-                line.MakeRect(new Rect(markerPos3 - markerOffset3, markerOffset3 * 2f));
+                line.MakeRect(new Rect(position - markerOffset3, markerOffset3 * 2f));
                 break;
             case Halide.MarkerShape.Triangle:
             case Halide.MarkerShape.Circle:
@@ -553,7 +548,7 @@ public class AgentManager : MonoBehaviour
             case Halide.MarkerShape.Pentagon:
                 // Shapes other than the square are circles whose segment count comes from the list
                 // capacity.
-                line.MakeCircle(markerPos3 - Vector3.one * 0.5f + Vector3.up * yOffet, markerOffset3.x + radius);
+                line.MakeCircle(position - Vector3.one * 0.5f + Vector3.up * yOffet, markerOffset3.x + radius);
                 break;
         }
 

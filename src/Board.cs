@@ -256,8 +256,7 @@ public class Board : MonoBehaviour
 				index = i * Cols + j;
 
 				// POSITION DATA
-				Vector3 spawnPos = new Vector3(j,i);
-				GridPos[index] = spawnPos;
+				GridPos[index] = new Vector3(j,i);
 
 				// NEIGHBOUR DATA
 				int[] neighbors = new int[neighborOffsets.Length];
@@ -301,11 +300,6 @@ public class Board : MonoBehaviour
 	/// Sets up the locations of each of the grid halides. Essentially, the locations of the main grid are matrixed according to the number of grid halides available
 	/// </summary>
 	private void BuildHalideLocationsAndZones() {
-		List<int> finalizingNumbersPool = new List<int>(TotalTiles);
-		for(int i=0; i<TotalTiles; i++) {
-			finalizingNumbersPool.Add(i);
-		}
-
 		// First we need to determine the number of spots we dealing with
 		int[] zoneMatrixDims = new int[] {
 			Randor.Range (
@@ -324,7 +318,6 @@ public class Board : MonoBehaviour
 			Cols / zoneMatrixDims[1]
 		};
 
-		int totalHalideCount = 0;
 		int[] zoneSize, lastStart, zoneStart;
 		lastStart = new int[2];
 		halideZones = new Dictionary<int, int[]>();
@@ -356,8 +349,6 @@ public class Board : MonoBehaviour
 				halideZones.Add(randomInsertion, chosenZonePool);
 
 				lastStart[1] = lastStart[1] + zoneSize[1];
-
-				totalHalideCount++;
 			}
 
 			lastStart[0] = lastStart[0] + zoneSize[0];

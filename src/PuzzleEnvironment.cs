@@ -79,10 +79,9 @@ public class PuzzleEnvironment : MonoBehaviour
 
         float dir = Mathf.Sign(destStep - curStep);
 
-        Vector2 tempCurBackgroundOffset = Background.material.mainTextureOffset;
         // Snaps to the next whole offset and moves one screen width per step in texture units,
         // e.g. a 16:9 screen moves about 1.78 per step.
-        float textureOffset = Mathf.Ceil(tempCurBackgroundOffset.x) + 1.0f * dir * fixedDeltaStep * Puzzle.ScreenDims.x / Puzzle.ScreenDims.y;
+        float textureOffset = Mathf.Ceil(Background.material.mainTextureOffset.x) + 1.0f * dir * fixedDeltaStep * Puzzle.ScreenDims.x / Puzzle.ScreenDims.y;
 
         // Duration grows with the square root of steps: 1.6 s for one step, 3.2 s for four.
         float transitionTime = PhaseTransitionDuration * fixedDeltaStep / Mathf.Sqrt(fixedDeltaStep);

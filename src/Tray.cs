@@ -67,12 +67,11 @@ public class Tray : MonoBehaviour
 		parts[3].transform.localPosition = new Vector3(-edgeOffset.x, 0); // left: (-1, 0)
 		parts[5].transform.localPosition = new Vector3(edgeOffset.x, 0); // right: (1, 0)
 
-		Transform liquidRect = liquid.transform;
 		// The liquid extends liquidPadding past every inner edge, so its width and height each
 		// grow by twice the padding.
 		Vector3 liquidScale = puzzleDims + (Vector3)(2 * liquidPadding * Vector2.one);
 
 		liquidBase.transform.localScale = liquidScale;
-		liquidRect.localScale = liquidScale;
+		liquid.transform.localScale = liquidScale;
 	}
 }

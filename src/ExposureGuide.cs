@@ -6,9 +6,6 @@ public class ExposureGuide : Exposure
 {
 	private const string StorySequenceKey = "exposure_guide";
 
-	private int playStep;
-	private int lastCorner;
-
 	private LuxBase lux;
 	private LuxOrb luxAgent;
 

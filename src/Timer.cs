@@ -12,7 +12,6 @@ public class Timer : MonoBehaviour {
     public Image Marking;
 	
     int secondsLeft;
-    Vector3 hidingPos;
 
     public Color[] displayColors;
 

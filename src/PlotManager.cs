@@ -63,7 +63,7 @@ public class PlotManager : Singleton<PlotManager>
                 {
                     StoryManager.TellSequence(new LuxSequenceDescriptor("first_photo_made", new TellerOptions(new Vector2(0.25f, 0.5f)), null, () =>
                     {
-                        NavigationController.Instance.FocusTarget(((Artwork)Mansion.Rooms[Theme.Adventure].Artworks["adv_0"]).transform.position, () =>
+                        NavigationController.Instance.FocusTarget(Mansion.Rooms[Theme.Adventure].Artworks["adv_0"].transform.position, () =>
                         {
                             Darkroom.Instance.UseSafeLight = false;
                             Mansion.Unlock();

@@ -35,7 +35,7 @@ public class TouchController : MonoBehaviour
         Instance = this;
 
         // One timestamp slot for each supported touch; only slot 0 is used.
-        touchTime = Enumerable.Repeat<float>(0, MaxSupportedTouches).ToArray() as float[];
+        touchTime = Enumerable.Repeat<float>(0, MaxSupportedTouches).ToArray();
         OnTouch = new Subject<Unit>();
     }
 

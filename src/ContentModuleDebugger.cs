@@ -34,7 +34,7 @@ public abstract class ContentModuleDebugger : MonoBehaviour
 	{
 		if (this.MenuManagerPrefab != null)
 		{
-			var instance = Instantiate(this.MenuManagerPrefab);
+			Instantiate(this.MenuManagerPrefab);
 		}
 
 		// Story data is initialised before the audio and camera so modules relying on it work in
@@ -50,7 +50,7 @@ public abstract class ContentModuleDebugger : MonoBehaviour
 
 		if (this.AudioManagerPrefab != null)
 		{
-			var instance = Instantiate(this.AudioManagerPrefab);
+			Instantiate(this.AudioManagerPrefab);
 		}
 
 		// A camera already assigned in the inspector is kept; the prefab is only instantiated when

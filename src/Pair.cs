@@ -16,7 +16,6 @@ public static class Pair
 {
   public static Pair<T1, T2> New<T1, T2>(T1 first, T2 second)
   {
-    var tuple = new Pair<T1, T2>(first, second);
-    return tuple;
+    return new Pair<T1, T2>(first, second);
   }
 }

@@ -25,8 +25,6 @@ public static class TextFormatter
     private const string HighlightPattern = @"\*\*(\[([rpbym])\])?(.*?)\*\*";
     private static TextAnchor textAnchor;
 
-    static Dictionary<string, int> fu;
-
     /// <summary>
     /// The anchor is kept in a static field, so overlapping calls share the last anchor passed in.
     /// </summary>

@@ -26,7 +26,7 @@ public class SettingsMenuWindow : MenuWindow<SettingsMenuWindow>
 
     Mansion.Lock();
 
-    AudioManager.Instance.MasterMixerSetFloat("MusicCutoff", 700);
+    AudioManager.Instance.MasterMixerSetFloat("MusicCutoff", AudioManager.MixerMusicLowestCutOff);
   }
 
   public override void Close()
@@ -35,7 +35,7 @@ public class SettingsMenuWindow : MenuWindow<SettingsMenuWindow>
 
     Mansion.Unlock();
 
-    AudioManager.Instance.MasterMixerSetFloat("MusicCutoff", 22000);
+    AudioManager.Instance.MasterMixerSetFloat("MusicCutoff", AudioManager.MixerMusicHighestCutOff);
   }
 
   public void ResetGame()
@@ -50,7 +50,7 @@ public class SettingsMenuWindow : MenuWindow<SettingsMenuWindow>
           // Calls the base Close so the override's Mansion.Unlock is skipped; the music cutoff is
           // then restored by hand.
           base.Close();
-          AudioManager.Instance.MasterMixerSetFloat("MusicCutoff", 22000);
+          AudioManager.Instance.MasterMixerSetFloat("MusicCutoff", AudioManager.MixerMusicHighestCutOff);
           Game.Instance.Reset();
         }
       },

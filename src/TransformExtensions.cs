@@ -99,7 +99,7 @@ public static class TransformExtensions
     }
   }
 
-  public static Vector2 FitWithinBounds(this Vector2 area, Vector2 bounds, int mode = 0)
+  public static Vector2 FitWithinBounds(this Vector2 area, Vector2 bounds, int mode = StretchMode.OneAxisFill)
   {
     return Utils.FitWithinBounds(area, bounds, mode);
   }

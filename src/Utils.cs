@@ -11,20 +11,20 @@ public static class Utils
     /// Scales src to fit dest while keeping its aspect ratio; mode 0 also enlarges, any other mode
     /// only shrinks.
     /// </summary>
-    public static Vector2 FitWithinBounds (Vector2 src, Vector2 dest, int mode = 0)
+    public static Vector2 FitWithinBounds (Vector2 src, Vector2 dest, int mode = StretchMode.OneAxisFill)
     {
         // A zero width gives an infinite or undefined ratio.
         var ratio = src.y / src.x;
 
         // Wide shapes match width first. Example: src 200x100 and dest 100x100 give 100x50.
-        if (ratio < 1.0f && (mode == 0 ? src.x != dest.x : src.x > dest.x)) {
+        if (ratio < 1.0f && (mode == StretchMode.OneAxisFill ? src.x != dest.x : src.x > dest.x)) {
             src.x = dest.x;
             src.y = src.x * ratio;
             if (src.y > dest.y) {
                 // When the height overflows, this retries in mode 0 and matches height instead.
-                return FitWithinBounds (src, dest, 0);
+                return FitWithinBounds (src, dest, StretchMode.OneAxisFill);
             }
-        } else if (mode == 0 ? src.y != dest.y : src.y > dest.y) {
+        } else if (mode == StretchMode.OneAxisFill ? src.y != dest.y : src.y > dest.y) {
             src.y = dest.y;
             src.x = src.y / ratio;
             if (src.x > dest.x) {

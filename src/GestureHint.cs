@@ -9,7 +9,7 @@ public abstract class GestureHint : MonoBehaviour
     /// <summary>
     /// Compared with drag speed in units per second, not with a distance.
     /// </summary>
-    private const float MinDragDisplacement = 600f;
+    private const float MinDragSpeed = 600f;
 
     public enum Type
     {
@@ -39,7 +39,7 @@ public abstract class GestureHint : MonoBehaviour
         // Speed per axis; e.g. 30 units in 0.033s gives about 909, above 600, which counts.
         Vector2 velocity = deltaPos / deltaTime;
 
-        if (Mathf.Abs(velocity.x) > MinDragDisplacement || Mathf.Abs(velocity.y) > MinDragDisplacement)
+        if (Mathf.Abs(velocity.x) > MinDragSpeed || Mathf.Abs(velocity.y) > MinDragSpeed)
         {
             OnGestureAchieved();
         }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 [RequireComponent(typeof(MeshRenderer))]
@@ -27,7 +26,7 @@ public class MonsterImage : MonoBehaviour
 		{
 			// Tweens from the current mask value, so a reveal started during a conceal continues
 			// from where it is instead of jumping.
-			LeanTween.value(base.gameObject, new Action<float>(this.OnUpdateTransition), meshRenderer.material.GetFloat("_MaskValue"), 0f, TransitionDurationIn).setEase(LeanTweenType.linear);
+			LeanTween.value(base.gameObject, OnUpdateTransition, meshRenderer.material.GetFloat("_MaskValue"), 0f, TransitionDurationIn).setEase(LeanTweenType.linear);
 			return TransitionDurationIn;
 		}
 		else OnUpdateTransition(0f);
@@ -37,7 +36,7 @@ public class MonsterImage : MonoBehaviour
 
 	public float Conceal()
 	{
-		LeanTween.value(base.gameObject, new Action<float>(this.OnUpdateTransition), meshRenderer.material.GetFloat("_MaskValue"), MaxEffectValue, TransitionDurationOut).setEase(LeanTweenType.linear);
+		LeanTween.value(base.gameObject, OnUpdateTransition, meshRenderer.material.GetFloat("_MaskValue"), MaxEffectValue, TransitionDurationOut).setEase(LeanTweenType.linear);
 
 		return TransitionDurationOut;
 	}

@@ -96,10 +96,10 @@ public class AccessManager : MonoBehaviour {
             yield break;
         }
 
-        if (focusTarget && GetSetup(toUnlock.First().AccessKey) != null) {
-            var toFocus = toUnlock.First();
-            var setup = GetSetup(toFocus.AccessKey);
-            
+        var toFocus = toUnlock.First();
+        var setup = GetSetup(toFocus.AccessKey);
+
+        if (focusTarget && setup != null) {
             yield return NavigationController.Instance.FocusTarget(setup.FocusTarget.position, () => {
                 foreach (var access in toUnlock) {
                     UnlockAccess(access.AccessKey, true);

@@ -40,7 +40,7 @@ namespace UnityEngine
         // Copy used by Instantiate for objects that are neither game objects nor components (materials, textures...).
         protected internal virtual Object CloneAsset() { return Engine.CloneAssetDefault(this); }
 
-        public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, false, false, Vector3.zero, Quaternion.identity); }
+        public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
         public static void Destroy(Object obj) { Engine.QueueDestroy(obj, 0f); }

@@ -591,7 +591,7 @@ namespace UnityEngine
 
         // ---- instantiate ----
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldStays, bool hasPose, Vector3 pos, Quaternion rot)
+        internal static Object Instantiate(Object original)
         {
             if (Object.IsNull(original))
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -613,13 +613,6 @@ namespace UnityEngine
                 foreach (Component c in originals)
                     CopyComponent(c, (Component)map[c], map);
                 root.name = srcGo.name + "(Clone)";
-                if (parent != null)
-                    root.transformComponent.SetParent(parent, worldStays);
-                if (hasPose)
-                {
-                    root.transformComponent.position = pos;
-                    root.transformComponent.rotation = rot;
-                }
             }
             finally
             {

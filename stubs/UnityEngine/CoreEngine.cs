@@ -49,7 +49,6 @@ namespace UnityEngine
         private sealed class SceneOp
         {
             public string name;
-            public bool unload;
             public LoadSceneMode mode;
             public AsyncOperation op;
         }
@@ -847,10 +846,10 @@ namespace UnityEngine
 
         // ---- scenes ----
 
-        internal static AsyncOperation QueueSceneOp(string name, bool unload, LoadSceneMode mode)
+        internal static AsyncOperation QueueSceneOp(string name, LoadSceneMode mode)
         {
             AsyncOperation op = new AsyncOperation();
-            pendingOps.Add(new SceneOp { name = name, unload = unload, mode = mode, op = op });
+            pendingOps.Add(new SceneOp { name = name, mode = mode, op = op });
             return op;
         }
 
@@ -860,10 +859,7 @@ namespace UnityEngine
             pendingOps.Clear();
             foreach (SceneOp o in ops)
             {
-                if (o.unload)
-                    UnloadNow(o.name);
-                else
-                    LoadSceneNow(o.name, o.mode);
+                LoadSceneNow(o.name, o.mode);
                 o.op.done = true;
             }
         }

@@ -131,7 +131,7 @@ namespace UnityEngine.SceneManagement
                 Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
                 return null;
             }
-            return Engine.QueueSceneOp(sceneName, false, mode);
+            return Engine.QueueSceneOp(sceneName, mode);
         }
 
         // Destroys the scene's root objects (at the end of the frame); false when the scene is not loaded.

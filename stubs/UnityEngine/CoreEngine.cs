@@ -473,12 +473,7 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
-                if (mb.enableCalled)
-                {
-                    mb.enableCalled = false;
-                    Call(mb, mb.script.OnDisable);
-                }
-                StopAllCoroutines(mb);
+                Disable(mb);
                 if (mb.awoken)
                     Call(mb, mb.script.OnDestroy);
                 behaviours.Remove(mb);
@@ -489,6 +484,17 @@ namespace UnityEngine
             Collider2D col = c as Collider2D;
             if (col != null)
                 colliders2D.Remove(col);
+        }
+
+        // The first step of a script's destruction: OnDisable if it was enabled, and its coroutines stopped.
+        private static void Disable(MonoBehaviour mb)
+        {
+            if (mb.enableCalled)
+            {
+                mb.enableCalled = false;
+                Call(mb, mb.script.OnDisable);
+            }
+            StopAllCoroutines(mb);
         }
 
         private static void CollectTree(GameObject go, List<GameObject> all)
@@ -507,14 +513,8 @@ namespace UnityEngine
                 foreach (Component c in g.components.ToArray())
                 {
                     MonoBehaviour mb = c as MonoBehaviour;
-                    if (mb == null || mb.destroyed)
-                        continue;
-                    if (mb.enableCalled)
-                    {
-                        mb.enableCalled = false;
-                        Call(mb, mb.script.OnDisable);
-                    }
-                    StopAllCoroutines(mb);
+                    if (mb != null && !mb.destroyed)
+                        Disable(mb);
                 }
             }
             foreach (GameObject g in all)

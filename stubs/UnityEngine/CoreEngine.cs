@@ -693,7 +693,7 @@ namespace UnityEngine
             if (t.IsArray)
                 return allowCollection && t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType(), false);
             if (t.IsGenericType)
-                return allowCollection && t.GetGenericTypeDefinition() == typeof(List<>) && IsSerializableType(t.GetGenericArguments()[0], false);
+                return allowCollection && IsList(t) && IsSerializableType(t.GetGenericArguments()[0], false);
             if (t.Assembly == engineAssembly)
                 return true;
             return t.Assembly != typeof(object).Assembly && t.IsDefined(typeof(SerializableAttribute), false);
@@ -715,6 +715,7 @@ namespace UnityEngine
         }
 
         private static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
+        private static bool IsDictionary(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>); }
 
         private static object NewInstance(Type t)
         {
@@ -791,7 +792,7 @@ namespace UnityEngine
             object items = CopyItems(v, t, item => CopyEngineValue(item, map, depth + 1));
             if (items != null)
                 return items;
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>))
+            if (IsDictionary(t))
             {
                 IDictionary copy = (IDictionary)Activator.CreateInstance(t);
                 foreach (DictionaryEntry e in (IDictionary)v)
@@ -837,7 +838,7 @@ namespace UnityEngine
                     object v = f.GetValue(copy);
                     if (v is Array)
                         f.SetValue(copy, ((Array)v).Clone());
-                    else if (v != null && (IsList(v.GetType()) || (v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(Dictionary<,>))))
+                    else if (v != null && (IsList(v.GetType()) || IsDictionary(v.GetType())))
                         f.SetValue(copy, CopyEngineValue(v, new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance), 15));
                 }
             }

@@ -93,9 +93,10 @@ namespace UnityEngine
         {
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
+            {
                 mb.script = Info(mb.GetType());
-            if (mb != null)
                 behaviours.Add(mb);
+            }
             Collider2D col = c as Collider2D;
             if (col != null)
                 colliders2D.Add(col);

@@ -14,8 +14,8 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public virtual int width { get { return 0; } set { } }
-        public virtual int height { get { return 0; } set { } }
+        public virtual int width { get { return 0; } }
+        public virtual int height { get { return 0; } }
         public TextureWrapMode wrapMode { get; set; }
 
         // Pixels row by row from the bottom, for copies between textures; null when there are none.
@@ -36,8 +36,8 @@ namespace UnityEngine
                 throw new ArgumentException("Texture2D: invalid size " + width + "x" + height);
         }
 
-        public override int width { get { return m_Width; } set { throw new InvalidOperationException("Texture2D width can't be set"); } }
-        public override int height { get { return m_Height; } set { throw new InvalidOperationException("Texture2D height can't be set"); } }
+        public override int width { get { return m_Width; } }
+        public override int height { get { return m_Height; } }
         public int mipmapCount { get; private set; }
 
         static bool HasAlpha(TextureFormat f)
@@ -218,8 +218,8 @@ namespace UnityEngine
             m_Height = height;
         }
 
-        public override int width { get { return m_Width; } set { m_Width = value; pixels = null; } }
-        public override int height { get { return m_Height; } set { m_Height = value; pixels = null; } }
+        public override int width { get { return m_Width; } }
+        public override int height { get { return m_Height; } }
 
         public void Release()
         {
@@ -280,8 +280,8 @@ namespace UnityEngine
         }
 
         public string deviceName { get; set; }
-        public override int width { get { return m_Width; } set { } }
-        public override int height { get { return m_Height; } set { } }
+        public override int width { get { return m_Width; } }
+        public override int height { get { return m_Height; } }
         // A new frame arrives every frame while the camera plays.
         public bool didUpdateThisFrame { get { return playing; } }
         public int videoRotationAngle { get { return 0; } }

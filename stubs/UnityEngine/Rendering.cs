@@ -693,21 +693,8 @@ namespace UnityEngine.EventSystems
     {
     }
 
-    public class EventSystem : UIBehaviour
-    {
-        static readonly List<EventSystem> systems = new List<EventSystem>();
-
-        protected void OnEnable()
-        {
-            systems.Remove(this);
-            systems.Add(this);
-        }
-
-        protected void OnDisable()
-        {
-            systems.Remove(this);
-        }
-    }
+    // Sends pointer input to the UI in Unity; here the player presses buttons while an enabled one is active.
+    public class EventSystem : UIBehaviour { }
 
     // Turns pointer input into UI events in Unity; here the player presses buttons itself.
     public class StandaloneInputModule : UIBehaviour { }

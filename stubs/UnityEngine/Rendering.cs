@@ -12,8 +12,8 @@ namespace UnityEngine
         [SerializeField] float m_OrthographicSize = 5f;
         [SerializeField] float m_NearClipPlane = 0.3f;
         [SerializeField] float m_FarClipPlane = 1000f;
+        // Normalized viewport rectangle on the screen.
         [SerializeField] Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
-        float m_Aspect = -1f;
 
         // The first enabled camera on an active object tagged MainCamera.
         public static Camera main
@@ -35,21 +35,9 @@ namespace UnityEngine
         public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
         public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
 
-        // Normalized viewport rectangle on the screen.
-        public Rect rect
-        {
-            get { return m_Rect; }
-            set
-            {
-                float x = Mathf.Clamp01(value.x), y = Mathf.Clamp01(value.y);
-                m_Rect = new Rect(x, y, Mathf.Clamp(value.width, 0f, 1f - x), Mathf.Clamp(value.height, 0f, 1f - y));
-            }
-        }
-
         public Rect pixelRect
         {
             get { return new Rect(m_Rect.x * Screen.width, m_Rect.y * Screen.height, m_Rect.width * Screen.width, m_Rect.height * Screen.height); }
-            set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
         }
 
         public int pixelWidth { get { return Mathf.RoundToInt(pixelRect.width); } }
@@ -59,12 +47,9 @@ namespace UnityEngine
         {
             get
             {
-                if (m_Aspect > 0f)
-                    return m_Aspect;
                 Rect r = pixelRect;
                 return r.height > 0f ? r.width / r.height : 1f;
             }
-            set { m_Aspect = value; }
         }
 
         // Half the view's height at the given distance in front of the camera.

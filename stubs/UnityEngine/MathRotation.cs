@@ -75,7 +75,6 @@ namespace UnityEngine
                 const double toDeg = 180.0 / Math.PI;
                 return new Vector3(WrapDegrees((float)(ax * toDeg)), WrapDegrees((float)(ay * toDeg)), WrapDegrees((float)(az * toDeg)));
             }
-            set { this = Euler(value); }
         }
 
         static float WrapDegrees(float d)

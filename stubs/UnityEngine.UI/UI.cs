@@ -113,7 +113,7 @@ namespace UnityEngine.UI
 
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+        public ButtonClickedEvent onClick { get { return m_OnClick; } }
     }
 
     [RequireComponent(typeof(RectTransform))]
@@ -126,7 +126,7 @@ namespace UnityEngine.UI
 
         // (0, 1) shows the top left of the content.
         public Vector2 normalizedPosition { get { return m_NormalizedPosition; } set { m_NormalizedPosition = value; } }
-        public float verticalNormalizedPosition { get { return m_NormalizedPosition.y; } set { m_NormalizedPosition.y = value; } }
+        public float verticalNormalizedPosition { get { return m_NormalizedPosition.y; } }
     }
 
     [RequireComponent(typeof(RectTransform))]

@@ -205,7 +205,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner != null ? owner.transformComponent : null; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public string tag { get { return owner.tag; } }
         public override string name
         {
             get { return owner != null ? owner.name : base.name; }

@@ -408,7 +408,7 @@ namespace UnityEngine
         public Vector2[] uv { get { return Copy(m_UV); } set { m_UV = Copy(value); } }
         public Color[] colors { get { return Copy(m_Colors); } set { m_Colors = Copy(value); } }
         public int[] triangles { get { return Copy(m_Triangles); } set { m_Triangles = Copy(value); RecalculateBounds(); } }
-        public Bounds bounds { get { return m_Bounds; } set { m_Bounds = value; } }
+        public Bounds bounds { get { return m_Bounds; } }
 
         public void RecalculateBounds()
         {

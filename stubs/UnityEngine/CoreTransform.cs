@@ -46,7 +46,6 @@ namespace UnityEngine
         }
         public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
-        public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
         public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
 
         // About the object's own axes (Unity's default, Space.Self).
@@ -219,10 +218,9 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
         internal virtual void GetWorldBox(out Vector2 min, out Vector2 max)
         {
-            Vector3 c = transform.TransformPoint(offset);
+            Vector3 c = transform.position;
             min = max = new Vector2(c.x, c.y);
         }
     }
@@ -231,10 +229,10 @@ namespace UnityEngine
     {
         public Vector2 size { get; set; } = Vector2.one;
 
-        // Box of the collider in world x,y: its size scaled by the transform, around the transformed offset.
+        // Box of the collider in world x,y: its size scaled by the transform, around the transform's position.
         internal override void GetWorldBox(out Vector2 min, out Vector2 max)
         {
-            Vector3 c = transform.TransformPoint(offset);
+            Vector3 c = transform.position;
             Vector3 s = transform.lossyScale;
             Vector2 half = new Vector2(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y)) * 0.5f;
             min = new Vector2(c.x - half.x, c.y - half.y);

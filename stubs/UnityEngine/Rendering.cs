@@ -260,49 +260,32 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [SerializeField] bool m_Enabled = true;
-        [SerializeField] Material[] m_Materials = new Material[1];
+        [SerializeField] Material m_Material;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
-        public Material sharedMaterial
-        {
-            get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-            set
-            {
-                if (m_Materials.Length == 0)
-                    m_Materials = new Material[1];
-                m_Materials[0] = value;
-            }
-        }
+        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
 
-        // The renderer's own copy of the first material, made on first access as Unity does; a material
+        // The renderer's own copy of the material, made on first access as Unity does; a material
         // set here is taken as the renderer's own.
         public Material material
         {
             get
             {
-                if (m_Materials.Length == 0)
-                    m_Materials = new Material[1];
-                return Instanced(0);
+                if (m_Material != null && ReferenceEquals(m_Material.instanceOwner, this))
+                    return m_Material;
+                Material copy = m_Material != null ? new Material(m_Material) : new Material(Shader.Find("Standard"));
+                copy.name = (m_Material != null ? m_Material.name : "Default-Material") + " (Instance)";
+                copy.instanceOwner = this;
+                m_Material = copy;
+                return copy;
             }
             set
             {
-                sharedMaterial = value;
+                m_Material = value;
                 if (value != null)
                     value.instanceOwner = this;
             }
-        }
-
-        Material Instanced(int index)
-        {
-            Material m = m_Materials[index];
-            if (m != null && ReferenceEquals(m.instanceOwner, this))
-                return m;
-            Material copy = m != null ? new Material(m) : new Material(Shader.Find("Standard"));
-            copy.name = (m != null ? m.name : "Default-Material") + " (Instance)";
-            copy.instanceOwner = this;
-            m_Materials[index] = copy;
-            return copy;
         }
 
         // Values that override the material's for this renderer alone; a copy is kept, as Unity does.

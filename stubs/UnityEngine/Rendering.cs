@@ -136,29 +136,18 @@ namespace UnityEngine
         {
             hitInfo = default(RaycastHit);
             bool found = false;
-            foreach (RaycastHit hit in Cast(ray, maxDistance, layerMask))
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
             {
-                if (!found || hit.distance < hitInfo.distance)
+                if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0)
+                    continue;
+                RaycastHit hit;
+                if (c.Raycast(ray, out hit, maxDistance) && (!found || hit.distance < hitInfo.distance))
                 {
                     hitInfo = hit;
                     found = true;
                 }
             }
             return found;
-        }
-
-        static List<RaycastHit> Cast(Ray ray, float maxDistance, int layerMask)
-        {
-            List<RaycastHit> hits = new List<RaycastHit>();
-            foreach (Collider c in Object.FindObjectsOfType<Collider>())
-            {
-                if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0)
-                    continue;
-                RaycastHit hit;
-                if (c.Raycast(ray, out hit, maxDistance))
-                    hits.Add(hit);
-            }
-            return hits;
         }
     }
 

@@ -255,17 +255,17 @@ namespace UnityEngine
 
             ApplySceneOps();
             // As in Unity, a coroutine waiting on a finished load resumes before the new scene's Start.
-            ResumeCoroutines(false, WaitAsync);
+            ResumeCoroutines(c => c.waitKind == WaitAsync && Ready(c));
             RunStarts();
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (mb.script.Update != null && mb.started && mb.enableCalled && !mb.destroyed)
                     Call(mb, mb.script.Update);
-            ResumeCoroutines(false);
+            ResumeCoroutines(Ready);
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (mb.script.LateUpdate != null && mb.started && mb.enableCalled && !mb.destroyed)
                     Call(mb, mb.script.LateUpdate);
             CheckTriggers();
-            ResumeCoroutines(true);
+            ResumeCoroutines(c => c.waitKind == WaitEndOfFrame);
             ProcessDestroys();
             touches = new Touch[0];
         }
@@ -404,7 +404,8 @@ namespace UnityEngine
             }
         }
 
-        private static void ResumeCoroutines(bool endOfFrame, int onlyKind = -1)
+        // Advances each live coroutine that due picks; those whose object is gone or inactive stop.
+        private static void ResumeCoroutines(Func<Coroutine, bool> due)
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
@@ -416,7 +417,7 @@ namespace UnityEngine
                     Finish(c);
                     continue;
                 }
-                if (onlyKind >= 0 ? c.waitKind == onlyKind && Ready(c) : endOfFrame ? c.waitKind == WaitEndOfFrame : Ready(c))
+                if (due(c))
                     Advance(c);
             }
             coroutines.RemoveAll(c => c.done);

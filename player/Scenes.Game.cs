@@ -14,17 +14,17 @@ public static partial class Scenes
     // AudioManagerPrefab and cameraPrefab to prefabs built under the scene's prefab root.
     public static void SetModuleDebuggerPrefabs(ContentModuleDebugger debugger, Transform prefabs)
     {
-        debugger.MenuManagerPrefab = MakeMenuWindowManagerPrefab(prefabs);
+        debugger.MenuManagerPrefab = MakeMenuWindowManager(prefabs, prefabs);
         debugger.AudioManagerPrefab = MakeAudioManager(prefabs);
         var camera = Obj("Camera", prefabs, typeof(Camera));
         camera.GetComponent<Camera>().fieldOfView = 60f;
         debugger.cameraPrefab = camera;
     }
 
-    // A MenuWindowManager prefab with every window prefab, all under prefabs.
-    public static MenuWindowManager MakeMenuWindowManagerPrefab(Transform prefabs)
+    // A MenuWindowManager (under parent when one is given) with every window prefab, made under prefabs.
+    static MenuWindowManager MakeMenuWindowManager(Transform parent, Transform prefabs)
     {
-        var manager = Obj("MenuWindowManager", prefabs, typeof(RectTransform)).AddComponent<MenuWindowManager>();
+        var manager = Obj("MenuWindowManager", parent, typeof(RectTransform)).AddComponent<MenuWindowManager>();
         SetWindowPrefabs(manager, prefabs);
         return manager;
     }
@@ -45,8 +45,7 @@ public static partial class Scenes
         effect.maskTexture = Blank(64, 64, "transition_mask");
         transition.AddComponent<SceneTransition>();
 
-        var manager = Obj("MenuWindowManager", null, typeof(RectTransform)).AddComponent<MenuWindowManager>();
-        SetWindowPrefabs(manager, prefabs);
+        MakeMenuWindowManager(null, prefabs);
 
         MakeAudioManager(null);
 

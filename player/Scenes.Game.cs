@@ -204,8 +204,8 @@ public static partial class Scenes
         window.SoundToggle.Label = sound.transform.GetChild(0).GetComponent<Text>();
         window.SoundToggle.ToggledOnText = "Sound on";
         window.SoundToggle.ToggledOffText = "Sound off";
-        window.SoundToggle.ToggledOnSprite = WindowKit.Sprite("sound_on");
-        window.SoundToggle.ToggledOffSprite = WindowKit.Sprite("sound_off");
+        window.SoundToggle.ToggledOnSprite = BlankSprite("sound_on");
+        window.SoundToggle.ToggledOffSprite = BlankSprite("sound_off");
 
         WindowKit.AddButton("ResetGame", content, "New game", window, "ResetGame");
         WindowKit.AddButton("ShowCredits", content, "Credits", window, "ShowCredits");
@@ -369,14 +369,6 @@ static class WindowKit
         image.rectTransform.sizeDelta = new Vector2(width, height);
         image.color = Color.white;
         return image;
-    }
-
-    public static Sprite Sprite(string name)
-    {
-        var texture = Scenes.Blank(32, 32, name);
-        var sprite = UnityEngine.Sprite.Create(texture, new Rect(0, 0, 32, 32), new Vector2(0.5f, 0.5f), 32f);
-        sprite.name = name;
-        return sprite;
     }
 
     // A button with a Label text; when target is given, a click calls target's method (with the argument, if any).

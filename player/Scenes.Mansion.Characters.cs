@@ -31,7 +31,7 @@ public static partial class Scenes
         mouthGo.AddComponent<SpriteRenderer>();
         mouthGo.AddComponent<Animator>();
         monster.Mouth = mouthGo.AddComponent<MonsterMouth>();
-        monster.Mouth.GruntSequence = new[] { MansionSprite("grunt_0"), MansionSprite("grunt_1"), MansionSprite("grunt_2") };
+        monster.Mouth.GruntSequence = new[] { BlankSprite("grunt_0"), BlankSprite("grunt_1"), BlankSprite("grunt_2") };
     }
 
     static T MansionNarrator<T>(Transform parent, string name, Vector3 pos) where T : LuxBase

@@ -451,11 +451,11 @@ public static partial class Scenes
             var eyeGo = Obj("Eye" + i, shadowGo.transform);
             eyeGo.transform.localPosition = new Vector3(i == 0 ? -0.4f : 0.4f, 0.6f, -0.05f);
             var lids = eyeGo.AddComponent<SpriteRenderer>();
-            lids.sprite = MansionSprite("lids_open");
+            lids.sprite = BlankSprite("lids_open");
             var eye = eyeGo.AddComponent<MonsterEye>();
             eye.LidsRenderer = lids;
             eye.DefaultLidsSprite = lids.sprite;
-            eye.ClosedLidsSprite = MansionSprite("lids_closed");
+            eye.ClosedLidsSprite = BlankSprite("lids_closed");
             eyes[i] = eye;
         }
         var shadow = shadowGo.AddComponent<MonsterShadow>();
@@ -609,13 +609,6 @@ public static partial class Scenes
         if (texture != null)
             material.mainTexture = texture;
         return material;
-    }
-
-    static Sprite MansionSprite(string name)
-    {
-        var sprite = Sprite.Create(Blank(8, 8, name), new Rect(0, 0, 8, 8), new Vector2(0.5f, 0.5f));
-        sprite.name = name;
-        return sprite;
     }
 
     static BoxCollider MansionCollider(GameObject go, Vector3 size)

@@ -83,7 +83,7 @@ public static partial class Scenes
         for (int t = 1; t <= 2; t++)
         {
             var trayImage = Obj("Tray" + t, trays.transform, typeof(RectTransform), typeof(Image));
-            trayImage.GetComponent<Image>().sprite = PuzzleSprite("tray");
+            trayImage.GetComponent<Image>().sprite = BlankSprite("tray");
             trayImage.transform.localPosition = new Vector3((t - 1) * 12f, 0f, 0.5f);
             BuildPuzzleTray(trayImage.transform, liquidMaterial);
             if (t == 2)
@@ -158,7 +158,7 @@ public static partial class Scenes
         rect.anchorMin = rect.anchorMax = rect.pivot = Vector2.one;
         rect.sizeDelta = new Vector2(160f, 160f);
         var marking = Obj("Marking", timerObject.transform, typeof(RectTransform), typeof(Image));
-        marking.GetComponent<Image>().sprite = PuzzleSprite("timer_marking");
+        marking.GetComponent<Image>().sprite = BlankSprite("timer_marking");
         var textObject = Obj("Text", timerObject.transform, typeof(RectTransform), typeof(Text));
         var text = textObject.GetComponent<Text>();
         text.text = "0:00";
@@ -179,7 +179,7 @@ public static partial class Scenes
 
         var bubble = PuzzleAgent<Bubble>(prefabs, "Bubble", AgentType.Bubble, AgentKind.BasicBubble, new Color(0.8f, 0.9f, 1f, 0.6f));
         var pop = Obj("Pop", bubble.transform, typeof(SpriteRenderer));
-        pop.GetComponent<SpriteRenderer>().sprite = PuzzleSprite("bubble_pop");
+        pop.GetComponent<SpriteRenderer>().sprite = BlankSprite("bubble_pop");
         pop.transform.localScale = Vector3.one * 0.5f;
         pop.SetActive(false);
         bubble.pop = pop;
@@ -233,11 +233,11 @@ public static partial class Scenes
         var luxObject = Obj("Lux", orb.transform);
         luxObject.transform.localPosition = new Vector3(0f, 0f, -0.05f);
         var luxBody = Obj("Body", luxObject.transform, typeof(SpriteRenderer));
-        luxBody.GetComponent<SpriteRenderer>().sprite = PuzzleSprite("lux");
+        luxBody.GetComponent<SpriteRenderer>().sprite = BlankSprite("lux");
         orb.LuxBase = luxObject.AddComponent<LuxBase>();
 
         var arrow = Obj("HintArrow", prefabs, typeof(SpriteRenderer));
-        arrow.GetComponent<SpriteRenderer>().sprite = PuzzleSprite("hint_arrow");
+        arrow.GetComponent<SpriteRenderer>().sprite = BlankSprite("hint_arrow");
         var guide = orb.gameObject.AddComponent<AgentNavGuide>();
         guide.HintArrowPrefab = arrow.AddComponent<AgentHintArrow>();
         guide.Radius = 0.75f;
@@ -253,17 +253,17 @@ public static partial class Scenes
         monster.canBeCarried = true;
         var mouth = Obj("Mouth", monster.transform, typeof(SpriteRenderer), typeof(Animator));
         mouth.transform.localPosition = new Vector3(0f, -0.2f, -0.01f);
-        mouth.GetComponent<SpriteRenderer>().sprite = PuzzleSprite("monster_mouth");
+        mouth.GetComponent<SpriteRenderer>().sprite = BlankSprite("monster_mouth");
         monster.Mouth = mouth.AddComponent<MonsterMouth>();
-        monster.Mouth.GruntSequence = new[] { PuzzleSprite("grunt_0"), PuzzleSprite("grunt_1"), PuzzleSprite("grunt_2") };
+        monster.Mouth.GruntSequence = new[] { BlankSprite("grunt_0"), BlankSprite("grunt_1"), BlankSprite("grunt_2") };
         monster.Eyes = new AgentEye[2];
         for (int i = 0; i < 2; i++)
         {
             var eye = Obj("Eye" + i, monster.transform, typeof(SpriteRenderer));
             eye.transform.localPosition = new Vector3(i == 0 ? -0.2f : 0.2f, 0.15f, -0.01f);
-            eye.GetComponent<SpriteRenderer>().sprite = PuzzleSprite("eye_open");
+            eye.GetComponent<SpriteRenderer>().sprite = BlankSprite("eye_open");
             monster.Eyes[i] = eye.AddComponent<AgentEye>();
-            monster.Eyes[i].ClosedEyeSprite = PuzzleSprite("eye_closed");
+            monster.Eyes[i].ClosedEyeSprite = BlankSprite("eye_closed");
         }
         return monster;
     }
@@ -289,7 +289,7 @@ public static partial class Scenes
         agent.varietyColor = color;
         var body = Obj("Body", go.transform, typeof(SpriteRenderer));
         var renderer = body.GetComponent<SpriteRenderer>();
-        renderer.sprite = PuzzleSprite(name.ToLowerInvariant());
+        renderer.sprite = BlankSprite(name.ToLowerInvariant());
         renderer.color = color == Color.clear ? Color.white : color;
         agent.body = renderer;
         return agent;
@@ -309,7 +309,7 @@ public static partial class Scenes
     static WorthSpot PuzzleSpotPrefab(Transform prefabs)
     {
         var go = Obj("WorthSpot", prefabs, typeof(SpriteRenderer));
-        go.GetComponent<SpriteRenderer>().sprite = PuzzleSprite("worth_spot");
+        go.GetComponent<SpriteRenderer>().sprite = BlankSprite("worth_spot");
         return go.AddComponent<WorthSpot>();
     }
 
@@ -317,7 +317,7 @@ public static partial class Scenes
     {
         var looks = new VarietyLook[colors.Length];
         for (int i = 0; i < colors.Length; i++)
-            looks[i] = new VarietyLook { bodySprite = PuzzleSprite(name + "_" + i), color = colors[i] };
+            looks[i] = new VarietyLook { bodySprite = BlankSprite(name + "_" + i), color = colors[i] };
         return looks;
     }
 
@@ -333,13 +333,5 @@ public static partial class Scenes
         material.color = color;
         material.mainTexture = texture ?? Blank(4, 4, name.ToLowerInvariant());
         return material;
-    }
-
-    static Sprite PuzzleSprite(string name)
-    {
-        var texture = Blank(32, 32, name);
-        var sprite = Sprite.Create(texture, new Rect(0, 0, 32, 32), new Vector2(0.5f, 0.5f), 32f);
-        sprite.name = name;
-        return sprite;
     }
 }

@@ -1,21 +1,15 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class NavigationTests
 {
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
     static NavigationArea Area(int id, Theme theme, int col, int row, int w, int h)
     {
         var area = new GameObject("Area" + id).AddComponent<NavigationArea>();
-        Set(area, "id", id);
-        Set(area, "theme", theme);
-        Set(area, "bounds", new NavigationBounds { Pos = new Vector2(col, row), Size = new Vector2(w, h) });
+        Scenes.Set(area, "id", id);
+        Scenes.Set(area, "theme", theme);
+        Scenes.Set(area, "bounds", new NavigationBounds { Pos = new Vector2(col, row), Size = new Vector2(w, h) });
         for (int i = 0; i < 4; i++)
             area.Edges[i] = new NavigationEdge { Index = i };
         return area;
@@ -29,8 +23,8 @@ public class NavigationTests
         b.AdjacentArea = from;
         foreach (var edge in new[] { a, b })
         {
-            Set(edge, "accessKey", key);
-            Set(edge, "isLocked", true);
+            Scenes.Set(edge, "accessKey", key);
+            Scenes.Set(edge, "isLocked", true);
         }
     }
 
@@ -44,7 +38,7 @@ public class NavigationTests
         Link(lobby, 1, darkroom, NavigationAccessKey.DarkroomEntrance);
         var mapGo = new GameObject("Map");
         mapGo.SetActive(false);
-        Set(mapGo.AddComponent<NavigationMap>(), "areas", new[] { lobby, darkroom, lone });
+        Scenes.Set(mapGo.AddComponent<NavigationMap>(), "areas", new[] { lobby, darkroom, lone });
         mapGo.SetActive(true);
         var manager = new GameObject("AccessManager").AddComponent<AccessManager>();
         manager.AccessPropSets = new List<AccessSetup>();

@@ -159,14 +159,13 @@ public static class ScreenPrinter
         Camera view = Camera.main;
         if (view == null)
             return;
-        var lines = new List<KeyValuePair<Vector2, string>>();
-        var details = new Dictionary<string, string>();
+        var lines = new List<(int x, int y, string entry, string detail)>();
         foreach (GameObject go in objects)
         {
             if (!go.activeInHierarchy)
                 continue;
             Door door = go.GetComponent<Door>();
-            string entry = null;
+            string entry, detail = "";
             Vector3 center;
             BoxCollider box = go.GetComponent<BoxCollider>();
             if (door != null)
@@ -178,7 +177,7 @@ public static class ScreenPrinter
             {
                 entry = go.tag + " " + Describe(go);
                 center = box.bounds.center;
-                details[entry] = ArtShown(go.GetComponent<AbstractArtwork>());
+                detail = ArtShown(go.GetComponent<AbstractArtwork>());
             }
             else
                 continue;
@@ -186,14 +185,10 @@ public static class ScreenPrinter
             Vector3 point = view.WorldToScreenPoint(center);
             if (point.z <= 0 || point.x < 0 || point.y < 0 || point.x >= Screen.width || point.y >= Screen.height)
                 continue;
-            lines.Add(new KeyValuePair<Vector2, string>(new Vector2(Mathf.RoundToInt(point.x), Mathf.RoundToInt(point.y)), entry));
+            lines.Add((Mathf.RoundToInt(point.x), Mathf.RoundToInt(point.y), entry, detail));
         }
-        foreach (var line in lines.OrderBy(l => l.Key.x).ThenBy(l => l.Key.y).ThenBy(l => l.Value, StringComparer.Ordinal))
-        {
-            string detail;
-            details.TryGetValue(line.Value, out detail);
-            output.AppendLine("  " + line.Value + " at " + (int)line.Key.x + " " + (int)line.Key.y + detail);
-        }
+        foreach (var line in lines.OrderBy(l => l.x).ThenBy(l => l.y).ThenBy(l => l.entry, StringComparer.Ordinal))
+            output.AppendLine("  " + line.entry + " at " + line.x + " " + line.y + line.detail);
         // The narrators on stage, where they came out.
         foreach (GameObject go in objects)
         {

@@ -69,8 +69,8 @@ public static partial class Scenes
         var mainDoor = MansionDoor(roomsContainer.transform, "MainDoor", new Vector3(10, 12, 3.8f), Door.DoorType.Double);
 
         var lobby = BuildLobby(roomsContainer.transform, worldCanvas);
-        var darkroom = BuildDarkroom(roomsContainer.transform, worldCanvas, passages);
-        var adventure = BuildAdventure(roomsContainer.transform, worldCanvas, passages);
+        var darkroom = BuildDarkroom(roomsContainer.transform, worldCanvas, passages, out CollectablePlaceholder cameraPlaceholder);
+        var adventure = BuildAdventure(roomsContainer.transform, worldCanvas, passages, cameraPlaceholder);
         var summer = MansionRoom<Summer>(roomsContainer.transform, Theme.SummerOfLove, Theme.Hair,
             new[] { (5, 2), (6, 2), (7, 2) }, 2,
             new[] { Pass(passages, NavigationAccessKey.SummerEntrance), null, Pass(passages, NavigationAccessKey.SummerExit) });
@@ -140,7 +140,8 @@ public static partial class Scenes
         return lobby;
     }
 
-    static Darkroom BuildDarkroom(Transform parent, WorldCanvas canvas, List<MansionPassageSpec> passages)
+    // cameraPlaceholder: the stand for the camera collectable (in the Adventure).
+    static Darkroom BuildDarkroom(Transform parent, WorldCanvas canvas, List<MansionPassageSpec> passages, out CollectablePlaceholder cameraPlaceholder)
     {
         var darkroom = MansionRoom<Darkroom>(parent, Theme.Darkroom, Theme.Adventure,
             new[] { (2, 1), (2, 2) }, -1,
@@ -155,7 +156,7 @@ public static partial class Scenes
         Set(darkroom, "userArtwork", MansionUserArtwork(darkroom.transform, new Vector2(44.5f, 31)));
 
         MansionProp<Shelf>(darkroom.transform, "Shelf", new Vector3(44.5f, 25.5f, 3f), new Vector3(3, 0.3f, 1), MansionMaterial("Shelf"));
-        var placeholder = MansionCollectable<CollectablePlaceholder>(darkroom.transform, "CameraPlaceholder", "camera", new Vector3(44.5f, 26.5f, 3f), new Vector3(1.2f, 1f, 0.8f));
+        cameraPlaceholder = MansionCollectable<CollectablePlaceholder>(darkroom.transform, "CameraPlaceholder", "camera", new Vector3(44.5f, 26.5f, 3f), new Vector3(1.2f, 1f, 0.8f));
 
         // First floor (section 0): the enlarger, the safe light switch and the dual light bulb.
         MansionProp<Table>(darkroom.transform, "EnlargerTable", new Vector3(36, 13, MansionPropZ), new Vector3(4, 2, 2), MansionMaterial("Table"));
@@ -186,15 +187,10 @@ public static partial class Scenes
         darkroom.DualLightBulbMaterial = bulbMaterial;
         darkroom.DualLightBulbTextures = new Texture[] { Blank(8, 8, "bulb_regular"), Blank(8, 8, "bulb_safe") };
         darkroom.SafeLitMaterials = MansionRoomMaterials[darkroom].ToArray();
-
-        // The camera collectable (in the Adventure) is placed here by the Adventure builder.
-        darkroomPlaceholder = placeholder;
         return darkroom;
     }
 
-    static CollectablePlaceholder darkroomPlaceholder;
-
-    static Adventure BuildAdventure(Transform parent, WorldCanvas canvas, List<MansionPassageSpec> passages)
+    static Adventure BuildAdventure(Transform parent, WorldCanvas canvas, List<MansionPassageSpec> passages, CollectablePlaceholder cameraPlaceholder)
     {
         var adventure = MansionRoom<Adventure>(parent, Theme.Adventure, Theme.SummerOfLove,
             new[] { (3, 2), (4, 2) }, -1,
@@ -204,7 +200,7 @@ public static partial class Scenes
         MansionProp<Table>(adventure.transform, "CameraTable", new Vector3(74, 25, MansionPropZ), new Vector3(4, 2, 2), MansionMaterial("Table"));
         var camera = MansionCollectable<Collectable>(adventure.transform, "CameraCollectable", "camera", new Vector3(74, 26.5f, MansionPropZ), new Vector3(1.2f, 1f, 0.8f));
         camera.InspectionAngleOffsetX = 20;
-        camera.Placeholder = darkroomPlaceholder;
+        camera.Placeholder = cameraPlaceholder;
         var glint = camera.gameObject.AddComponent<GlintWhenVisibleEffect>();
         glint.Condition = GameCondition.HasFirstArtworkBeenPlayed;
         glint.ItemGlintPrefab = Obj("ItemGlint", mansionPrefabs, typeof(SpriteRenderer));

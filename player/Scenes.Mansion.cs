@@ -61,10 +61,12 @@ public static partial class Scenes
 
         var areas = MansionAreas();
         var passages = MansionPassages();
+        // The passages with a key: each has a door and an access setup.
+        var keyed = passages.FindAll(p => p.Key != NavigationAccessKey.None);
 
         // Doors first: the rooms' sections refer to them.
         var doorsContainer = Obj("Doors", root.transform);
-        foreach (var passage in passages.FindAll(p => p.Key != NavigationAccessKey.None))
+        foreach (var passage in keyed)
             passage.Division = MansionDoorDivision(doorsContainer.transform, passage.Key.ToString(), passage.DoorPos, passage.Horizontal);
         var mainDoor = MansionDoor(roomsContainer.transform, "MainDoor", new Vector3(10, 12, 3.8f), Door.DoorType.Double);
 
@@ -108,7 +110,7 @@ public static partial class Scenes
         var map = BuildNavigationMap(root.transform, areas, passages);
         darkroom.Floor1NavArea = areas[1].Area;
         map.DarkroomFloor1NavArea = areas[1].Area;
-        BuildAccessManager(root.transform, passages);
+        BuildAccessManager(root.transform, keyed);
 
         BuildNavigationCamera(root.transform);
         Obj("NavigationController", root.transform).AddComponent<NavigationController>();
@@ -535,7 +537,6 @@ public static partial class Scenes
                 Set(edge, "isLocked", locked);
             }
         }
-        passages.RemoveAll(p => p.Key == NavigationAccessKey.None);
 
         var map = go.AddComponent<NavigationMap>();
         var list = new NavigationArea[areas.Count];

@@ -584,9 +584,7 @@ public static partial class Scenes
         go.AddComponent<NavigationCamera>();
     }
 
-    // --- characters ---
-
-    // --- world canvas, debugger, materials ---
+    // --- world canvas, materials, colliders ---
 
     static WorldCanvas BuildMansionWorldCanvas(Transform parent)
     {

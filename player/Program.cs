@@ -171,7 +171,7 @@ public static class Program
         var candidates = new List<Button>();
         foreach (GameObject go in EngineHost.AllObjects())
         {
-            if (go == null || !go.activeInHierarchy)
+            if (!go.activeInHierarchy)
                 continue;
             foreach (EventSystem system in go.GetComponents<EventSystem>())
                 inputOn |= system.enabled;

@@ -16,7 +16,7 @@ public static class ScreenPrinter
     public static void Print()
     {
         var output = new StringBuilder();
-        List<GameObject> objects = EngineHost.AllObjects().Where(go => go != null).ToList();
+        List<GameObject> objects = EngineHost.AllObjects().ToList();
 
         PrintWindows(objects, output);
 
